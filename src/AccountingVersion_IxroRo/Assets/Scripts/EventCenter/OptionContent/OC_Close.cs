@@ -1,0 +1,3 @@
+public class OC_Close : OptionContent
+{
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class FollowActive : MonoBehaviour
+{
+    void Start()
+    {
+    }
+    private void Update()
+    {
+
+    }
+}

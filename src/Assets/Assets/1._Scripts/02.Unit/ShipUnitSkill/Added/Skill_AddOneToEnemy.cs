@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Skill_AddOneToEnemy : ShipUnitSkill, ILose
+{
+    public void OnLose(DamageMaker damageMaker)
+    {
+        Singleton<PowerManager>.Instance().powerCore.AddWeight(1);
+        SkillTextFlowSpecial();
+    }
+}

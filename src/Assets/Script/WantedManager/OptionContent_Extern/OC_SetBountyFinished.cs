@@ -1,0 +1,7 @@
+public class OC_SetBountyFinished : OptionContent
+{
+    public override void Do()
+    {
+        SetBountyFinished();
+    }
+}

@@ -1,0 +1,4 @@
+public enum LaserStatus
+{
+    nill, equal, win, lose
+}

@@ -1,0 +1,4 @@
+public enum Moves
+{
+    Null,Up,Down
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class Skill_PurpleDouble : ShipUnitSkill, ILoadPower
+{
+    public void OnLoadPower(PowerData powerData)
+    {
+        if (powerData.shipUnitController != shipUnitController) return;
+        shipUnitController.LoadPower(new PowerData(PowerDataType.PowerExtra, powerData.power), false);
+        SkillTextFlow();
+    }
+
+    public void OnLoadPowerPreview(PowerData powerData)
+    {
+        if (powerData.shipUnitController != shipUnitController) return;
+        shipUnitController.LoadPowerPreview(new PowerData(PowerDataType.PowerExtra, powerData.power));
+    }
+}

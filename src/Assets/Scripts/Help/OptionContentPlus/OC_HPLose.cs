@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class OC_HPLose : OptionContent
+{
+    public override bool Check()
+    {
+        if (!Singleton<ShipDatasManager>.Instance().currentPlayerShipData.CheckNormalHP(-args[0]))
+        {
+            return false;
+        }
+        return true;
+    }
+    public override void Do()
+    {
+        Singleton<ShipDatasManager>.Instance().currentPlayerShipData.SetHP_Normal(-args[0]);
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class OC_MaxHP : OptionContent
+{
+
+    public override bool Check()
+    {
+        if (Singleton<ShipDatasManager>.Instance().currentPlayerShipData.maxHP + args[0] <= 0)
+        {
+            return false;
+        }
+        return true;
+    }
+    public override void Do()
+    {
+        Singleton<ShipDatasManager>.Instance().currentPlayerShipData.SetMaxHP_Normal(args[0]);
+    }
+}

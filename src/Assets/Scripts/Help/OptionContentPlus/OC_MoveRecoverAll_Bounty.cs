@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class OC_MoveRecoverAll_Bounty : OptionContent
+{ 
+    public override void Do()
+    {
+        Singleton<ShipDatasManager>.Instance().currentPlayerShipData.SetMove_Normal(Singleton<ShipDatasManager>.Instance().currentPlayerShipData.maxMove);
+        SetBountyFinished();
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IUse
+{
+    void OnUse();
+    void OnUsePreview();
+}

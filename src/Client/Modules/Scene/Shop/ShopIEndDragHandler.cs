@@ -1,0 +1,9 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class ShopIEndDragHandler : MonoBehaviour
+{
+    
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TA_TwiceShopTreasure : TalentSkill, IProcessInited
+{
+    public void OnProcessInited()
+    {
+        Define.defineValue.shopTreasureByTimes++;
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class TS_BasicCannonPowerUp : TreasureSkill, IBattleStart
+{
+    public void OnBattleStart()
+    {
+        foreach (var item in GetShipCannons())
+        {
+            if (item.unitData.id == 11001)
+            {
+                item.LoadPower(new PowerData(PowerDataType.PowerAdded, args[0]), false);
+            }
+        }
+    }
+}

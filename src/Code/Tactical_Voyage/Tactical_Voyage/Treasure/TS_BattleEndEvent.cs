@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class TS_BattleEndEvent : TreasureSkill, IBattleEnd
+{
+    public void OnBattleEnd()
+    {
+        if (Singleton<BattleManager>.Instance().enemyType == EnemyType.Elite)
+        {
+            Singleton<WantedManager>.Instance().wantedProcess.currentWanted.AddExtraEventItem(args[0]);
+            Blink();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TS_BreakBattleStart : TreasureSkill, IBattleStart
+{
+    public void OnBattleStart()
+    {
+        Singleton<BattleManager>.Instance().enemyShip.breakSystem.BreakCount(args[0]);
+        Blink();
+    }
+}

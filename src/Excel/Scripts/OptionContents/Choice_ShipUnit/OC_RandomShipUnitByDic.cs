@@ -1,0 +1,90 @@
+using Lean.Localization;
+using System.Collections.Generic;
+
+using Tool.Database;
+
+
+
+
+public class OC_RandomShipUnitByDic : OptionContent
+{
+    UnitData unitData;
+    public override void OnOptionInit(ref string des)
+    {
+        List<int> temp = GetDicListValue(option.encounterEvent.dataEncounterEvents[0].EventGroup);
+
+        if (temp != null && temp.Count == 2)
+        {
+            //根据临时数据直接生成
+            unitData = new UnitData(temp[0], temp[1]);
+
+
+            if (ReplayceOrder(ref des, LeanLocalization.GetTranslationText(unitData.GetData().Name), RareColor.GetColorByRare(unitData.GetData().Rare)))
+            {
+                SignItemInfo(new ItemUnit(unitData, ItemType.ShipUnit));
+            }
+            return;
+        }
+
+        if (temp != null)
+        {
+            temp.Clear();
+            ClearDicValue(option.encounterEvent.dataEncounterEvents[0].EventGroup);
+        }
+
+
+        if (args.Length == 3)
+        {
+            unitData = RandomTypes.RandomByShipUnitByRandomType((RandomRareLimit)args[0], (RandomUnitLimit)args[1], args[2]);
+        }
+        else if (args.Length == 2)
+        {
+            unitData = RandomTypes.RandomByShipUnitByRandomType((RandomRareLimit)args[0], (RandomUnitLimit)args[1], 0);
+        }
+        else if (args.Length == 1)
+        {
+            unitData = RandomTypes.RandomByShipUnitByRandomType((RandomRareLimit)args[0], RandomUnitLimit.Null, 0);
+        }
+        else
+        {
+            unitData = RandomTypes.RandomByShipUnitByRandomType(RandomRareLimit.Null, RandomUnitLimit.Null, 0);
+        }
+
+
+
+        if (unitData != null)
+        {
+            SetDicListValue(option.encounterEvent.dataEncounterEvents[0].EventGroup, unitData.id);
+
+            SetDicListValue(option.encounterEvent.dataEncounterEvents[0].EventGroup, unitData.lv);
+        }
+        else
+        {
+            option.isHide = true;
+            return;
+        }
+
+        if (ReplayceOrder(ref des, LeanLocalization.GetTranslationText(unitData.GetData().Name), RareColor.GetColorByRare(unitData.GetData().Rare)))
+        {
+            SignItemInfo(new ItemUnit(unitData, ItemType.ShipUnit));
+        }
+
+    }
+
+    public override bool Check()
+    {
+        if (unitData == null)
+        {
+            return false;
+        }
+
+        return true;
+    }
+
+    public override void Do()
+    {
+        AddNextDesTranslatedRalace(LeanLocalization.GetTranslationText(unitData.GetData().Name), RareColor.GetColorByRare(unitData.GetData().Rare));
+
+        ItemManager.Instance().AddItem(unitData);
+    }
+}

@@ -1,0 +1,61 @@
+using Lean.Localization;
+using Tool.Database;
+
+public class OC_RandomShipUnitSignDicList : OptionContent
+{
+    UnitData unitData;
+    public override void OnOptionInit(ref string des)
+    {
+        if (args.Length == 4)
+        {
+            unitData = RandomTypes.RandomByShipUnitByRandomType((RandomRareLimit)args[1], (RandomUnitLimit)args[2], args[3]);
+        }
+        else if (args.Length == 3)
+        {
+            unitData = RandomTypes.RandomByShipUnitByRandomType((RandomRareLimit)args[1], (RandomUnitLimit)args[2], 0);
+        }
+        else if (args.Length == 2)
+        {
+            unitData = RandomTypes.RandomByShipUnitByRandomType((RandomRareLimit)args[1], RandomUnitLimit.Null, 0);
+        }
+        else
+        {
+            unitData = RandomTypes.RandomByShipUnitByRandomType(RandomRareLimit.Null, RandomUnitLimit.Null, 0);
+        }
+
+
+        if (unitData == null)
+        {
+            option.isHide = true;
+            return;
+        }
+
+        SetDicListValue(args[0], unitData.GetData().ID);
+        SetDicListValue(args[0], unitData.GetData().Lv);
+
+
+
+        if (ReplayceOrder(ref des, LeanLocalization.GetTranslationText(unitData.GetData().Name), RareColor.GetColorByRare(unitData.GetData().Rare)))
+        {
+            SignItemInfo(new ItemUnit(unitData, ItemType.ShipUnit));
+        }
+
+    }
+
+    public override bool Check()
+    {
+        if (unitData == null)
+        {
+            return false;
+        }
+
+        return true;
+    }
+
+    public override void Do()
+    {
+
+        AddNextDesTranslatedRalace(LeanLocalization.GetTranslationText(unitData.GetData().Name), RareColor.GetColorByRare(unitData.GetData().Rare));
+
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.Events;
+using DG.Tweening;
+using Febucci.UI.Core;
+using Framework;
+public class Skill_KingsCurseBook : ShipUnitSkill, ILose, ITurnCaculate, ITurnCaculateEnd
+{
+
+    public override void OnInitController(ShipUnitController shipUnitController)
+    {
+        base.OnInitController(shipUnitController);
+        CreateMaterial();
+    }
+    public void OnLose(DamageMaker damageMaker)
+    {
+        num.Value = 1;
+    }
+    public void OnTurnCaculate()
+    {
+        num.Value = 0;
+    }
+    public void OnTurnCaculateEnd()
+    {
+        if (num.Value == 0)
+        {
+            Singleton<PowerManager>.Instance().DestroyHandPowers();
+            SkillTextFlow();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using Febucci.UI.Core;
+using UnityEngine;
+[SerializeField]
+public enum PowerColor
+{
+    None, White, Blue, Purple
+}

@@ -1,0 +1,6 @@
+public enum PowerDataType
+{
+    Power,
+    PowerExtra,
+    PowerAdded
+}

@@ -1,0 +1,4 @@
+public enum Race
+{
+    Human,AI,Animal,Treant,All = 9,Tutorial = 10
+}

@@ -1,0 +1,4 @@
+public enum RandomUnitLimit
+{
+    Null,Cannon,Support
+}

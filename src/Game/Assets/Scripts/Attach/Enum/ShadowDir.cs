@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum ShadowDir
+{
+    Null,Center,Left,Right,Up,Down,LeftUp,LeftDown,RightUp,RightDown
+}

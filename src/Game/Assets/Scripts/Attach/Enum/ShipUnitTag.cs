@@ -1,0 +1,6 @@
+using UnityEngine;
+[System.Serializable]
+public enum ShipUnitTag
+{
+    None,Cannon,Support,NoLimit=-1
+}

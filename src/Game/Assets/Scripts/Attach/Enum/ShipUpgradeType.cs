@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// 船只升级效果
+/// </summary>
+public enum ShipUpgradeType
+{
+    Shape
+}

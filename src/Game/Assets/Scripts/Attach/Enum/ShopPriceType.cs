@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum ShopPriceType
+{
+    Normal,Steal,Hp,Refit
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum ShowDir
+{
+    left,right,up,down
+}

@@ -1,0 +1,16 @@
+public enum TurnStatus
+{
+    BattleStart,
+    EnemyTurnPre,
+    EnemyTurn,
+    EnemyTurnEnd,
+    PlayerTurnPre,
+    PlayerTurn,
+    PlayerTurnEnd,
+    TurnCaculatePre,
+    TurnCaculate,
+    TurnCaculateEnd,
+    BattleEnd
+
+
+}

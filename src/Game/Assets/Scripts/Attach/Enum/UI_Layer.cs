@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum UI_Layer
+{
+    Bottom,Middle,Top,System,Overlay
+}

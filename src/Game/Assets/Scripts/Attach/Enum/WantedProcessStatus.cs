@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum WantedProcessStatus
+{
+    During,Win,Lose
+}

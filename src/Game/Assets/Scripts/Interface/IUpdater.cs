@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IUpdater
+{
+    void OnUpdater();
+
+}

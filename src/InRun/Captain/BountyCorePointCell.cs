@@ -1,0 +1,10 @@
+using Lean.Localization;
+
+public class BountyCorePointCell : BountyBaseCell
+{
+    public override void Refresh(Item item)
+    {
+        base.Refresh(item);
+        des.text = string.Format(LeanLocalization.GetTranslationText(string.Format("BountyCell/{0}/Des", GetType().Name)), ((ItemCorePoint)item).num);
+    }
+}

@@ -1,0 +1,10 @@
+using Lean.Localization;
+
+public class BountyRestoreCell : BountyBaseCell
+{
+    public override void Refresh(Item item)
+    {
+        base.Refresh(item);
+        des.text = LeanLocalization.GetTranslationText(string.Format("BountyCell/{0}/Des", GetType().Name));
+    }
+}

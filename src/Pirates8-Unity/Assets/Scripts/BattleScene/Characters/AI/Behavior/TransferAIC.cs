@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TransferAIC : AIController
+{
+    public bool transferAttcak = true;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ShipVisual:ShipBaseVisual
+{
+    public ShipVisual(ShipController shipController, ShipData shipData) : base(shipController, shipData)
+    {
+    }
+}

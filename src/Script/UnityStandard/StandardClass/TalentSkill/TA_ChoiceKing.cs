@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+public class TA_ChoiceKing : TalentSkill, IProcessInited
+{
+    public void OnProcessInited()
+    {
+        Define.defineValue.chooseUnitAll = true;
+    }
+}

@@ -1,0 +1,26 @@
+public class TA_DamagedOutBattleAddStar : TalentSkill, ITakeDamage_Normal
+{
+    public override void Init(ShipData shipData, Talent talent, Tool.Database.DataTalent dataTalent)
+    {
+        base.Init(shipData, talent, dataTalent);
+        SignProcessText();
+    }
+
+    protected override void ProcessText()
+    {
+        if (slotResult != null)
+        {
+            slotResult.processText.text = count.Value.ToString();
+        }
+    }
+    public void OnTakeDamage_Normal(ShipData shipData, int damage)
+    {
+        if (damage <= 0) return;
+        if (shipData is PlayerShipData && !Singleton<BattleManager>.Instance().inBattle)
+        {
+            Singleton<WantedManager>.Instance().wantedProcess.AddCoin(args[0]);
+            count.Value += args[0];
+            Blink();
+        }
+    }
+}

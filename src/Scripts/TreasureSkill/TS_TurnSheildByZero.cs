@@ -1,0 +1,11 @@
+using MoonFramework;
+using Utils;
+
+public class TS_TurnSheildByZero : TreasureSkill, IPlayerTurn
+{
+    public void OnPlayerTurn()
+    {
+        shipData.SetCurrentShield_Battle(1);
+        Blink();
+    }
+}

@@ -1,0 +1,7 @@
+using MoonFramework;
+using DG.Tweening;
+
+public class TS_WhiteRoot : TreasureSkill
+{
+    
+}
