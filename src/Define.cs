@@ -6,6 +6,7 @@ public class Define
     public static readonly int deleteVer = 1;
     public static readonly int forceDeleteVer = 10;
     public const float cellSize = 1f;
+    public const float CELL_SIZE = cellSize;
     public static readonly bool gameMaster = false;
     public static readonly bool demo = false;
     public static readonly Vector3 halfCell = new Vector3(0.5f, 0.5f, 0);
@@ -75,7 +76,7 @@ public class Define
 }
 
 [System.Serializable]
-public class DefineValue
+public partial class DefineValue
 {
     //飞船部分-------------------------
     public float shipDissolveTime = 1.3f;
@@ -109,7 +110,7 @@ public class DefineValue
     public float hdrLightSpeedChangerMin = 0.2f;
 }
 [System.Serializable]
-public class SystemValue
+public partial class SystemValue
 {
     public float cameraShockIntensity = 0.25f;
     public float maxVolume = 0.08f;

@@ -4,7 +4,7 @@ using UnityEngine;
 public static class FilePath
 {
 
-    public static string GetNameWithPath(string path)
+    public static string GetNameWithPath(this string path)
     {
         char[] separator = {'/'};
         string[] parts = path.Split(separator);

@@ -6,7 +6,6 @@ using TMPro;
 using Tool.Database;
 using UnityEngine;
 using UnityEngine.UI;
-using DefaultNamespace;
 
 public class ItemTips : BasePanel, IHideIgnore
 {

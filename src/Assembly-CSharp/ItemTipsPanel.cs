@@ -198,17 +198,17 @@ public class ItemTipsPanel : BasePanel, IHideIgnore
 		this.CreateTipCommon().RefreshKeyWord(showDir, datas);
 	}
 
-	public void CreateTipTalent(DataTalent dataTalent, bool random, ShowDir showDir = ShowDir.left, Transform target = null, string extraDes = null)
+	public void CreateTipTalent(DataTalent dataTalent, bool random, ShowDir showDir = ShowDir.left, Transform target = null, string extraDesc = null)
 	{
 		KeyWord.dataKeyWords.Clear();
 		this.showDir = showDir;
 		this.target = target;
 		if (random)
 		{
-			this.CreateTalentRandomTips().RefreshTalent(dataTalent, UtilsClass.GetColor255(229f, 244f, 255f, 255f), showDir, this.keyWord, extraDes);
+			this.CreateTalentRandomTips().RefreshTalent(dataTalent, UtilsClass.GetColor255(229f, 244f, 255f, 255f), showDir, this.keyWord, extraDesc);
 			return;
 		}
-		this.CreateTalentTips().RefreshTalent(dataTalent, UtilsClass.GetColor255(255f, 240f, 229f, 255f), showDir, this.keyWord, extraDes);
+		this.CreateTalentTips().RefreshTalent(dataTalent, UtilsClass.GetColor255(255f, 240f, 229f, 255f), showDir, this.keyWord, extraDesc);
 	}
 
 	public void CreateTipAchievement(AchievementData achievementData, ShowDir showDir = ShowDir.up, Transform target = null, int cur = 0, int max = 0)
@@ -304,7 +304,7 @@ public class ItemTipsPanel : BasePanel, IHideIgnore
 		}
 	}
 
-	public void SetPos(Vector3 targetPos, RectTransform rect, float rectIntervalScale = 1.5f)
+	public void SetPos(Vector3 targetPos, RectTransform rect = null, float rectIntervalScale = 1.5f)
 	{
 		this.targetPos = targetPos;
 		if (rect != null)

@@ -751,7 +751,7 @@ public class BattleManager : Singleton<BattleManager>
         yield return TurnCaculateEnd();
     }
 
-    public bool DeadCheck(int playerHitSide, int enemyHitSide)
+    public bool DeadCheck(int playerHitSide = 0, int enemyHitSide = 0)
     {
         playerShip.DeadCheck(playerHitSide);
         enemyShip.DeadCheck(enemyHitSide);

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using DG.Tweening;
 using Febucci.UI.Core;
-using Framework;
 
 public class Skill_KingsCrown : ShipUnitSkill, ILose, ITurnCaculate, ITurnCaculateEnd, IRangeEffectUnit
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using DG.Tweening;
 using Febucci.UI.Core;
-using Framework;
 
 public class Skill_KingsNeedle : ShipUnitSkill, ILose, ITurnCaculate, ITurnCaculateEnd,IPowerChange
 {

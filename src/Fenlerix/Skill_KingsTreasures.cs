@@ -4,7 +4,6 @@ using UnityEngine.Events;
 using System.Linq;
 using DG.Tweening;
 using Febucci.UI.Core;
-using Framework;
 using Utils;
 
 public class Skill_KingsTreasures:ShipUnitSkill,IPlayerTurnInit, IRangeEffectUnit

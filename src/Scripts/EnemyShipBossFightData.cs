@@ -1,4 +1,3 @@
-using Jam128.Battle;
 using System.Collections.Generic;
 using Tool.Database;
 using UnityEngine;

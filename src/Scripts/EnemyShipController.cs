@@ -1,4 +1,3 @@
-using Jam128.Battle;
 using System.Linq;
 using UnityEngine;
 using Utils;

@@ -1,4 +1,3 @@
-using Jam128.Battle;
 using Tool.Database;
 using UnityEngine;
 

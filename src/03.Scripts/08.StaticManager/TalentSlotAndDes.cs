@@ -29,7 +29,7 @@ public class TalentSlotAndDes: MonoBehaviour
         rect = GetComponent<RectTransform>();
     }
 
-    public void OtherPointEnterMe(Transform baseTran, RectTransform rectTran, ShowDir showDir)
+    public void OtherPointEnterMe(Transform baseTran, RectTransform rectTran, ShowDir showDir = ShowDir.left)
     {
         if(dataTalent == null || unlock == false)
         {

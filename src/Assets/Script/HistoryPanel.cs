@@ -4,7 +4,6 @@ using System.IO;
 using Tool.Database;
 using UnityEngine;
 using Lean.Localization;
-using Tool.Sound;
 using UnityEngine.UI;
 using UnityEngine.Events;
 

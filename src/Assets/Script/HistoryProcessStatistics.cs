@@ -7,8 +7,6 @@ using Tool.Database;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Tool.Save;
-using Tool.Tilemaps;
 
 public class HistoryProcessStatistics : BasePanel {
     public TMPro.TextMeshProUGUI enemyText;

@@ -6,6 +6,7 @@ using Tool;
 using UnityEngine.Events;
 using Tool.Database;
 using Utils;
+using static UnityEngine.Object;
 
 /// <summary>
 /// 乐手

@@ -3,6 +3,7 @@ using Tool.Database;
 using UnityEngine;
 using UnityEngine.Events;
 using Utils;
+using static UnityEngine.Object;
 
 public class TA_Resonate : TalentSkill, ILoadPower, ICreatedPower, IPowerPointUp, IProcessInited
 {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.VFX;
+using static UnityEngine.Object;
 
 public class TA_StoneHeart : TalentSkill, IEqualListener
 {

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using Tool.Database;
-using Tool.Effect;
-using Tool.UI;
 using UnityEngine;
 using Utils;
 
@@ -976,7 +974,7 @@ public class WantedManager : Singleton<WantedManager>
         },null);
     }
     
-    public void ShowChiocesAndSave(ChoiceProcess choiceProcess, System.Action<Item> clickCallback, System.Action<bool> endCallback)
+    public void ShowChiocesAndSave(ChoiceProcess choiceProcess, System.Action<Item> clickCallback = null, System.Action<bool> endCallback = null)
     {
         Singleton<UIManager>.Instance().ShowPanelForceNew<ChoicePanel>(FilePath.choicePanel, UI_Layer.Top, (panel) =>
         {
@@ -1019,7 +1017,7 @@ public class WantedManager : Singleton<WantedManager>
         },null);
     }
     
-    public void ShowTreasureChiocesAndSave(ChoiceProcess choiceProcess, System.Action<Item> clickCallback, System.Action<bool> endCallback)
+    public void ShowTreasureChiocesAndSave(ChoiceProcess choiceProcess, System.Action<Item> clickCallback = null, System.Action<bool> endCallback = null)
     {
         Singleton<UIManager>.Instance().ShowPanelForceNew<ChoicePanel>(FilePath.choicePanel, UI_Layer.Top, (panel) =>
         {
@@ -1032,7 +1030,7 @@ public class WantedManager : Singleton<WantedManager>
         },null);
     }
     
-    public void ShowTalentChioce(List<Tool.Database.DataTalent> dataTalents, System.Action<Item> clickCallback, System.Action<bool> endCallback)
+    public void ShowTalentChioce(List<Tool.Database.DataTalent> dataTalents, System.Action<Item> clickCallback = null, System.Action<bool> endCallback = null)
     {
         Singleton<UIManager>.Instance().ShowPanelForceNew<ChoicePanel>(FilePath.choicePanel, UI_Layer.Top, (panel) =>
         {

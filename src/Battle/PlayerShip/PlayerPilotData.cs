@@ -7,7 +7,6 @@ using UnityEngine.Events;
 using Tool.Database;
 using UnityEngine.SceneManagement;
 using Lean.Localization;
-using Tool.Audio;
 
 public class PlayerPilotData
 {

@@ -3,7 +3,7 @@ using LitJson.Extensions;
 using UnityEngine;
 using UnityEngine.Serialization;
 
-public class DefineValue
+public partial class DefineValue
 {
     //初始
     public int shopUnitNum = 4, shopTreasureNum = 3;

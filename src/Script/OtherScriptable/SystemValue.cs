@@ -1,4 +1,4 @@
-public class SystemValue
+public partial class SystemValue
 {
     //BGM
     public int mainAudioNum = 50, musicNum = 50, soundNum = 50;

@@ -49,7 +49,7 @@ public class PreviewManager : Singleton<PreviewManager>
         return true;
     }
 
-    public void StartPreview(System.Action previewAction, ShipUnitController target, System.Action endAction = null)
+    public void StartPreview(System.Action previewAction, ShipUnitController target = null, System.Action endAction = null)
     {
         previewUnit = target;
         isPreviewing = true;

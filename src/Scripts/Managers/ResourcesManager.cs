@@ -54,6 +54,38 @@ public class ResourcesManager : Singleton<ResourcesManager>
     }
 
     /// <summary>
+    /// 同步加载，预制物返回实例
+    /// </summary>
+    public T Load<T>(string filePath) where T : UnityEngine.Object
+    {
+        return Load<T>(filePath, null);
+    }
+
+    public T Load<T>(string filePath, Transform father) where T : UnityEngine.Object
+    {
+        T res = cacheRes.ContainsKey(filePath) ? cacheRes[filePath] as T : null;
+        if (res == null)
+        {
+            res = Resources.Load<T>(filePath);
+            if (res == null)
+            {
+                return null;
+            }
+            cacheRes[filePath] = res;
+        }
+        return res is GameObject ? UnityEngine.Object.Instantiate(res, father, false) : res;
+    }
+
+    /// <summary>
+    /// 同步加载，不缓存
+    /// </summary>
+    public T LoadResNoCache<T>(string filePath) where T : UnityEngine.Object
+    {
+        T res = Resources.Load<T>(filePath);
+        return res is GameObject ? UnityEngine.Object.Instantiate(res) : res;
+    }
+
+    /// <summary>
     /// 异步预加载
     /// </summary>
     /// <param name="filePath">路径</param>

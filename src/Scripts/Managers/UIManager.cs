@@ -979,7 +979,7 @@ public class UIManager : Singleton<UIManager>
         return objEffect;
     }
 
-    public VisualEffect VFXUIEffect(string effectName, Vector3 pos, float lastTime, string sound = null)
+    public VisualEffect VFXUIEffect(string effectName, Vector3 pos, float lastTime = 3, string sound = null)
     {
         var objEffect = ResourcesManager.Instance().Load<GameObject>(FilePath.uiEffect + effectName);
         objEffect.transform.position = pos;
@@ -992,7 +992,7 @@ public class UIManager : Singleton<UIManager>
         return objEffect.GetComponent<VisualEffect>();
     }
 
-    public GameObject ScreenEffectRandomPos(string effectName, float lastTime, string sound = null)
+    public GameObject ScreenEffectRandomPos(string effectName, float lastTime = 3, string sound = null)
     {
         var objEffect = ResourcesManager.Instance().Load<GameObject>(FilePath.uiEffect + effectName);
         float x = Utils.UtilsClass.SystemRandom(Screen.width * 0.3f, Screen.width * 0.7f);

@@ -1,4 +1,3 @@
-using LobbySystem;
 using MoonFramework;
 
 public class TS_VacationDaysMore : TreasureSkill, IAdd

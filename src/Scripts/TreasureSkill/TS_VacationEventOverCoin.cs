@@ -1,4 +1,3 @@
-using LobbySystem;
 using MoonFramework;
 
 /// <summary>

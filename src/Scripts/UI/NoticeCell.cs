@@ -69,7 +69,7 @@ public class NoticeCell : BasePanel
         {
 
             panel.SetPos(transform.position + Vector3.left * 0.5f, null, 1.5f);
-            panel.CreateTip("NoticeCell/Title", "NoticeCell/Des", TipBase.ShowDir.left, transform);
+            panel.CreateTip("NoticeCell/Title", "NoticeCell/Des", ShowDir.left, transform);
 
         }, false);
 

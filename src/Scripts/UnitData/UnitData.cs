@@ -6,7 +6,6 @@ using System.Linq;
 using Tool.Database;
 using UnityEngine;
 using Utils;
-using CydaLinTool.UI;
 [Serializable]
 public class UnitData : ICloneable
 {
@@ -38,9 +37,12 @@ public class UnitData : ICloneable
     }
     public List<SlotRefitType> slotRefitTypes = new List<SlotRefitType>();
     public List<int> args = new List<int>();
+    //read only by Skill_StablePower.OnLoadPowerAfter(Preview): nothing dispatches ILoadPowerAfter
+    [LitJson.Extensions.JsonIgnore]
+    public dynamic battleData, previewData;
 
     public UnitData() { }
-    public UnitData(int id, int lv)
+    public UnitData(int id, int lv = 1)
     {
         this.id = id;
         this.lv = lv;

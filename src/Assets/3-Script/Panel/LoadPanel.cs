@@ -17,16 +17,16 @@ public class LoadPanel : BasePanel, IHideIgnore
 
     public BlockPanel blockPanel;
 
-    public void Init(UnityAction callback, float lerpTimeStart = 0.4f, float lerpTimeEnd = 0.3f, float time = 0.2f, float endDelay = 0f)
+    public void Init(UnityAction callback, float fadeIn = 0.4f, float fadeOut = 0.3f, float holdOn = 0.2f, float endDelay = 0f)
     {
         if (blockPanel.gameObject.activeSelf)
         {
             return;
         }
         this.callback = callback;
-        this.lerpTimeStart = lerpTimeStart;
-        this.lerpTimeEnd = lerpTimeEnd;
-        loadTime = time;
+        this.lerpTimeStart = fadeIn;
+        this.lerpTimeEnd = fadeOut;
+        loadTime = holdOn;
         this.endDelay = endDelay;
         if (image == null)
         {

@@ -164,7 +164,7 @@ public class ProcessStatistics
 
     private void Update()
     {
-        if (WantedManager.Instance().wantedProcess.processStatus == WantedProcess.ProcessStatus.InProcess)
+        if (WantedManager.Instance().wantedProcess.processStatus == WantedProcessStatus.During)
         {
             gameTime += Time.deltaTime;
 

@@ -1,6 +1,111 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public interface IAdd
+{
+    void OnAdd(ItemTreasure itemTreasure);
+}
+public interface IAddAUnit
+{
+    void OnAddAUnit(UnitData unitData);
+}
+public interface IAddCoin
+{
+    void OnAddCoin(int addNum);
+}
+public interface IAddMove_Normal
+{
+    void OnAddMove_Normal(ShipData shipData, int add);
+}
+public interface IBattleClear
+{
+    void OnBattleClear();
+}
+public interface IBattleEnd
+{
+    void OnBattleEnd();
+}
+public interface IBattleResultCheck
+{
+    void OnBattleResultCheck(DynamicValue<ResultStatus> result, ShipUnitController shipUnitController, ResultStatus status);
+}
+public interface IBattleStart
+{
+    void OnBattleStart();
+}
+public interface IBattleStartEnd
+{
+    void OnBattleStartEnd();
+}
+public interface IBattleStartEndAfter
+{
+    void OnBattleStartEndAfter();
+}
+public interface IBattleStartEndAfterOver
+{
+    void OnBattleStartEndAfterOver();
+}
+public interface IBattleStartPre
+{
+    void OnBattleStartPre();
+}
+public interface IBattleStartPreBefore
+{
+    void OnBattleStartPreBefore();
+}
+public interface IBountyEventFinished
+{
+    void OnBountyEventFinished();
+}
+public interface IBreak
+{
+    void OnBreak();
+    void OnBreakPreview();
+}
+public interface IBuy
+{
+    void OnBuy(Item item, ShopPrice shopPrice, int cost);
+}
+public interface ICharge
+{
+    void OnCharge();
+    void OnChargePreview();
+}
+public interface IChargeListener
+{
+    void OnChargeListener(ShipUnitController shipUnitController, PowerData powerData, DynamicValue<int> value);
+    void OnChargeListenerPreview(ShipUnitController shipUnitController, PowerData powerData, DynamicValue<int> value);
+}
+public interface IChargeTriggerListener
+{
+    void OnChargeTriggerListener(ShipUnitController shipUnitController);
+    void OnChargeTriggerListenerPreview(ShipUnitController shipUnitController);
+}
+public interface IClearLoadEnd
+{
+    void OnClearLoadEnd();
+}
+public interface IClearPower
+{
+    void OnClearPower();
+}
+public interface ICostCoin
+{
+    void OnCostCoin(int costNum);
+}
+public interface ICountDown
+{
+    void OnCountDown();
+}
+public interface ICountDownTriggerListener
+{
+    void OnCountDownTriggerListener(ShipUnitController shipUnitController, System.Action action);
+}
+public interface ICreatePower
+{
+    void OnCreatePower(EnergyData energyData);
+    void OnCreatePowerPreview(EnergyDataPreview energyDataPreview);
+}
 public interface ICreatedPower
 {
     void OnCreatedPower(EnergyData energyData);
@@ -113,6 +218,11 @@ public interface ILoadPower
 {
     void OnLoadPower(PowerData powerData);
     void OnLoadPowerPreview(PowerData powerData);
+}
+public interface ILoadPowerAfter
+{
+    void OnLoadPowerAfter(PowerData powerData);
+    void OnLoadPowerAfterPreview(PowerData powerData);
 }
 public interface ILose
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Define;
-using Events;
+using static Define;
 using Tool.Database;
 using UnityEngine;
 using UnityEngine.UI;

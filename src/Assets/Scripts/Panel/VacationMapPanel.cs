@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Define;
+using static Define;
 using DG.Tweening;
 using Lean.Localization;
 using Tool.Database;

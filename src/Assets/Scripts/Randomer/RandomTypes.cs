@@ -265,7 +265,7 @@ public static class RandomTypes
     /// <param name="upgraded"></param>
     /// <param name="except"></param>
     /// <returns></returns>
-    public static UnitData RandomByShipUnitByRandomTypeFunc(RandomRareLimit randomRareLimit, RandomUnitLimit randomUnitLimit, int upgraded, List<int> except, Func<DataShipUnit, bool> check)
+    public static UnitData RandomByShipUnitByRandomTypeFunc(RandomRareLimit randomRareLimit, RandomUnitLimit randomUnitLimit, int upgraded, List<int> except = null, Func<DataShipUnit, bool> func = null)
     {
         int rare_0 = 100;
         int rare_1 = 100;
@@ -273,7 +273,7 @@ public static class RandomTypes
         float upgradeRate = 0;
         ShipUnitTag shipUnitTag = ShipUnitTag.NoLimit;
         GetRareInfo(ref rare_0, ref rare_1, ref rare_2, ref upgradeRate, ref shipUnitTag, randomRareLimit, randomUnitLimit, upgraded);
-        return RandomDataShipUnitByRare(rare_0, rare_1, rare_2, upgradeRate, shipUnitTag, except, check);
+        return RandomDataShipUnitByRare(rare_0, rare_1, rare_2, upgradeRate, shipUnitTag, except, func);
 
     }
 

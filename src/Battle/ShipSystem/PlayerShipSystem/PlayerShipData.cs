@@ -1,4 +1,3 @@
-using DataBaseSystem;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;

@@ -117,7 +117,7 @@ public class ShipUnitVisual : MonoBehaviour
         localDragEndAction = DragEndActionRefit;
     }
 
-    public void InitShipUnitVisual(ShipUnitController shipUnitController, bool isPlayer)
+    public void InitShipUnitVisual(ShipUnitController shipUnitController, bool isPlayer = true)
     {
         RefreshShipUnitVisual(shipUnitController, isPlayer);
         playerflag = isPlayer;

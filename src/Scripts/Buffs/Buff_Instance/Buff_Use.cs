@@ -1,4 +1,3 @@
-using Jam128.Battle;
 using System;
 
 //use:使用技能

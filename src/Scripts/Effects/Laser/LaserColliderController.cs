@@ -1,6 +1,7 @@
 using DG;
 using DG.Tweening;
 using UnityEngine;
+using Utils;
 
 public class LaserColliderController : MonoBehaviour
 {

@@ -7,8 +7,6 @@ using LitJson;
 using LitJson.Extensions;
 using Lean.Localization;
 using Tool.Database;
-using UI.Launcher;
-using UI.Map;
 using UnityEngine;
 
 public class SaveManager : Singleton<SaveManager>
@@ -65,7 +63,7 @@ public class SaveManager : Singleton<SaveManager>
     //保存进度
     public void Save()
     {
-        if (WantedManager.Instance().wantedProcess.processStatus != ProcessStatus.Alive || !WantedManager.Instance().wantedProcess.saveToHistory)
+        if (WantedManager.Instance().wantedProcess.processStatus != WantedProcessStatus.During || !WantedManager.Instance().wantedProcess.saveToHistory)
         {
             return;
         }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using cfg.Battle;
 using Lean.Localization;
 using Tool.Database;
 using UnityEngine;

@@ -121,7 +121,7 @@ public class ShipUnitController : MonoBehaviour
             powerable = true;
         else
             powerable = false;
-        int[] slots = UnitData.GetSlotsRares(unitData);
+        int[] slots = UnitData.GetSlotsRares(unitData).ToArray();
         foreach (var item in slots)
         {
             unitSlots.Add(new ShipUnitSlot(item, this));

@@ -181,7 +181,7 @@ public class WantedPanel : BasePanel
         base.Show();
         if (WantedManager.Instance().wantedProcess != null)
         {
-            if (WantedManager.Instance().wantedProcess.processStatus == WantedProcess.ProcessStatus.InProcess)
+            if (WantedManager.Instance().wantedProcess.processStatus == WantedProcessStatus.During)
                 Singleton<AudioManager>.Instance().PlayBackgroundMusic(FilePath.music + "Wanted");
         }
         ActiveRefreshButton();

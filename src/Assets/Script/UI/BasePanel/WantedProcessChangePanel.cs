@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Febucci.UI;
 using Lean.Localization;
 using TMPro;
+using Tool.Database;
 using UnityEngine;
 using UnityEngine.UI;
 using Utils;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Lean.Localization;
-using Tool.SheetData.ShipData;
 
 /// <summary>
 /// 将战舰所有属性Args[0]替换为Args[1]

@@ -9,7 +9,7 @@ public class OC_RerollEnemy : OptionContent
         {
             return false;
         }
-        else if (WantedManager.Instance().wantedProcess.currentWanted.battleOver == EBattleState.Defeat)
+        else if (WantedManager.Instance().wantedProcess.currentWanted.battleOver == WantedProcessStatus.Lose)
         {
             return true;
         }

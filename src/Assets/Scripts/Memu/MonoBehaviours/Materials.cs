@@ -11,7 +11,7 @@ public static class Materials
         return new Material(ResourcesManager.Instance().Load<Material>(materialPath));
     }
 
-    public static void SetFloat(Material material, string propertyName, float startValue, float endValue, float time, Ease ease = Ease.Linear, Action callback = null)
+    public static void SetFloat(Material material, string propertyName, float startValue, float endValue = 1, float time = 1, Ease ease = Ease.Linear, Action callback = null)
     {
         float value = startValue;
         DOTween.To(()=> value, end => value = end, endValue, time)

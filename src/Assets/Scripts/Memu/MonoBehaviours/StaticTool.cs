@@ -5,7 +5,7 @@ using UnityEngine;
 public static class StaticTool
 {
     public static WaitForEndOfFrame waitForEndOfFrame = new WaitForEndOfFrame();
-    public static IEnumerator WaitForSeconds(float totalTime , bool ignoreTimeScale = false){
+    public static IEnumerator WaitForSeconds(this float totalTime , bool ignoreTimeScale = false){
         float time = 0f;
         while(time < totalTime){
             time += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;

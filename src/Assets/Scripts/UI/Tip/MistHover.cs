@@ -25,7 +25,7 @@ public class MistHover : MonoBehaviour
     {
         Singleton<UIManager>.Instance().ShowPanel(FilePath.itemTipsPanel, UI_Layer.System, (ItemTipsPanel panel) =>
         {
-            panel.CreateTipOnlyKeyWord(TipBase.ShowDir.right, transform, new DataKeyWord[] { keyWord });
+            panel.CreateTipOnlyKeyWord(ShowDir.right, transform, new DataKeyWord[] { keyWord });
             panel.SetPos(transform.position + Vector3.right * 0.5f, rect, 1f);
         }, false);
     }

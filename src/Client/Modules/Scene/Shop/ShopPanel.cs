@@ -7,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Tool.Database;
 using Utils;
-using UI.UIControllerSystem;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -163,7 +162,7 @@ public class ShopPanel : BasePanel
     /// <summary>
     /// 初始化买船舰单位卡组，买宝物卡组，购买回调，刷新次数
     /// </summary>
-    public void Init(Func<List<UnitData>> randomShipUnits, Func<List<DataTreasure>> randomTreasures,Action callback, int unitDiscountNum = 0, int treasureDiscountNum = 0, float discountRate = 0.5f, Action onShowAction = null, Action onHideAction = null, ShopPriceType shopPriceType = ShopPriceType.Normal,string leftTextMap = null,string rightTextMap = null)
+    public void Init(Func<List<UnitData>> randomShipUnits, Func<List<DataTreasure>> randomTreasures,Action callback, int unitDiscountNum = 0, int treasureDiscountNum = 0, float discountRate = 0.5f, Action onShowAction = null, Action onHideAction = null, ShopPriceType shopPriceType = ShopPriceType.Normal,string leftBanner = null,string rightBanner = null)
     {
        
         this.randomShipUnits = randomShipUnits;
@@ -186,7 +185,7 @@ public class ShopPanel : BasePanel
 
         Singleton<EventCenter>.Instance().EventTrigger(EventName.enterShop);
         
-        Refresh(randomShipUnits.Invoke(), randomTreasures.Invoke(), unitDiscountNum, treasureDiscountNum, discountRate, leftTextMap, rightTextMap);
+        Refresh(randomShipUnits.Invoke(), randomTreasures.Invoke(), unitDiscountNum, treasureDiscountNum, discountRate, leftBanner, rightBanner);
         
         Singleton<EventCenter>.Instance().EventTrigger(EventName.enteredShop);
 

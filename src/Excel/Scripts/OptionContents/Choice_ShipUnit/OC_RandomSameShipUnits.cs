@@ -54,7 +54,7 @@ public class OC_RandomSameShipUnits : OptionContent
 
         ItemManager.Instance().AddItem(unitData);
 
-        UnitData tempData = unitData.Clone();
+        UnitData tempData = (UnitData)unitData.Clone();
 
         ItemManager.Instance().AddItem(tempData);
     }

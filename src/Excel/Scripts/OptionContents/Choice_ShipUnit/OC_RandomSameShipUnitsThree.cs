@@ -53,11 +53,11 @@ public class OC_RandomSameShipUnitsThree : OptionContent
 
         ItemManager.Instance().AddItem(unitData);
 
-        UnitData tempData1 = unitData.Clone();
+        UnitData tempData1 = (UnitData)unitData.Clone();
 
         ItemManager.Instance().AddItem(tempData1);
 
-        UnitData tempData2 = unitData.Clone();
+        UnitData tempData2 = (UnitData)unitData.Clone();
 
         ItemManager.Instance().AddItem(tempData2);
     }

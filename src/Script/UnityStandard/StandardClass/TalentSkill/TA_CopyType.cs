@@ -1,4 +1,3 @@
-using static WantedEvent;
 
 public class TA_CopyType : TalentSkill, IBattleEnd
 {

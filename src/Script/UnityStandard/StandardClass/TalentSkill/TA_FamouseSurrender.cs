@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using static WantedEvent;
 
 public class TA_FamouseSurrender : TalentSkill, IBattleStartPreBefore, IProcessInited
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Utils;
 
 public class BE_CheckLoad : BattleEventSkill, IBattleStartEndAfter, IRangeEffectUnit, IPlayerTurnInit
 {

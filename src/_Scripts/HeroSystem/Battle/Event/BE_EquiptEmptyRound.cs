@@ -1,4 +1,5 @@
 using System;
+using Utils;
 
 public class BE_EquiptEmptyRound : BattleEventSkill, IPlayerTurnInit, IRangeEffectUnit
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Utils;
 
 public class BE_F2 : BattleEventSkill, IPlayerTurnPre
 {

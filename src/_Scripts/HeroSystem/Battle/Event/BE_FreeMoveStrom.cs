@@ -1,3 +1,4 @@
+using Tool.Database;
 using UnityEngine;
 using UnityEngine.VFX;
 

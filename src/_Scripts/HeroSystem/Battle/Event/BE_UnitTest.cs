@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Utils;
 using Random = System.Random;
 
 public class BE_UnitTest : BattleEventSkill, IBattleStartPre, IRangeEffectUnit,IBattleClear,IBattleEnd

@@ -29,7 +29,7 @@ public class ProcessOverUnlockPanel : BasePanel
         talentContentBase = this.GetController<HorizontalLayoutGroup>("TalentContent");
     }
 
-    public void Init(List<int> unlockShipIDs, List<DataPilot> unlockPilots, List<DataTalent> dataTalents, Action callback)
+    public void Init(List<int> unlockShipIDs, List<DataPilot> unlockPilots, List<DataTalent> dataTalents, Action callback = null)
     {
         this.unlockShipIDs = unlockShipIDs;
         dataPilots = unlockPilots;

@@ -1,4 +1,3 @@
-using Battle;
 using Lean.Localization;
 using UnityEngine;
 

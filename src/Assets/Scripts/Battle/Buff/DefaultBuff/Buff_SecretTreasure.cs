@@ -1,4 +1,3 @@
-using Battle;
 using Tool.Database;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Battle;
 using Rayark.Mast;
 using UnityEngine;
 

@@ -39,7 +39,7 @@ public class Buff_UnitTest : Buff,IPowerLoaded
 
         if (count.Value >= 3)
         {
-            Battle.BattlePanel panel = UIManager.Instance().GetPanel<Battle.BattlePanel>(FilePath.battlePanel);
+            BattlePanel panel = UIManager.Instance().GetPanel<BattlePanel>(FilePath.battlePanel);
 
             if (panel != null)
             {

@@ -104,7 +104,7 @@ public class Wanted
     {
         
     }
-    public Wanted(Tool.Database.DataEnemyShip enemyData, Tool.Database.DataReward dataReward, int phase, EventGroup eventGroup, int rewardStarCoin, int battleEventID)
+    public Wanted(Tool.Database.DataEnemyShip enemyData, Tool.Database.DataReward dataReward, int phase, EventGroup eventGroup, int rewardStarCoin = 0, int battleEventID = 0)
     {
         this.enemyData = enemyData;
         this.phase = phase;

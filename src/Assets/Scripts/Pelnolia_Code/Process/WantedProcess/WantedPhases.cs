@@ -186,7 +186,7 @@ public class WantedPhases
 
     public bool IsCurrentEndOfBigPhases()
     {
-        if (currentSmallPhase == phases[currentBigPhase].Count - 1 && Singleton<WantedManager>.Instance().wantedProcess.currentWanted.battleOver != Wanted.BattleOverState.failed)
+        if (currentSmallPhase == phases[currentBigPhase].Count - 1 && Singleton<WantedManager>.Instance().wantedProcess.currentWanted.battleOver != WantedProcessStatus.Lose)
         {
             return true;
         }

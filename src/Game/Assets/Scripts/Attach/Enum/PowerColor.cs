@@ -3,5 +3,5 @@ using UnityEngine;
 [SerializeField]
 public enum PowerColor
 {
-    None, White, Blue, Purple
+    None, White, Blue, Purple, Empty = None, Red = Purple
 }

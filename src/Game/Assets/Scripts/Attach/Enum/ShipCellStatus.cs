@@ -2,5 +2,5 @@ using UnityEngine;
 
 public enum ShipCellStatus
 {
-    None, Empty, Equipped
+    None, Empty, Equipped, Locked = None
 }

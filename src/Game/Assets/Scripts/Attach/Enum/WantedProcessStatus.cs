@@ -2,5 +2,5 @@ using UnityEngine;
 
 public enum WantedProcessStatus
 {
-    During,Win,Lose
+    During,Win,Lose,Normal = During,NotStart = During
 }

@@ -66,7 +66,7 @@ public class MoveProcess
     public List<Moves> moves;
     public int process;
 
-    public MoveProcess(List<Moves> moves, int process)
+    public MoveProcess(List<Moves> moves, int process = 0)
     {
         this.moves = moves;
         this.process = process;
@@ -79,7 +79,7 @@ public class NoticeProcess
     public List<bool> notices;
     public int process;
 
-    public NoticeProcess(List<bool> notices, int process)
+    public NoticeProcess(List<bool> notices, int process = 0)
     {
         this.notices = notices;
         this.process = process;

@@ -1,0 +1,301 @@
+// The start of the game, in place of Unity's player: it builds the first scene the way Launcher expects it,
+// then plays the engine's part only: the clock, the pointer, the keys and a text dump of the screen.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Lean.Localization;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.InputSystem;
+using UnityEngine.Rendering;
+using UnityEngine.Rendering.Universal;
+using UnityEngine.UI;
+
+public class GameHost
+{
+    // One LeanLanguage per language, named as Unity names them; Launcher falls back to index 1.
+    public static readonly string[] Languages = { "Chinese", "English" };
+
+    public bool HasQuit { get; private set; }
+
+    public static GameHost Boot(string persistentDataPath = null)
+    {
+        if (persistentDataPath != null)
+        {
+            Application.persistentDataPath = persistentDataPath;
+        }
+        GameHost host = new GameHost();
+        Application.quitting += () => host.HasQuit = true;
+
+        GameObject camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>().orthographic = true;
+
+        GameObject localization = new GameObject("LeanLocalization");
+        foreach (string language in Languages)
+        {
+            GameObject child = new GameObject(language);
+            child.transform.SetParent(localization.transform);
+            child.AddComponent<LeanLanguage>();
+        }
+        LeanLocalization lean = localization.AddComponent<LeanLocalization>();
+
+        GameObject scene = new GameObject("Launcher");
+        scene.SetActive(false);
+        Launcher launcher = scene.AddComponent<Launcher>();
+        launcher.volume = scene.AddComponent<Volume>();
+        launcher.globalLight = scene.AddComponent<Light2D>();
+        launcher.CSVTranslateEditorLoad = lean;
+        scene.SetActive(true);
+        Engine.Step();
+        return host;
+    }
+
+    // Runs one command line and returns what it prints (the game's own log goes to the console as it happens).
+    public string Run(string line)
+    {
+        List<string> words = Split(line);
+        if (words.Count == 0 || words[0].StartsWith("#"))
+        {
+            return "";
+        }
+        string rest = words.Count > 1 ? string.Join(" ", words.Skip(1)) : "";
+        switch (words[0])
+        {
+            case "wait":
+                Engine.Run(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
+                return "";
+            case "click":
+                return Click(rest);
+            case "drag":
+                return words.Count == 3 ? Drag(words[1], words[2]) : "usage: drag FROM TO (quote paths with spaces)";
+            case "type":
+                return words.Count >= 3 ? Type(words[1], string.Join(" ", words.Skip(2))) : "usage: type PATH TEXT";
+            case "key":
+                InputSystem.Trigger(rest);
+                Engine.Step();
+                return "";
+            case "screen":
+                return Screen(rest);
+            case "quit":
+                HasQuit = true;
+                return "";
+        }
+        return "unknown command: " + words[0];
+    }
+
+    private string Click(string path)
+    {
+        GameObject target = Find<Selectable>(path);
+        if (target == null)
+        {
+            return "no '" + path + "' on screen";
+        }
+        if (!ReachesPointer(target))
+        {
+            return "'" + path + "' cannot be reached (a CanvasGroup blocks it)";
+        }
+        PointerEventData data = Pointer(target);
+        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerEnterHandler);
+        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerDownHandler);
+        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerUpHandler);
+        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerClickHandler);
+        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerExitHandler);
+        Engine.Step();
+        Selectable selectable = target.GetComponent<Selectable>();
+        return selectable.IsInteractable() ? "" : "'" + path + "' is not interactable";
+    }
+
+    private string Drag(string from, string to)
+    {
+        GameObject source = Find<Transform>(from);
+        GameObject target = Find<Transform>(to);
+        if (source == null || target == null)
+        {
+            return "no '" + (source == null ? from : to) + "' on screen";
+        }
+        PointerEventData data = Pointer(source);
+        data.pointerDrag = source;
+        ExecuteEvents.Execute(source, data, ExecuteEvents.pointerDownHandler);
+        ExecuteEvents.ExecuteHierarchy(source, data, ExecuteEvents.beginDragHandler);
+        Engine.Step();
+        data.position = ScreenPoint(target);
+        Mouse.current.SetPosition(data.position);
+        ExecuteEvents.ExecuteHierarchy(source, data, ExecuteEvents.dragHandler);
+        Engine.Step();
+        ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.dropHandler);
+        ExecuteEvents.ExecuteHierarchy(source, data, ExecuteEvents.endDragHandler);
+        ExecuteEvents.Execute(source, data, ExecuteEvents.pointerUpHandler);
+        Engine.Step();
+        return "";
+    }
+
+    private string Type(string path, string text)
+    {
+        GameObject target = Find<TMP_InputField>(path);
+        if (target == null)
+        {
+            return "no input field '" + path + "' on screen";
+        }
+        target.GetComponent<TMP_InputField>().text = text;
+        Engine.Step();
+        return "";
+    }
+
+    private PointerEventData Pointer(GameObject target)
+    {
+        PointerEventData data = new PointerEventData(EventSystem.current);
+        data.position = ScreenPoint(target);
+        Mouse.current.SetPosition(data.position);
+        return data;
+    }
+
+    private static Vector2 ScreenPoint(GameObject target)
+    {
+        Camera camera = Camera.main;
+        Vector3 point = camera == null ? target.transform.position : camera.WorldToScreenPoint(target.transform.position);
+        return new Vector2(point.x, point.y);
+    }
+
+    private static bool ReachesPointer(GameObject target)
+    {
+        for (Transform t = target.transform; t != null; t = t.parent)
+        {
+            CanvasGroup group = t.GetComponent<CanvasGroup>();
+            if (group != null && !group.blocksRaycasts)
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+
+    // The topmost active object (drawn last) whose name or path ends with the given path and that has a T.
+    private static GameObject Find<T>(string path) where T : Component
+    {
+        GameObject found = null;
+        foreach (GameObject root in Engine.RootObjects)
+        {
+            Walk(root.transform, "", (t, full) =>
+            {
+                if ((full == path || full.EndsWith("/" + path)) && t.GetComponent<T>() != null)
+                {
+                    found = t.gameObject;
+                }
+            });
+        }
+        return found;
+    }
+
+    private static void Walk(Transform t, string parentPath, Action<Transform, string> visit)
+    {
+        if (!t.gameObject.activeSelf)
+        {
+            return;
+        }
+        string full = parentPath.Length == 0 ? t.name : parentPath + "/" + t.name;
+        visit(t, full);
+        for (int i = 0; i < t.childCount; i++)
+        {
+            Walk(t.GetChild(i), full, visit);
+        }
+    }
+
+    // The active UI: panels, buttons (with their state) and texts, indented by nesting.
+    private static string Screen(string path)
+    {
+        StringBuilder sb = new StringBuilder();
+        foreach (GameObject root in Engine.RootObjects)
+        {
+            if (root.activeSelf)
+            {
+                Dump(root.transform, "", 0, path, sb);
+            }
+        }
+        if (path.Length > 0 && sb.Length == 0)
+        {
+            return "no '" + path + "' on screen";
+        }
+        return sb.ToString().TrimEnd('\n');
+    }
+
+    private static void Dump(Transform t, string parentPath, int depth, string path, StringBuilder sb)
+    {
+        string full = parentPath.Length == 0 ? t.name : parentPath + "/" + t.name;
+        bool inside = path.Length == 0 || full == path || full.EndsWith("/" + path) || depth > 0;
+        string line = inside ? Describe(t.gameObject) : null;
+        if (line != null)
+        {
+            sb.Append(new string(' ', depth * 2)).Append(line).Append('\n');
+        }
+        for (int i = 0; i < t.childCount; i++)
+        {
+            Transform child = t.GetChild(i);
+            if (child.gameObject.activeSelf)
+            {
+                Dump(child, full, line != null ? depth + 1 : depth, path, sb);
+            }
+        }
+    }
+
+    private static string Describe(GameObject go)
+    {
+        List<string> parts = new List<string>();
+        if (go.GetComponent<BasePanel>() != null)
+        {
+            parts.Add("[" + go.GetComponent<BasePanel>().GetType().Name + "]");
+        }
+        Selectable selectable = go.GetComponent<Selectable>();
+        if (selectable != null)
+        {
+            string kind = selectable is Toggle toggle ? "toggle " + (toggle.isOn ? "on" : "off")
+                : selectable is Slider slider ? "slider " + slider.value
+                : selectable is TMP_InputField input ? "input \"" + input.text + "\""
+                : selectable is TMP_Dropdown dropdown ? "dropdown " + dropdown.value
+                : "button";
+            parts.Add("(" + kind + (selectable.IsInteractable() ? "" : ", disabled") + ")");
+        }
+        TMP_Text tmp = go.GetComponent<TMP_Text>();
+        Text text = go.GetComponent<Text>();
+        string shown = tmp != null ? tmp.text : text != null ? text.text : null;
+        if (!string.IsNullOrEmpty(shown))
+        {
+            parts.Add("\"" + shown.Replace("\n", "\\n") + "\"");
+        }
+        return parts.Count == 0 ? null : go.name + " " + string.Join(" ", parts);
+    }
+
+    private static List<string> Split(string line)
+    {
+        List<string> words = new List<string>();
+        StringBuilder word = null;
+        bool quoted = false;
+        foreach (char c in line.Trim())
+        {
+            if (c == '"')
+            {
+                quoted = !quoted;
+                word ??= new StringBuilder();
+            }
+            else if (c == ' ' && !quoted)
+            {
+                if (word != null)
+                {
+                    words.Add(word.ToString());
+                }
+                word = null;
+            }
+            else
+            {
+                (word ??= new StringBuilder()).Append(c);
+            }
+        }
+        if (word != null)
+        {
+            words.Add(word.ToString());
+        }
+        return words;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Tool.Database
+{
+    public class DataBountyEventsManager : DataManager<DataBountyEventsManager, DataBountyEvents>
+    {
+        public DataBountyEventsManager() : base(14, data => data.ID)
+        {
+        }
+    }
+}

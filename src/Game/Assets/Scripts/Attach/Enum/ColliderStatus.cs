@@ -1,0 +1,4 @@
+public enum ColliderStatus
+{
+    nill, playerWin, playerWinNoDefence, enemyWin, enemyWinNoDefence, equal
+}

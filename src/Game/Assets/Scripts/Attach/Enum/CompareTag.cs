@@ -1,0 +1,4 @@
+public enum CompareTag
+{
+    Equal, Greater, Less, GreaterEqual, LessEqual, NotEqual
+}

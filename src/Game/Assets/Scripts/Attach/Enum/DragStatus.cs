@@ -1,0 +1,4 @@
+public enum DragStatus
+{
+    notDragging, dragging, dragBack
+}

@@ -1,0 +1,4 @@
+public enum EnemyType
+{
+    Nomal, Elite, Boss, Normal = Nomal
+}

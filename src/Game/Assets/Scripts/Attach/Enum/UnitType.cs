@@ -1,0 +1,4 @@
+public enum UnitType
+{
+    Cannon = 1, Device = 2
+}

@@ -1,0 +1,4 @@
+public enum WantedType
+{
+    HistoryBossFight = -1
+}

@@ -1,0 +1,4 @@
+using System.Collections;
+
+public delegate IEnumerator CoroutineDelegate();
+public delegate IEnumerator CoroutineDelegate<T>(T arg);
