@@ -20,12 +20,16 @@ public class GameHost
 
     public bool HasQuit { get; private set; }
 
+    // The object the pointer is over, kept between commands.
+    private GameObject hovered;
+
+    // Unity's persistentDataPath ends in the product's folder; the game relies on it (JsonManager.Init moves an old
+    // "Lone Star" folder to "LONESTAR" and deletes the old one, which would be the save folder itself otherwise).
+    public const string ProductFolder = "LONESTAR";
+
     public static GameHost Boot(string persistentDataPath = null)
     {
-        if (persistentDataPath != null)
-        {
-            Application.persistentDataPath = persistentDataPath;
-        }
+        Application.persistentDataPath = persistentDataPath ?? System.IO.Path.Combine(Application.persistentDataPath, ProductFolder);
         GameHost host = new GameHost();
         Application.quitting += () => host.HasQuit = true;
 
@@ -97,15 +101,20 @@ public class GameHost
         {
             return "'" + path + "' cannot be reached (a CanvasGroup blocks it)";
         }
-        PointerEventData data = Pointer(target);
-        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerEnterHandler);
-        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerDownHandler);
-        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerUpHandler);
-        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerClickHandler);
-        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerExitHandler);
+        PointerEventData e = Pointer(target);
+        Hover(e, target);
+        Press(e, target);
+        Mouse.current.leftButton.SetPressed(false);
+        ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerUpHandler);
+        if (e.eligibleForClick && e.pointerPress == ExecuteEvents.GetEventHandler<IPointerClickHandler>(target))
+        {
+            ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerClickHandler);
+        }
+        e.pointerPress = null;
+        e.eligibleForClick = false;
         Engine.Step();
         Selectable selectable = target.GetComponent<Selectable>();
-        return selectable.IsInteractable() ? "" : "'" + path + "' is not interactable";
+        return selectable == null || selectable.IsInteractable() ? "" : "'" + path + "' is not interactable";
     }
 
     private string Drag(string from, string to)
@@ -116,18 +125,29 @@ public class GameHost
         {
             return "no '" + (source == null ? from : to) + "' on screen";
         }
-        PointerEventData data = Pointer(source);
-        data.pointerDrag = source;
-        ExecuteEvents.Execute(source, data, ExecuteEvents.pointerDownHandler);
-        ExecuteEvents.ExecuteHierarchy(source, data, ExecuteEvents.beginDragHandler);
+        PointerEventData e = Pointer(source);
+        Hover(e, source);
+        Press(e, source);
+        e.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(source);
+        if (e.pointerPress != e.pointerDrag)
+        {
+            ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerUpHandler);
+            e.pointerPress = null;
+            e.eligibleForClick = false;
+        }
+        e.position = ScreenPoint(target);
+        Mouse.current.SetPosition(e.position);
+        ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.beginDragHandler);
+        e.dragging = true;
+        ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.dragHandler);
+        Hover(e, target);
         Engine.Step();
-        data.position = ScreenPoint(target);
-        Mouse.current.SetPosition(data.position);
-        ExecuteEvents.ExecuteHierarchy(source, data, ExecuteEvents.dragHandler);
-        Engine.Step();
-        ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.dropHandler);
-        ExecuteEvents.ExecuteHierarchy(source, data, ExecuteEvents.endDragHandler);
-        ExecuteEvents.Execute(source, data, ExecuteEvents.pointerUpHandler);
+        Mouse.current.leftButton.SetPressed(false);
+        ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerUpHandler);
+        ExecuteEvents.ExecuteHierarchy(target, e, ExecuteEvents.dropHandler);
+        ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.endDragHandler);
+        e.dragging = false;
+        e.pointerDrag = e.pointerPress = null;
         Engine.Step();
         return "";
     }
@@ -144,19 +164,52 @@ public class GameHost
         return "";
     }
 
-    private PointerEventData Pointer(GameObject target)
+    // The one pointer: it moves onto the target's screen point.
+    private static PointerEventData Pointer(GameObject target)
     {
-        PointerEventData data = new PointerEventData(EventSystem.current);
-        data.position = ScreenPoint(target);
-        Mouse.current.SetPosition(data.position);
-        return data;
+        PointerEventData e = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
+        e.position = ScreenPoint(target);
+        Mouse.current.SetPosition(e.position);
+        return e;
     }
 
     private static Vector2 ScreenPoint(GameObject target)
     {
-        Camera camera = Camera.main;
-        Vector3 point = camera == null ? target.transform.position : camera.WorldToScreenPoint(target.transform.position);
-        return new Vector2(point.x, point.y);
+        Camera camera = target.GetComponentInParent<Canvas>()?.worldCamera;
+        return camera != null ? (Vector2)camera.WorldToScreenPoint(target.transform.position) : (Vector2)target.transform.position;
+    }
+
+    // The pointer leaves the chain of the object it was over (up to the common parent) and enters the target's.
+    private void Hover(PointerEventData e, GameObject target)
+    {
+        Transform common = target.transform;
+        while (common != null && (hovered == null || !hovered.transform.IsChildOf(common)))
+        {
+            common = common.parent;
+        }
+        for (Transform t = hovered != null ? hovered.transform : null; t != null && t != common; t = t.parent)
+        {
+            ExecuteEvents.Execute(t.gameObject, e, ExecuteEvents.pointerExitHandler);
+        }
+        for (Transform t = target.transform; t != null && t != common; t = t.parent)
+        {
+            ExecuteEvents.Execute(t.gameObject, e, ExecuteEvents.pointerEnterHandler);
+        }
+        e.pointerEnter = hovered = target;
+    }
+
+    private static void Press(PointerEventData e, GameObject target)
+    {
+        EventSystem es = EventSystem.current;
+        Mouse.current.leftButton.SetPressed(true);
+        e.pressPosition = e.position;
+        e.eligibleForClick = true;
+        if (ExecuteEvents.GetEventHandler<ISelectHandler>(target) != es.currentSelectedGameObject)
+        {
+            es.SetSelectedGameObject(null, e);
+        }
+        e.pointerPress = ExecuteEvents.ExecuteHierarchy(target, e, ExecuteEvents.pointerDownHandler) ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
+        Engine.Step();
     }
 
     private static bool ReachesPointer(GameObject target)
