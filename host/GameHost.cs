@@ -152,14 +152,34 @@ public class GameHost
         return "";
     }
 
+    // Text into an input field; a dropdown takes an option's text or index, a slider a number.
     private string Type(string path, string text)
     {
-        GameObject target = Find<TMP_InputField>(path);
-        if (target == null)
+        GameObject target = Find<Selectable>(path);
+        TMP_InputField input = target == null ? null : target.GetComponent<TMP_InputField>();
+        TMP_Dropdown dropdown = target == null ? null : target.GetComponent<TMP_Dropdown>();
+        Slider slider = target == null ? null : target.GetComponent<Slider>();
+        if (input != null)
         {
-            return "no input field '" + path + "' on screen";
+            input.text = text;
         }
-        target.GetComponent<TMP_InputField>().text = text;
+        else if (dropdown != null)
+        {
+            int index = dropdown.options.FindIndex(o => o.text == text);
+            if (index < 0 && !int.TryParse(text, out index))
+            {
+                return "no option '" + text + "' in '" + path + "'";
+            }
+            dropdown.value = index;
+        }
+        else if (slider != null)
+        {
+            slider.value = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+        }
+        else
+        {
+            return "no input field, dropdown or slider '" + path + "' on screen";
+        }
         Engine.Step();
         return "";
     }
@@ -228,6 +248,7 @@ public class GameHost
     // The topmost active object (drawn last) whose name or path ends with the given path and that has a T.
     private static GameObject Find<T>(string path) where T : Component
     {
+        path = path.Replace("(Clone)", "");
         GameObject found = null;
         foreach (GameObject root in Engine.RootObjects)
         {
@@ -242,13 +263,16 @@ public class GameHost
         return found;
     }
 
+    // A path names objects as their prefabs do: an instance's "(Clone)" suffix is left out.
+    private static string Name(Transform t) => t.name.EndsWith("(Clone)") ? t.name.Substring(0, t.name.Length - 7) : t.name;
+
     private static void Walk(Transform t, string parentPath, Action<Transform, string> visit)
     {
         if (!t.gameObject.activeSelf)
         {
             return;
         }
-        string full = parentPath.Length == 0 ? t.name : parentPath + "/" + t.name;
+        string full = parentPath.Length == 0 ? Name(t) : parentPath + "/" + Name(t);
         visit(t, full);
         for (int i = 0; i < t.childCount; i++)
         {
@@ -259,6 +283,7 @@ public class GameHost
     // The active UI: panels, buttons (with their state) and texts, indented by nesting.
     private static string Screen(string path)
     {
+        path = path.Replace("(Clone)", "");
         StringBuilder sb = new StringBuilder();
         foreach (GameObject root in Engine.RootObjects)
         {
@@ -276,7 +301,7 @@ public class GameHost
 
     private static void Dump(Transform t, string parentPath, int depth, string path, StringBuilder sb)
     {
-        string full = parentPath.Length == 0 ? t.name : parentPath + "/" + t.name;
+        string full = parentPath.Length == 0 ? Name(t) : parentPath + "/" + Name(t);
         bool inside = path.Length == 0 || full == path || full.EndsWith("/" + path) || depth > 0;
         string line = inside ? Describe(t.gameObject) : null;
         if (line != null)

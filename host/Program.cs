@@ -1,5 +1,5 @@
 // Entry point: `dotnet run --project host [commands.txt]` boots the game and reads one command a line
-// from the file or from standard input: wait SECONDS, click PATH, drag PATH PATH, type PATH TEXT, key ACTION, screen [PATH], quit.
+// from the file or from standard input: wait SECONDS, click PATH, drag PATH PATH, type PATH TEXT|OPTION|NUMBER, key ACTION, screen [PATH], quit.
 using System;
 using System.IO;
 
