@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Lean.Localization;
 using TMPro;
 using UnityEngine;
@@ -27,7 +28,9 @@ public class GameHost
     // "Lone Star" folder to "LONESTAR" and deletes the old one, which would be the save folder itself otherwise).
     public const string ProductFolder = "LONESTAR";
 
-    public static GameHost Boot(string persistentDataPath = null)
+    public static GameHost Boot(string persistentDataPath = null) => OnMainThread(() => BuildScene(persistentDataPath));
+
+    private static GameHost BuildScene(string persistentDataPath)
     {
         Application.persistentDataPath = persistentDataPath ?? System.IO.Path.Combine(Application.persistentDataPath, ProductFolder);
         GameHost host = new GameHost();
@@ -58,9 +61,25 @@ public class GameHost
     }
 
     // Runs one command line and returns what it prints (the game's own log goes to the console as it happens).
-    public string Run(string line)
+    public string Run(string line) => OnMainThread(() => Execute(Split(line)));
+
+    // Everything the host does runs as on Unity's main thread: what an await in the game continues with runs in a frame.
+    private static T OnMainThread<T>(Func<T> work)
     {
-        List<string> words = Split(line);
+        SynchronizationContext outside = SynchronizationContext.Current;
+        SynchronizationContext.SetSynchronizationContext(Engine.MainThreadContext);
+        try
+        {
+            return work();
+        }
+        finally
+        {
+            SynchronizationContext.SetSynchronizationContext(outside);
+        }
+    }
+
+    private string Execute(List<string> words)
+    {
         if (words.Count == 0 || words[0].StartsWith("#"))
         {
             return "";
@@ -101,6 +120,7 @@ public class GameHost
         {
             return "'" + path + "' cannot be reached (a CanvasGroup blocks it)";
         }
+        bool interactable = target.GetComponent<Selectable>().IsInteractable();
         PointerEventData e = Pointer(target);
         Hover(e, target);
         Press(e, target);
@@ -113,17 +133,15 @@ public class GameHost
         e.pointerPress = null;
         e.eligibleForClick = false;
         Engine.Step();
-        Selectable selectable = target.GetComponent<Selectable>();
-        return selectable == null || selectable.IsInteractable() ? "" : "'" + path + "' is not interactable";
+        return interactable ? "" : "'" + path + "' is not interactable";
     }
 
     private string Drag(string from, string to)
     {
         GameObject source = Find<Transform>(from);
-        GameObject target = Find<Transform>(to);
-        if (source == null || target == null)
+        if (source == null)
         {
-            return "no '" + (source == null ? from : to) + "' on screen";
+            return "no '" + from + "' on screen";
         }
         PointerEventData e = Pointer(source);
         Hover(e, source);
@@ -135,21 +153,34 @@ public class GameHost
             e.pointerPress = null;
             e.eligibleForClick = false;
         }
-        e.position = ScreenPoint(target);
-        Mouse.current.SetPosition(e.position);
         ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.beginDragHandler);
         e.dragging = true;
+        // The target is looked up once the drag has begun (drop zones may show only then), and the hand takes a
+        // few frames to carry the pointer there, as a drag under Unity's pointer does.
+        GameObject target = Find<Transform>(to);
+        bool found = target != null;
+        if (found)
+        {
+            e.position = ScreenPoint(target);
+            Mouse.current.SetPosition(e.position);
+        }
         ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.dragHandler);
-        Hover(e, target);
-        Engine.Step();
+        if (found)
+        {
+            Hover(e, target);
+        }
+        Engine.Run(0.2f);
         Mouse.current.leftButton.SetPressed(false);
         ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerUpHandler);
-        ExecuteEvents.ExecuteHierarchy(target, e, ExecuteEvents.dropHandler);
+        if (found)
+        {
+            ExecuteEvents.ExecuteHierarchy(target, e, ExecuteEvents.dropHandler);
+        }
         ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.endDragHandler);
         e.dragging = false;
         e.pointerDrag = e.pointerPress = null;
         Engine.Step();
-        return "";
+        return found ? "" : "no '" + to + "' on screen";
     }
 
     // Text into an input field; a dropdown takes an option's text or index, a slider a number.
@@ -193,9 +224,15 @@ public class GameHost
         return e;
     }
 
+    // A canvas is drawn through its root canvas's camera; a world-space canvas (no camera) or a world object through the main camera.
     private static Vector2 ScreenPoint(GameObject target)
     {
-        Camera camera = target.GetComponentInParent<Canvas>()?.worldCamera;
+        Canvas root = null;
+        for (Transform t = target.transform; t != null; t = t.parent)
+        {
+            root = t.GetComponent<Canvas>() ?? root;
+        }
+        Camera camera = root?.worldCamera ?? Camera.main;
         return camera != null ? (Vector2)camera.WorldToScreenPoint(target.transform.position) : (Vector2)target.transform.position;
     }
 
@@ -245,22 +282,29 @@ public class GameHost
         return true;
     }
 
-    // The topmost active object (drawn last) whose name or path ends with the given path and that has a T.
+    // The topmost active object (drawn last) whose name or path ends with the given path and that has a T;
+    // "path[N]" takes the N-th such object (from 0, in hierarchy order) instead, for objects of the same name.
     private static GameObject Find<T>(string path) where T : Component
     {
         path = path.Replace("(Clone)", "");
-        GameObject found = null;
+        int index = -1;
+        if (path.EndsWith("]") && path.LastIndexOf('[') > 0)
+        {
+            index = int.Parse(path.Substring(path.LastIndexOf('[') + 1).TrimEnd(']'));
+            path = path.Substring(0, path.LastIndexOf('['));
+        }
+        List<GameObject> found = new List<GameObject>();
         foreach (GameObject root in Engine.RootObjects)
         {
             Walk(root.transform, "", (t, full) =>
             {
                 if ((full == path || full.EndsWith("/" + path)) && t.GetComponent<T>() != null)
                 {
-                    found = t.gameObject;
+                    found.Add(t.gameObject);
                 }
             });
         }
-        return found;
+        return index < 0 ? found.LastOrDefault() : found.ElementAtOrDefault(index);
     }
 
     // A path names objects as their prefabs do: an instance's "(Clone)" suffix is left out.
@@ -289,7 +333,7 @@ public class GameHost
         {
             if (root.activeSelf)
             {
-                Dump(root.transform, "", 0, path, sb);
+                Dump(root.transform, "", 0, path.Length == 0, path, sb);
             }
         }
         if (path.Length > 0 && sb.Length == 0)
@@ -299,11 +343,13 @@ public class GameHost
         return sb.ToString().TrimEnd('\n');
     }
 
-    private static void Dump(Transform t, string parentPath, int depth, string path, StringBuilder sb)
+    // Everything under the object the path names (or all, with no path); the named object shows even without content.
+    private static void Dump(Transform t, string parentPath, int depth, bool inside, string path, StringBuilder sb)
     {
         string full = parentPath.Length == 0 ? Name(t) : parentPath + "/" + Name(t);
-        bool inside = path.Length == 0 || full == path || full.EndsWith("/" + path) || depth > 0;
-        string line = inside ? Describe(t.gameObject) : null;
+        bool named = !inside && (full == path || full.EndsWith("/" + path));
+        inside |= named;
+        string line = inside ? Describe(t.gameObject) ?? (named ? t.name : null) : null;
         if (line != null)
         {
             sb.Append(new string(' ', depth * 2)).Append(line).Append('\n');
@@ -313,7 +359,7 @@ public class GameHost
             Transform child = t.GetChild(i);
             if (child.gameObject.activeSelf)
             {
-                Dump(child, full, line != null ? depth + 1 : depth, path, sb);
+                Dump(child, full, line != null ? depth + 1 : depth, inside, path, sb);
             }
         }
     }

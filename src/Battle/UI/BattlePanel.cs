@@ -39,7 +39,13 @@ public class BattlePanel : BasePanel
     {
         if (btnName == "EndTurnButton")
         {
-            Singleton<BattleManager>.Instance().EndTurn();
+            //a listener (Tutorial_UseUnit) may hold the turn back
+            DynamicValue<bool> check = new DynamicValue<bool>(true);
+            Singleton<EventCenter>.Instance().EventTrigger(EventName.endTurnClick, check);
+            if (check.Value)
+            {
+                Singleton<BattleManager>.Instance().EndTurn();
+            }
         }
     }
 

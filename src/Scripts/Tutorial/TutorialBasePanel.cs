@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 教程面板基类
 /// </summary>
-public class TutorialBasePanel : BasePanel
+public class TutorialBasePanel : BasePanel, IHideIgnore
 {
     public Tutorial tutorial;
 

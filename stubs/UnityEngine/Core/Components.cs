@@ -160,9 +160,20 @@ namespace UnityEngine
         public static float volume { get; set; } = 1;
     }
 
+    // An event of an animation clip: at that time of the clip, the method of that name is called on the object's behaviours.
+    [Serializable]
+    public sealed class AnimationEvent
+    {
+        public float time;
+        public string functionName;
+    }
+
+    // Animates nothing; the events of its default state's clip (listed by the view) fire on the scaled clock,
+    // counted from the moment its object becomes active, and are dropped when the object goes inactive.
     public sealed class Animator : Behaviour
     {
         public float speed = 1;
+        public List<AnimationEvent> events = new List<AnimationEvent>();
         [NonSerialized] internal string trigger, state;
         public void SetTrigger(string name) => trigger = name;
         public void Play(string stateName) => state = stateName;

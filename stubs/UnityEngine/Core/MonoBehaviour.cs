@@ -1,9 +1,11 @@
 // Stand-in for Unity's engine (UnityEngine): MonoBehaviour, its messages, coroutines and Invoke, and the frame loop (Engine). Not Unity's code.
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -56,9 +58,28 @@ namespace UnityEngine
         }
     }
 
+    // Unity's main-thread context: what an await started inside a frame continues with runs in a later frame, after Update.
+    internal sealed class MainThread : SynchronizationContext
+    {
+        internal static readonly MainThread context = new MainThread();
+        readonly ConcurrentQueue<(SendOrPostCallback, object)> posted = new ConcurrentQueue<(SendOrPostCallback, object)>();
+
+        public override void Post(SendOrPostCallback d, object state) => posted.Enqueue((d, state));
+
+        internal void Run()
+        {
+            for (int n = posted.Count; n > 0 && posted.TryDequeue(out var p); n--)
+            {
+                try { p.Item1(p.Item2); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
+        }
+    }
+
     internal sealed class Invocation
     {
         internal MonoBehaviour target;
+        internal Animator animator;
         internal string method;
         internal double due;
         internal float rate;
@@ -176,6 +197,9 @@ namespace UnityEngine
         /// <summary>Every root GameObject in the scene, DontDestroyOnLoad ones included.</summary>
         public static GameObject[] RootObjects => roots.ToArray();
 
+        /// <summary>Unity's main-thread context: input handled between frames runs under it too.</summary>
+        public static SynchronizationContext MainThreadContext => MainThread.context;
+
         /// <summary>Runs frames until that much unscaled time has passed.</summary>
         public static void Run(float seconds)
         {
@@ -185,12 +209,15 @@ namespace UnityEngine
         /// <summary>Runs one frame.</summary>
         public static void Step()
         {
+            var outside = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(MainThread.context);
             Time.Advance();
             inFrame = true;
             foreach (var b in behaviours.ToArray())
                 if (!b.started && Live(b)) { b.started = true; Call(b, b.msgs.Start); }
             if (Time.timeScale > 0) Each(m => m.FixedUpdate);
             Each(m => m.Update);
+            MainThread.context.Run();
             foreach (var c in coroutines.ToArray()) if (c.Ready(false)) c.Advance();
             foreach (var i in invokes.ToArray())
             {
@@ -212,6 +239,7 @@ namespace UnityEngine
                 pendingScene = null;
                 foreach (var g in roots.ToArray()) if (!g.dontDestroy) DestroyNow(g);
             }
+            SynchronizationContext.SetSynchronizationContext(outside);
         }
 
         static bool Live(MonoBehaviour b) => !b.destroyed && b.enabledValue && b.go.activeInHierarchy;
@@ -258,12 +286,17 @@ namespace UnityEngine
                 if (!g.activeInHierarchy) return;
                 if (c is MonoBehaviour b && !b.destroyed) Wake(b);
             }
+            foreach (var a in g.components.OfType<Animator>().Where(a => a.enabledValue && g.activeInHierarchy))
+                foreach (var e in a.events)
+                    foreach (var b in g.components.OfType<MonoBehaviour>().Where(b => Messages.Find(b.GetType(), e.functionName, 0) != null))
+                        invokes.Add(new Invocation { target = b, animator = a, method = e.functionName, due = Time.t + e.time / a.speed, rate = -1 });
             foreach (var t in g.tr.children.ToArray()) if (t.go.activeSelfValue && g.activeInHierarchy) Activate(t.go);
         }
 
         internal static void Deactivate(GameObject g)
         {
             if (g.isAsset) return;
+            invokes.RemoveAll(i => i.animator is not null && ReferenceEquals(i.animator.go, g));
             foreach (var c in g.components.ToArray())
                 if (c is MonoBehaviour b)
                 {

@@ -115,7 +115,9 @@ namespace UnityEngine
         public bool TryGetComponent<T>(out T component) => (component = GetComponent<T>()) != null;
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(components.OfType<T>()); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) => Tree(includeInactive).SelectMany(g => g.components.OfType<T>()).FirstOrDefault();
+        // The object it is called on is always searched, then its descendants, inactive child branches only when asked for.
+        public T GetComponentInChildren<T>(bool includeInactive = false) => SelfAndChildren<T>(includeInactive).FirstOrDefault();
+        IEnumerable<T> SelfAndChildren<T>(bool includeInactive) => components.OfType<T>().Concat(tr.children.Where(c => includeInactive || c.go.activeSelf).SelectMany(c => c.go.SelfAndChildren<T>(includeInactive)));
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(includeInactive).SelectMany(g => g.components.OfType<T>()).ToArray();
         public T GetComponentInParent<T>(bool includeInactive = false)
         {

@@ -4,7 +4,7 @@ using TMPro;
 /// <summary>
 /// 驾驶员独白，显示showTime秒后隐藏
 /// </summary>
-public class MonologuePanel : BasePanel
+public class MonologuePanel : BasePanel, IHideIgnore
 {
     public float showTime = 4f;
     private TextMeshProUGUI monologue;

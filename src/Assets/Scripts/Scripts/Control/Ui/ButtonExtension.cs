@@ -39,6 +39,7 @@ public class ButtonExtension : Button
     {
         base.Awake();
         initScale = transform.localScale;
+        rect = GetComponent<RectTransform>();
         property = GetComponent<ButtonExtensionProperty>();
         extraImages = GetComponentsInChildren<ButtonExtraImageProperty>(true);
         //点击回调和按钮点击事件，BasePanel的OnClick同样挂在onClick上
@@ -68,7 +69,6 @@ public class ButtonExtension : Button
         }
 
         initMaterial = image.material;
-        rect = GetComponent<RectTransform>();
     }
 
     protected void SetSelectFrame(bool active)

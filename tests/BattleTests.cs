@@ -1,0 +1,277 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// A battle from the bounty board: the player's turn (powers dragged from the hand onto units, moves), the enemy's
+// scripted turn, the result of each line, damage and break, the death check; a win leads to the rewards, a loss ends
+// the run, and the banner's Re brings the battle back to its start.
+public class BattleTests
+{
+    private const string Cannon = "ShipUnit/11001/Name/UnitCanvas/UnitButton";
+
+    // Powers onto both cannons of ship 7, a move up, then turns until the enemy ship is down: the bounty follows.
+    [Fact]
+    public void BattleIsWonAndTheBountyFollows() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        StartRun(s);
+        BattleManager battle = EnterBattle(s);
+        PowerManager powers = Singleton<PowerManager>.Instance();
+        Assert.Contains("Round \"1\"", s.Do("screen BattlePanel(Clone)"));
+        Assert.Equal(4, powers.GetHandPowersNum());
+
+        s.Do(DragPower(0));
+        s.Do(DragPower(1));
+        Assert.Equal(new[] { 1, 1 }, Cannons(battle).Select(u => u.GetLoadedSlotNum()));
+        Assert.Equal(2, powers.GetHandPowersNum());
+        int moves = battle.playerShip.shipData.currentMove;
+        s.Do("click MoveUp", "wait 1");
+        Assert.Equal(moves - 1, battle.playerShip.shipData.currentMove);
+        Assert.Equal(1, battle.battlePlayerGridOffest);
+
+        for (int turn = 0; turn < 8 && battle.inBattle; turn++)
+        {
+            while (powers.GetHandPowersNum() > 0 && Cannons(battle).Any(u => u.GetEmptySlotNum() > 0))
+            {
+                s.Do(DragPower(Cannons(battle)[0].GetEmptySlotNum() > 0 ? 0 : 1));
+            }
+            s.Do("click EndTurnButton");
+            WaitUntil(s, () => !battle.inBattle || battle.turnStatus == TurnStatus.PlayerTurn);
+        }
+        s.Do("wait 2");
+
+        Assert.Equal(WantedProcessStatus.Win, Singleton<WantedManager>.Instance().wantedProcess.currentWanted.battleOver);
+        Assert.Contains("[BountyPanel]", s.Do("screen"));
+        Assert.Equal(TurnStatus.BattleEnd, battle.turnStatus);
+    });
+
+    // With the hull at 2 (as an earlier fight may leave it) and no power loaded, the enemy wins: the run is over.
+    [Fact]
+    public void LostBattleEndsTheRun() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        StartRun(s);
+        ShipData ship = Singleton<ShipDatasManager>.Instance().currentPlayerShipData;
+        ship.SetHP_Normal(2 - ship.currentHP);
+        BattleManager battle = EnterBattle(s);
+        for (int turn = 0; turn < 10 && !battle.battleOver; turn++)
+        {
+            s.Do("click EndTurnButton");
+            WaitUntil(s, () => battle.battleOver || battle.turnStatus == TurnStatus.PlayerTurn);
+        }
+        string tips = s.Do("wait 0.5", "screen BattleTipsLose");
+        s.Do("wait 4");
+
+        Assert.Contains("Text \"Defeat\"", tips);
+        Assert.Equal(WantedProcessStatus.Lose, Singleton<WantedManager>.Instance().wantedProcess.processStatus);
+        Assert.Equal(WantedProcessStatus.Lose, Singleton<WantedManager>.Instance().wantedProcess.currentWanted.battleOver);
+        Assert.Contains("[ProcessOverPanel]", s.Do("screen"));
+    });
+
+    // Re in the middle of the battle: back on the bounty board with the hull as it was, and the same battle again,
+    // from round 1 with the same first hand.
+    [Fact]
+    public void RetryBringsTheBattleBackToItsStart() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        StartRun(s);
+        ShipData before = Singleton<ShipDatasManager>.Instance().currentPlayerShipData;
+        int hp = before.currentHP, shield = before.currentShield;
+        BattleManager battle = EnterBattle(s);
+        int enemy = Singleton<WantedManager>.Instance().wantedProcess.currentWanted.enemyData.ID;
+        string hand = Hand();
+        s.Do(DragPower(0));
+        s.Do("click EndTurnButton");
+        WaitUntil(s, () => battle.turnStatus == TurnStatus.PlayerTurn && battle.round == 2);
+
+        s.Do("click Re", "wait 3");
+        Assert.False(battle.inBattle);
+        Assert.Contains("[WantedPanel]", s.Do("screen"));
+        ShipData after = Singleton<ShipDatasManager>.Instance().currentPlayerShipData;
+        Assert.Equal((hp, shield), (after.currentHP, after.currentShield));
+
+        EnterBattle(s);
+        Assert.Equal(1, battle.round);
+        Assert.Equal(enemy, ((EnemyShipData)battle.enemyShip.shipData).dataShip.ID);
+        Assert.Equal(hand, Hand());
+        Assert.DoesNotContain("Error:", s.Log);
+    });
+
+    // A power dropped onto a cannon whose three slots are full goes back to the hand; a move is refused with no moves
+    // left and a second one in the same turn.
+    [Fact]
+    public void FullUnitAndSpentMovesAreRefused() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        StartRun(s);
+        BattleManager battle = EnterBattle(s);
+        PowerManager powers = Singleton<PowerManager>.Instance();
+        for (int i = 0; i < 3; i++)
+        {
+            s.Do(DragPower(1));
+        }
+        ShipUnitController cannon = Cannons(battle)[1];
+        Assert.Equal(3, cannon.GetLoadedSlotNum());
+
+        string refused = s.Do(DragPower(1));
+        refused += s.Do("screen TipsPanelBasePanel(Clone)");
+        Assert.Equal(3, cannon.GetLoadedSlotNum());
+        Assert.Equal(1, powers.GetHandPowersNum());
+        Assert.Contains("No free slot", refused);
+
+        ShipData ship = battle.playerShip.shipData;
+        int moves = ship.currentMove;
+        ship.SetMove_Battle(-moves);
+        Assert.Contains("No moves left", s.Do("click MoveUp", "screen TipsPanelBasePanel(Clone)"));
+        Assert.Equal(0, battle.battlePlayerGridOffest);
+
+        ship.SetMove_Battle(moves);
+        Assert.Contains("Already moved", s.Do("click MoveDown", "click MoveDown", "screen TipsPanelBasePanel(Clone)"));
+        Assert.Equal(-1, battle.battlePlayerGridOffest);
+        Assert.Equal(moves - 1, ship.currentMove);
+        Assert.DoesNotContain("Error:", s.Log);
+    });
+
+    // On a line facing both ships the higher total wins by the difference, a tie hurts no one; a won line damages
+    // the enemy hull and counts its break down (a broken ship skips its next turn), a lost one hits the shield first.
+    [Fact]
+    public void LineResultsDamageAndBreak() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        StartRun(s);
+        BattleManager battle = EnterBattle(s);
+        BattleResultInfo line = battle.battleResultInfos.Values.First(i => i.playerShipController != null && i.enemyShipController != null);
+
+        Assert.Equal(3, Result(line, 7, 4));
+        Assert.Equal(-2, Result(line, 1, 3));
+        Assert.Equal(0, Result(line, 5, 5));
+        Assert.Null(line.damageMaker.target);
+
+        ShipData enemy = battle.enemyShip.shipData;
+        BreakSystem breakSystem = battle.enemyShip.breakSystem;
+        int enemyHp = enemy.currentHP;
+        Result(line, 3, 1);
+        Assert.Same(battle.enemyShip, line.damageMaker.target);
+        line.damageMaker.Damage(false);
+        Assert.Equal(enemyHp - 2, enemy.currentHP);
+        for (int i = breakSystem.breakLimit; i > 0; i--)
+        {
+            Assert.False(breakSystem.breakTurn);
+            breakSystem.BreakCount(line.damageMaker);
+        }
+        Assert.Equal(0, breakSystem.breakCount.Value);
+        Assert.True(breakSystem.breakTurn);
+        Assert.Equal(1, battle.enemyShip.AISequence.breakTurn);
+
+        ShipData player = battle.playerShip.shipData;
+        int hp = player.currentHP, shield = player.currentShield;
+        Result(line, 0, shield - 1);
+        line.damageMaker.Damage(false);
+        Assert.Equal((hp, 1), (player.currentHP, player.currentShield));
+        Result(line, 0, 3);
+        line.damageMaker.Damage(false);
+        Assert.Equal((hp - 2, 0), (player.currentHP, player.currentShield));
+        Assert.DoesNotContain("Error:", s.Log);
+    });
+
+    // The death check passes while both ships have hull left; once the enemy's is gone it ends the battle as a win.
+    [Fact]
+    public void DeathCheckEndsTheBattle() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        StartRun(s);
+        BattleManager battle = EnterBattle(s);
+        Assert.False(battle.DeadCheck());
+        Assert.False(battle.battleOver);
+
+        battle.enemyShip.TakeDamage(battle.enemyShip.shipData.currentHP, false);
+        Assert.True(battle.DeadCheck());
+        Assert.True(battle.battleOver);
+        Assert.Contains("Text \"Victory\"", s.Do("wait 0.5", "screen BattleTipsWin(Clone)"));
+
+        battle.DeadEndEffect();
+        WaitUntil(s, () => !battle.inBattle);
+        Assert.Equal(WantedProcessStatus.Win, Singleton<WantedManager>.Instance().wantedProcess.currentWanted.battleOver);
+    });
+
+    // Ship 77 (open from hunter LV 2) swaps two of its units by dragging one onto the other, for one exchange.
+    [Fact]
+    public void ExchangeShipSwapsTwoUnits() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        StartRun(s, 77);
+        BattleManager battle = EnterBattle(s);
+        ShipUnitController cannon = battle.playerShip.shipUnitControllers.Single(u => u.unitData.id == 11001);
+        ShipUnitController device = battle.playerShip.shipUnitControllers.Single(u => u.unitData.id == 11801);
+        (Vector2Int, Vector2Int) coors = (cannon.coor, device.coor);
+        int exchanges = battle.playerShip.shipData.currentExchange;
+
+        s.Do("drag ShipUnit/11001/Name/UnitCanvas/UnitButton ShipUnit/11801/Name/UnitCanvas/UnitButton", "wait 1");
+        Assert.Equal((coors.Item2, coors.Item1), (cannon.coor, device.coor));
+        Assert.Equal(exchanges - 1, battle.playerShip.shipData.currentExchange);
+        Assert.DoesNotContain("Error:", s.Log);
+    });
+
+    private static int Result(BattleResultInfo line, int player, int enemy)
+    {
+        line.SetPlayerInfo(line.playerShipController, line.playerLine, player, line.playerContainer);
+        line.SetEnemyInfo(line.enemyShipController, line.enemyLine, enemy, line.enemyContainer);
+        line.GetResult();
+        line.RefreshDamage();
+        return line.result;
+    }
+
+    // The first power of the hand dragged onto the first or second cannon of ship 7.
+    private static string DragPower(int cannon)
+    {
+        return "drag " + Singleton<PowerManager>.Instance().GetHandPowers()[0].powerController.name + " " + Cannon + "[" + cannon + "]";
+    }
+
+    private static List<ShipUnitController> Cannons(BattleManager battle)
+    {
+        return battle.playerShip.shipUnitControllers.Where(u => u.unitData.id == 11001).OrderBy(u => u.transform.GetSiblingIndex()).ToList();
+    }
+
+    private static string Hand()
+    {
+        return string.Join(",", Singleton<PowerManager>.Instance().GetHandPowers().Select(e => e.power + "" + e.powerColor));
+    }
+
+    // Attack from the bounty board and wait for the player's first turn.
+    private static BattleManager EnterBattle(Session s)
+    {
+        BattleManager battle = Singleton<BattleManager>.Instance();
+        s.Do("click EnterBattle");
+        WaitUntil(s, () => battle.inBattle && battle.turnStatus == TurnStatus.PlayerTurn);
+        return battle;
+    }
+
+    private static void WaitUntil(Session s, Func<bool> done)
+    {
+        for (int i = 0; i < 60 && !done(); i++)
+        {
+            s.Do("wait 0.5");
+        }
+        Assert.True(done(), s.Log);
+    }
+
+    // A profile whose tutorials are over (as LauncherPanel.PlayerGroundStart leaves it), at hunter LV 2 with ship 77
+    // open when that ship is asked for; a run with the ship, up to the bounty board.
+    private static void StartRun(Session s, int ship = 7)
+    {
+        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1");
+        SaveData data = Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData();
+        foreach (Tutorial tutorial in data.tutorials)
+        {
+            tutorial.isOver = true;
+        }
+        if (ship == 77)
+        {
+            data.totalLV = 2;
+            data.GetSaveDataShip(77).unlock = true;
+        }
+        s.Do("click Continue", "wait 2", "click Confirm", "click ShipButton" + (ship == 77 ? 1 : 0), "wait 1", "click PilotPanel0/PilotSelect", "wait 1", "click Start", "wait 10");
+    }
+}

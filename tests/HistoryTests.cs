@@ -1,0 +1,129 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+// The archive of ended runs: listed from the title, opened one at a time, boss fights replayed, and cleared.
+public class HistoryTests
+{
+    // A lost run and a won one: History lists both, opens the won one (with its Boss Fight), and deleting the losses,
+    // once confirmed, keeps the win.
+    [Fact]
+    public void HistoryListsOpensAndDeletesLosses() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        StartRun(s);
+        s.Do("click EnterBattle", "wait 8");
+        Singleton<BattleManager>.Instance().ShipDownHandler(Singleton<BattleManager>.Instance().playerShip);
+        s.Do("wait 5", "click Confirm", "wait 4", "click ShipButton0", "wait 1", "click PilotPanel0/PilotSelect", "wait 1", "click Start", "wait 10");
+        Singleton<WantedManager>.Instance().ProcessOver(WantedProcessStatus.Win);
+        s.Do("wait 5", "click Confirm", "wait 4");
+
+        string screen = s.Do("click History", "wait 2", "screen HistoryPanel");
+        Assert.Contains("Victory</color>:1 | <color=#E65C5C>Defeat</color>:1", screen);
+        Assert.Equal(2, Slots().Length);
+        Slots().Single(slot => slot.resultText.text.Contains("Victory")).button.onClick.Invoke();
+        screen = s.Do("wait 3", "screen HistoryProcessStatistics");
+        Assert.Contains("BossFight (button)", screen);
+        Assert.Equal(WantedProcessStatus.Win, Singleton<WantedManager>.Instance().wantedProcess.processStatus);
+
+        s.Do("click Back", "wait 2", "click CancelLoseButton", "wait 1", "click Cancel", "wait 1");
+        Assert.Equal(2, Directory.GetDirectories(Path.Combine(s.DataPath, "History/0")).Length);
+        screen = s.Do("click CancelLoseButton", "wait 1", "click Confirm", "wait 1", "screen HistoryPanel");
+        Assert.EndsWith("_Win", Directory.GetDirectories(Path.Combine(s.DataPath, "History/0")).Single());
+        Assert.Contains("Victory", Slots().Single().resultText.text);
+        Assert.Contains("Defeat</color>:0", screen);
+    });
+
+    // From a won run's results, Boss Fight archives the run and replays its bosses: five fights won in a row mark
+    // the archive "_over" and bring back its statistics.
+    [Fact]
+    public void BossReplayIsFoughtToItsEnd() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        StartRun(s);
+        Singleton<WantedManager>.Instance().ProcessOver(WantedProcessStatus.Win);
+        string screen = s.Do("wait 5", "click BossFight", "wait 3", "screen HistoryBossFight");
+        Assert.Contains("ProcessText \"Boss fight 1/5\"", screen);
+        for (int i = 0; i < HistoryBossFightProcess._fightCount; i++)
+        {
+            s.Do("click EnterBattle", "wait 8");
+            Assert.True(Singleton<BattleManager>.Instance().inBattle);
+            Assert.IsType<EnemyShipBossFightData>(Singleton<BattleManager>.Instance().enemyShip.shipData);
+            Singleton<BattleManager>.Instance().ShipDownHandler(Singleton<BattleManager>.Instance().enemyShip);
+            s.Do("wait 5");
+        }
+
+        Assert.EndsWith("_Win_over", Directory.GetDirectories(Path.Combine(s.DataPath, "History/0")).Single());
+        Assert.True(Singleton<WantedManager>.Instance().wantedProcess.bossSuccessive);
+        Assert.Empty(HistoryBossFightProcess.enemyIDs);
+        Assert.Contains("[HistoryProcessStatistics]", s.Do("screen"));
+    });
+
+    // A boss fight lost ends the replay: the archive is loaded again as it was, not marked.
+    [Fact]
+    public void LostBossFightReloadsTheArchive() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        StartRun(s);
+        Singleton<WantedManager>.Instance().ProcessOver(WantedProcessStatus.Win);
+        s.Do("wait 5", "click BossFight", "wait 3", "click EnterBattle", "wait 8");
+        Singleton<BattleManager>.Instance().ShipDownHandler(Singleton<BattleManager>.Instance().playerShip);
+        string screen = s.Do("wait 5", "screen");
+
+        Assert.Contains("[HistoryProcessStatistics]", screen);
+        Assert.DoesNotContain("[HistoryBossFight]", screen);
+        Assert.EndsWith("_Win", Directory.GetDirectories(Path.Combine(s.DataPath, "History/0")).Single());
+        Assert.False(Singleton<WantedManager>.Instance().wantedProcess.bossSuccessive);
+    });
+
+    // Archive folders are <time>_<ship>_<pilot>_<difficulty>_<status>[_over]: a run still During counts as a loss,
+    // "_over" as a boss fight cleared; unknown ships and other folders are not listed. One deleted alone is gone.
+    [Fact]
+    public void ArchiveFolderNamesGiveTheList()
+    {
+        string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName(), GameHost.ProductFolder);
+        Isolated.Run(CreateProfile, dataPath);
+        Isolated.Run(ListAndDelete, dataPath);
+    }
+
+    private static void CreateProfile(string dataPath)
+    {
+        using var s = new Session(dataPath);
+        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1");
+    }
+
+    private static void ListAndDelete(string dataPath)
+    {
+        string history = Path.Combine(dataPath, "History/0");
+        foreach (string name in new[] { "2026-01-02 03^04^05_7_10001_2_Win_over", "2026-01-03 03^04^05_7_10001_0_During", "2026-01-04 03^04^05_99_10001_0_Win", "notes" })
+        {
+            Directory.CreateDirectory(Path.Combine(history, name));
+        }
+        using var s = new Session(dataPath);
+        string screen = s.Do("wait 6", "click History", "wait 2", "screen HistoryPanel");
+
+        Assert.Contains("Victory</color>:1 | <color=#E65C5C>Defeat</color>:1 | <color=#FF8B25>Boss fights cleared</color>:1", screen);
+        HistorySlot won = Slots().Single(slot => slot.resultText.text.Contains("Victory"));
+        Assert.Equal(("2026/01/02 03:04:05", "Hunter", "2"), (won.timeText.text, won.shipText.text, won.difText.text));
+        Assert.True(won.bossFightMark.activeSelf);
+
+        Slots().Single(slot => slot.resultText.text.Contains("Defeat")).transform.Find("ClearButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        screen = s.Do("wait 1", "click Confirm", "wait 1", "screen HistoryPanel");
+        Assert.Contains("Defeat</color>:0", screen);
+        Assert.False(Directory.Exists(Path.Combine(history, "2026-01-03 03^04^05_7_10001_0_During")));
+        Assert.Single(Slots());
+    }
+
+    private static HistorySlot[] Slots() => UnityEngine.Object.FindObjectsOfType<HistorySlot>();
+
+    // A profile in slot 0 with the tutorials over, and a run with ship 7 and its first pilot, up to the bounty board.
+    private static void StartRun(Session s)
+    {
+        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1");
+        foreach (Tutorial tutorial in Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData().tutorials)
+        {
+            tutorial.isOver = true;
+        }
+        s.Do("click Continue", "wait 2", "click Confirm", "click ShipButton0", "wait 1", "click PilotPanel0/PilotSelect", "wait 1", "click Start", "wait 10");
+    }
+}

@@ -1,0 +1,117 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+// Ending a run (given up, lost or won): the results panel, EXP and rolls onto the profile, then the run archived.
+public class RunEndTests
+{
+    // One bounty won, then the run given up from the Menu: the results show the loss, the kill's EXP goes onto the
+    // profile and the ship, the credits open and close; Confirm archives the run, empties the save and leads to ship
+    // selection.
+    [Fact]
+    public void GivenUpRunEndsOnResultsAndIsArchived() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        StartRun(s);
+        int pilot = Singleton<ShipDatasManager>.Instance().currentPilotData.dataPilot.ID;
+        s.Do("click EnterBattle", "wait 8");
+        Singleton<BattleManager>.Instance().ShipDownHandler(Singleton<BattleManager>.Instance().enemyShip);
+        string screen = s.Do("wait 5", "click ESC", "wait 1", "click GiveUp", "wait 1", "click Confirm", "wait 5", "screen ProcessOverPanel");
+
+        SaveData profile = Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData();
+        Assert.Contains("TitleResult \"Run Over\"", screen);
+        Assert.Contains("ExpText \"2/10\"", screen);
+        Assert.Equal(Define.exp_normal, profile.exp);
+        Assert.Equal(Define.exp_normal, profile.GetSaveDataShip(7).exp);
+
+        Assert.Contains("DesignAndDevTitle", s.Do("click NameList", "wait 1", "screen NameListPanel"));
+        screen = s.Do("click NameListPanel/CloseButton", "wait 1", "click Confirm", "wait 4", "screen");
+        string archive = Directory.GetDirectories(Path.Combine(s.DataPath, "History/0")).Single();
+        Assert.EndsWith("_7_" + pilot + "_0_Lose", archive);
+        Assert.True(File.Exists(Path.Combine(archive, "wantedProcess.json")));
+        Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(s.DataPath, "Save/0")));
+        Assert.Equal(Define.exp_normal, Singleton<JsonManager>.Instance().LoadPermanentData<SaveDataPack>("datas").saveDatas[0].exp);
+        Assert.Contains("[ShipSelectPanel]", screen);
+        Assert.Null(Singleton<WantedManager>.Instance().wantedProcess);
+    });
+
+    // A battle lost ends the run on the results panel; Confirm archives it as a loss.
+    [Fact]
+    public void LostBattleEndsTheRun() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        StartRun(s);
+        s.Do("click EnterBattle", "wait 8");
+        Singleton<BattleManager>.Instance().ShipDownHandler(Singleton<BattleManager>.Instance().playerShip);
+        string screen = s.Do("wait 5", "screen ProcessOverPanel");
+
+        Assert.Contains("TitleResult \"Run Over\"", screen);
+        Assert.Equal(WantedProcessStatus.Lose, Singleton<WantedManager>.Instance().wantedProcess.currentWanted.battleOver);
+        screen = s.Do("click Confirm", "wait 4", "screen");
+        Assert.EndsWith("_Lose", Directory.GetDirectories(Path.Combine(s.DataPath, "History/0")).Single());
+        Assert.Contains("[ShipSelectPanel]", screen);
+    });
+
+    // A won run on a profile two levels up: its EXP fills a level (the unlocks it brings are shown on Unlock), the
+    // ship's next difficulty opens, rolls are added, the boss fight is offered, and Confirm leads back to the title.
+    [Fact]
+    public void WonRunLevelsUpUnlocksAndReturnsToTheTitle() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        StartRun(s);
+        SaveData profile = Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData();
+        profile.AddExp(2 * Define.expLimit + 5);
+        int rolls = profile.roll;
+        Singleton<WantedManager>.Instance().ProcessOver(WantedProcessStatus.Win);
+        string screen = s.Do("wait 5", "screen ProcessOverPanel");
+
+        Assert.Contains("TitleResult \"Bounty Complete\"", screen);
+        Assert.Equal(3, profile.totalLV);
+        Assert.Equal(0, profile.exp);
+        Assert.Equal(1, profile.GetSaveDataShip(7).difficulty);
+        Assert.Equal(rolls + 2, profile.roll);
+        Assert.Contains("Unlock (button)", screen);
+        Assert.DoesNotContain("Confirm (button)", screen);
+
+        string pages = s.Do("click Unlock", "wait 1", "screen ProcessOverUnlockPanel");
+        for (int i = 0; i < 5 && !pages.Contains("Confirm (button)"); i++)
+        {
+            pages += s.Do("click ProcessOverUnlockPanel/Unlock", "wait 1", "screen ProcessOverUnlockPanel");
+        }
+        Assert.Contains("PilotHead(Clone)", pages);
+        Assert.Contains("TalentSlotAndDes(Clone)", pages);
+        Assert.True(profile.GetSaveDataShip(77).unlock);
+        screen = s.Do("click ProcessOverUnlockPanel/Confirm", "wait 1", "screen ProcessOverPanel");
+        Assert.Contains("BossFight (button)", screen);
+        Assert.Contains("[LauncherPanel]", s.Do("click Confirm", "wait 4", "screen"));
+        Assert.EndsWith("_Win", Directory.GetDirectories(Path.Combine(s.DataPath, "History/0")).Single());
+    });
+
+    // EXP as SaveData.AddExp counts it: every expLimit points is a level, up to lvLimit (profile) or shiplvLimit (ship),
+    // where the bar stays full.
+    [Fact]
+    public void ExpFillsLevelsUpToTheLimit() => Isolated.Run(() =>
+    {
+        SaveData profile = new SaveData();
+        profile.AddExp(2 * Define.expLimit + 3);
+        Assert.Equal((2, 3), (profile.totalLV, profile.exp));
+        profile.totalLV = Define.lvLimit - 1;
+        profile.AddExp(2 * Define.expLimit);
+        Assert.Equal((Define.lvLimit, Define.expLimit), (profile.totalLV, profile.exp));
+
+        SaveDataShip ship = new SaveDataShip(7, true);
+        ship.AddExp(Define.expLimit * (Define.shiplvLimit + 1));
+        Assert.Equal((Define.shiplvLimit, Define.expLimit), (ship.lv, ship.exp));
+    });
+
+    // A profile in slot 0 with the tutorials over, and a run with ship 7 and its first pilot, up to the bounty board.
+    private static void StartRun(Session s)
+    {
+        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1");
+        foreach (Tutorial tutorial in Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData().tutorials)
+        {
+            tutorial.isOver = true;
+        }
+        s.Do("click Continue", "wait 2", "click Confirm", "click ShipButton0", "wait 1", "click PilotPanel0/PilotSelect", "wait 1", "click Start", "wait 10");
+    }
+}
