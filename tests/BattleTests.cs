@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -16,8 +15,8 @@ public class BattleTests
     public void BattleIsWonAndTheBountyFollows() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s);
-        BattleManager battle = EnterBattle(s);
+        Play.StartRun(s);
+        BattleManager battle = Play.EnterBattle(s);
         PowerManager powers = Singleton<PowerManager>.Instance();
         Assert.Contains("Round \"1\"", s.Do("screen BattlePanel(Clone)"));
         Assert.Equal(4, powers.GetHandPowersNum());
@@ -38,7 +37,7 @@ public class BattleTests
                 s.Do(DragPower(Cannons(battle)[0].GetEmptySlotNum() > 0 ? 0 : 1));
             }
             s.Do("click EndTurnButton");
-            WaitUntil(s, () => !battle.inBattle || battle.turnStatus == TurnStatus.PlayerTurn);
+            Play.WaitUntil(s, () => !battle.inBattle || battle.turnStatus == TurnStatus.PlayerTurn);
         }
         s.Do("wait 2");
 
@@ -52,14 +51,14 @@ public class BattleTests
     public void LostBattleEndsTheRun() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s);
+        Play.StartRun(s);
         ShipData ship = Singleton<ShipDatasManager>.Instance().currentPlayerShipData;
         ship.SetHP_Normal(2 - ship.currentHP);
-        BattleManager battle = EnterBattle(s);
+        BattleManager battle = Play.EnterBattle(s);
         for (int turn = 0; turn < 10 && !battle.battleOver; turn++)
         {
             s.Do("click EndTurnButton");
-            WaitUntil(s, () => battle.battleOver || battle.turnStatus == TurnStatus.PlayerTurn);
+            Play.WaitUntil(s, () => battle.battleOver || battle.turnStatus == TurnStatus.PlayerTurn);
         }
         string tips = s.Do("wait 0.5", "screen BattleTipsLose");
         s.Do("wait 4");
@@ -76,15 +75,15 @@ public class BattleTests
     public void RetryBringsTheBattleBackToItsStart() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s);
+        Play.StartRun(s);
         ShipData before = Singleton<ShipDatasManager>.Instance().currentPlayerShipData;
         int hp = before.currentHP, shield = before.currentShield;
-        BattleManager battle = EnterBattle(s);
+        BattleManager battle = Play.EnterBattle(s);
         int enemy = Singleton<WantedManager>.Instance().wantedProcess.currentWanted.enemyData.ID;
         string hand = Hand();
         s.Do(DragPower(0));
         s.Do("click EndTurnButton");
-        WaitUntil(s, () => battle.turnStatus == TurnStatus.PlayerTurn && battle.round == 2);
+        Play.WaitUntil(s, () => battle.turnStatus == TurnStatus.PlayerTurn && battle.round == 2);
 
         s.Do("click Re", "wait 3");
         Assert.False(battle.inBattle);
@@ -92,7 +91,7 @@ public class BattleTests
         ShipData after = Singleton<ShipDatasManager>.Instance().currentPlayerShipData;
         Assert.Equal((hp, shield), (after.currentHP, after.currentShield));
 
-        EnterBattle(s);
+        Play.EnterBattle(s);
         Assert.Equal(1, battle.round);
         Assert.Equal(enemy, ((EnemyShipData)battle.enemyShip.shipData).dataShip.ID);
         Assert.Equal(hand, Hand());
@@ -105,8 +104,8 @@ public class BattleTests
     public void FullUnitAndSpentMovesAreRefused() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s);
-        BattleManager battle = EnterBattle(s);
+        Play.StartRun(s);
+        BattleManager battle = Play.EnterBattle(s);
         PowerManager powers = Singleton<PowerManager>.Instance();
         for (int i = 0; i < 3; i++)
         {
@@ -140,8 +139,8 @@ public class BattleTests
     public void LineResultsDamageAndBreak() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s);
-        BattleManager battle = EnterBattle(s);
+        Play.StartRun(s);
+        BattleManager battle = Play.EnterBattle(s);
         BattleResultInfo line = battle.battleResultInfos.Values.First(i => i.playerShipController != null && i.enemyShipController != null);
 
         Assert.Equal(3, Result(line, 7, 4));
@@ -181,8 +180,8 @@ public class BattleTests
     public void DeathCheckEndsTheBattle() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s);
-        BattleManager battle = EnterBattle(s);
+        Play.StartRun(s);
+        BattleManager battle = Play.EnterBattle(s);
         Assert.False(battle.DeadCheck());
         Assert.False(battle.battleOver);
 
@@ -192,7 +191,7 @@ public class BattleTests
         Assert.Contains("Text \"Victory\"", s.Do("wait 0.5", "screen BattleTipsWin(Clone)"));
 
         battle.DeadEndEffect();
-        WaitUntil(s, () => !battle.inBattle);
+        Play.WaitUntil(s, () => !battle.inBattle);
         Assert.Equal(WantedProcessStatus.Win, Singleton<WantedManager>.Instance().wantedProcess.currentWanted.battleOver);
     });
 
@@ -201,8 +200,13 @@ public class BattleTests
     public void ExchangeShipSwapsTwoUnits() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s, 77);
-        BattleManager battle = EnterBattle(s);
+        SaveData data = Play.NewProfile(s);
+        Play.EndTutorials(data);
+        data.totalLV = 2;
+        data.GetSaveDataShip(77).unlock = true;
+        Play.ChooseShip(s, 1);
+        Play.Start(s);
+        BattleManager battle = Play.EnterBattle(s);
         ShipUnitController cannon = battle.playerShip.shipUnitControllers.Single(u => u.unitData.id == 11001);
         ShipUnitController device = battle.playerShip.shipUnitControllers.Single(u => u.unitData.id == 11801);
         (Vector2Int, Vector2Int) coors = (cannon.coor, device.coor);
@@ -237,41 +241,5 @@ public class BattleTests
     private static string Hand()
     {
         return string.Join(",", Singleton<PowerManager>.Instance().GetHandPowers().Select(e => e.power + "" + e.powerColor));
-    }
-
-    // Attack from the bounty board and wait for the player's first turn.
-    private static BattleManager EnterBattle(Session s)
-    {
-        BattleManager battle = Singleton<BattleManager>.Instance();
-        s.Do("click EnterBattle");
-        WaitUntil(s, () => battle.inBattle && battle.turnStatus == TurnStatus.PlayerTurn);
-        return battle;
-    }
-
-    private static void WaitUntil(Session s, Func<bool> done)
-    {
-        for (int i = 0; i < 60 && !done(); i++)
-        {
-            s.Do("wait 0.5");
-        }
-        Assert.True(done(), s.Log);
-    }
-
-    // A profile whose tutorials are over (as LauncherPanel.PlayerGroundStart leaves it), at hunter LV 2 with ship 77
-    // open when that ship is asked for; a run with the ship, up to the bounty board.
-    private static void StartRun(Session s, int ship = 7)
-    {
-        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1");
-        SaveData data = Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData();
-        foreach (Tutorial tutorial in data.tutorials)
-        {
-            tutorial.isOver = true;
-        }
-        if (ship == 77)
-        {
-            data.totalLV = 2;
-            data.GetSaveDataShip(77).unlock = true;
-        }
-        s.Do("click Continue", "wait 2", "click Confirm", "click ShipButton" + (ship == 77 ? 1 : 0), "wait 1", "click PilotPanel0/PilotSelect", "wait 1", "click Start", "wait 10");
     }
 }

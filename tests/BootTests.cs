@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 // The start: Launcher boots the managers and shows StudioPanel, LoadPanel, then the title screen.
@@ -17,29 +16,4 @@ public class BootTests
         Assert.DoesNotContain("Continue (button)", screen);
         Assert.DoesNotContain("Error:", s.Log);
     });
-
-    // Launcher reads the system values a former start saved: the language chosen then is the language now.
-    [Fact]
-    public void SecondStartKeepsTheSavedLanguage()
-    {
-        string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName(), GameHost.ProductFolder);
-        Isolated.Run(ChooseChinese, dataPath);
-        Isolated.Run(StartAgain, dataPath);
-    }
-
-    private static void ChooseChinese(string dataPath)
-    {
-        using var s = new Session(dataPath);
-        s.Do("wait 6");
-        Define.systemValue.languageIndex = 0;
-        Singleton<SaveManager>.Instance().SaveSystemData();
-    }
-
-    private static void StartAgain(string dataPath)
-    {
-        using var s = new Session(dataPath);
-        string screen = s.Do("wait 6", "screen");
-        Assert.Equal(0, Define.systemValue.languageIndex);
-        Assert.Contains("NewGameText \"新游戏\"", screen);
-    }
 }

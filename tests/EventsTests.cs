@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -12,7 +11,7 @@ public class EventsTests
     public void EventJumpsToItsFollowUpAndEnds() => Isolated.Run(() =>
     {
         using var s = new Session();
-        RewardsTests.StartRun(s);
+        Play.StartRun(s, Play.PlainPilot);
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         int coins = process.starCoin;
         EncounterEvent.Event(2106);
@@ -38,10 +37,10 @@ public class EventsTests
     public void UnitSelectionHangsTheEventUpUntilItCloses() => Isolated.Run(() =>
     {
         using var s = new Session();
-        RewardsTests.StartRun(s);
+        Play.StartRun(s, Play.PlainPilot);
         Singleton<ItemManager>.Instance().AddItem(11001, 1);
-        EncounterEvent.Event(2023);
-        string screen = s.Do("wait 1", "click Option0", "wait 1", "screen");
+        Play.Event(s, 2023, 0);
+        string screen = s.Do("screen");
         Assert.Contains("[SelectUnitPanel]", screen);
         Assert.DoesNotContain("[EncounterEventPanel]", screen);
         Assert.Equal(0, Singleton<WantedManager>.Instance().eventProcess.currentOption);
@@ -64,19 +63,17 @@ public class EventsTests
     public void OptionWhoseCheckFailsCannotBeChosen() => Isolated.Run(() =>
     {
         using var s = new Session();
-        RewardsTests.StartRun(s);
+        Play.StartRun(s, Play.PlainPilot);
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         process.SetCoin(14);
-        EncounterEvent.Event(2001);
-        s.Do("wait 1", "click Option0", "wait 1");
+        Play.Event(s, 2001, 0);
         Assert.Equal(14, process.starCoin);
         Assert.Equal(2001, Singleton<WantedManager>.Instance().eventProcess.currentEvent);
         Assert.Contains("[EncounterEventPanel]", s.Do("screen"));
 
         process.AddCoin(1);
         int coins = process.starCoin, treasures = Singleton<ItemManager>.Instance().treasures.Count;
-        EncounterEvent.Event(2001);
-        s.Do("wait 1", "click Option0", "wait 1");
+        Play.Event(s, 2001, 0);
         Assert.Equal(coins - 15, process.starCoin);
         Assert.Equal(treasures + 1, Singleton<ItemManager>.Instance().treasures.Count);
         Assert.Equal(0, Singleton<WantedManager>.Instance().eventProcess.currentEvent);
@@ -88,7 +85,7 @@ public class EventsTests
     public void OneContentOfAGroupIsDrawnByWeight() => Isolated.Run(() =>
     {
         using var s = new Session();
-        RewardsTests.StartRun(s);
+        Play.StartRun(s, Play.PlainPilot);
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         bool doubled = false, lost = false;
         for (int i = 0; i < 30 && !(doubled && lost); i++)
@@ -107,27 +104,23 @@ public class EventsTests
     // An event hung up behind its dialog is saved with its option: after a restart, Continue opens the event again and
     // re-chooses that option, whose dialog then finishes it.
     [Fact]
-    public void HungUpEventResumesAfterARestart()
-    {
-        string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName(), GameHost.ProductFolder);
-        Isolated.Run(HangUp, dataPath);
-        Isolated.Run(Resume, dataPath);
-    }
+    public void HungUpEventResumesAfterARestart() => Play.Starts(HangUp, Resume);
 
     private static void HangUp(string dataPath)
     {
         using var s = new Session(dataPath);
-        RewardsTests.StartRun(s);
-        RewardsTests.WinBattle(s);
+        Play.StartRun(s, Play.PlainPilot);
+        Play.WinBattle(s);
         Singleton<ItemManager>.Instance().AddItem(11001, 1);
-        EncounterEvent.Event(2023);
-        Assert.Contains("[SelectUnitPanel]", s.Do("wait 1", "click Option0", "wait 1", "screen"));
+        Play.Event(s, 2023, 0);
+        Assert.Contains("[SelectUnitPanel]", s.Do("screen"));
     }
 
     private static void Resume(string dataPath)
     {
         using var s = new Session(dataPath);
-        string screen = s.Do("wait 6", "click Continue", "wait 3", "screen");
+        Play.ContinueRun(s);
+        string screen = s.Do("screen");
         Assert.Equal(2023, Singleton<WantedManager>.Instance().eventProcess.currentEvent);
         Assert.Contains("[SelectUnitPanel]", screen);
         s.Do("click UnitCell(Clone)/Image", "click UnitSelectSlot0", "click OverButton", "wait 1");

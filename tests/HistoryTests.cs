@@ -11,10 +11,10 @@ public class HistoryTests
     public void HistoryListsOpensAndDeletesLosses() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s);
-        s.Do("click EnterBattle", "wait 8");
-        Singleton<BattleManager>.Instance().ShipDownHandler(Singleton<BattleManager>.Instance().playerShip);
-        s.Do("wait 5", "click Confirm", "wait 4", "click ShipButton0", "wait 1", "click PilotPanel0/PilotSelect", "wait 1", "click Start", "wait 10");
+        Play.StartRun(s);
+        Play.EndFight(s, false);
+        s.Do("wait 5", "click Confirm", "wait 4", "click ShipButton0", "wait 1");
+        Play.Start(s);
         Singleton<WantedManager>.Instance().ProcessOver(WantedProcessStatus.Win);
         s.Do("wait 5", "click Confirm", "wait 4");
 
@@ -40,7 +40,7 @@ public class HistoryTests
     public void BossReplayIsFoughtToItsEnd() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s);
+        Play.StartRun(s);
         Singleton<WantedManager>.Instance().ProcessOver(WantedProcessStatus.Win);
         string screen = s.Do("wait 5", "click BossFight", "wait 3", "screen HistoryBossFight");
         Assert.Contains("ProcessText \"Boss fight 1/5\"", screen);
@@ -64,10 +64,10 @@ public class HistoryTests
     public void LostBossFightReloadsTheArchive() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s);
+        Play.StartRun(s);
         Singleton<WantedManager>.Instance().ProcessOver(WantedProcessStatus.Win);
-        s.Do("wait 5", "click BossFight", "wait 3", "click EnterBattle", "wait 8");
-        Singleton<BattleManager>.Instance().ShipDownHandler(Singleton<BattleManager>.Instance().playerShip);
+        s.Do("wait 5", "click BossFight", "wait 3");
+        Play.EndFight(s, false);
         string screen = s.Do("wait 5", "screen");
 
         Assert.Contains("[HistoryProcessStatistics]", screen);
@@ -79,17 +79,12 @@ public class HistoryTests
     // Archive folders are <time>_<ship>_<pilot>_<difficulty>_<status>[_over]: a run still During counts as a loss,
     // "_over" as a boss fight cleared; unknown ships and other folders are not listed. One deleted alone is gone.
     [Fact]
-    public void ArchiveFolderNamesGiveTheList()
-    {
-        string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName(), GameHost.ProductFolder);
-        Isolated.Run(CreateProfile, dataPath);
-        Isolated.Run(ListAndDelete, dataPath);
-    }
+    public void ArchiveFolderNamesGiveTheList() => Play.Starts(CreateProfile, ListAndDelete);
 
     private static void CreateProfile(string dataPath)
     {
         using var s = new Session(dataPath);
-        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1");
+        Play.NewProfile(s);
     }
 
     private static void ListAndDelete(string dataPath)
@@ -115,15 +110,4 @@ public class HistoryTests
     }
 
     private static HistorySlot[] Slots() => UnityEngine.Object.FindObjectsOfType<HistorySlot>();
-
-    // A profile in slot 0 with the tutorials over, and a run with ship 7 and its first pilot, up to the bounty board.
-    private static void StartRun(Session s)
-    {
-        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1");
-        foreach (Tutorial tutorial in Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData().tutorials)
-        {
-            tutorial.isOver = true;
-        }
-        s.Do("click Continue", "wait 2", "click Confirm", "click ShipButton0", "wait 1", "click PilotPanel0/PilotSelect", "wait 1", "click Start", "wait 10");
-    }
 }

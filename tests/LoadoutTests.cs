@@ -17,7 +17,7 @@ public class LoadoutTests
     public void UnitsAreEquippedSwappedAndUnequipped() => Isolated.Run(() =>
     {
         using var s = new Session();
-        RewardsTests.StartRun(s);
+        Play.StartRun(s, Play.PlainPilot);
         Singleton<ItemManager>.Instance().AddItem(11801, 1);
         Singleton<ItemManager>.Instance().AddItem(11005, 1);
         Assert.Contains("LoadLimit \"Load 6/6\"", s.Do("wait 1", "drag " + Support + " Cell/Button[0]", "screen InventoryPanel"));
@@ -43,7 +43,7 @@ public class LoadoutTests
     public void EquippingBeyondTheLoadLimitIsRefused() => Isolated.Run(() =>
     {
         using var s = new Session();
-        RewardsTests.StartRun(s);
+        Play.StartRun(s, Play.PlainPilot);
         Singleton<ItemManager>.Instance().AddItem(11801, 1);
         s.Do("wait 1", "drag " + Support + " Cell/Button[0]");
         Singleton<ItemManager>.Instance().AddItem(11005, 1);
@@ -71,7 +71,7 @@ public class LoadoutTests
     public void HoldPagesAndUpgradePreview() => Isolated.Run(() =>
     {
         using var s = new Session();
-        RewardsTests.StartRun(s);
+        Play.StartRun(s, Play.PlainPilot);
         for (int i = 0; i < 6; i++)
         {
             Singleton<ItemManager>.Instance().AddItem(11005, 1);
@@ -96,7 +96,7 @@ public class LoadoutTests
     public void CoreResetCostsTwoCoins() => Isolated.Run(() =>
     {
         using var s = new Session();
-        RewardsTests.StartRun(s);
+        Play.StartRun(s, Play.PlainPilot);
         Define.defineValue.resetPoint = true;
         Singleton<UIManager>.Instance().GetPanel<InventoryPanel>(FilePath.inventoryPanel).corePanel.RefreshResetPoint();
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
@@ -118,7 +118,7 @@ public class LoadoutTests
     public void UnitTipsShowLoadAndKeywords() => Isolated.Run(() =>
     {
         using var s = new Session();
-        RewardsTests.StartRun(s);
+        Play.StartRun(s, Play.PlainPilot);
         Singleton<ItemManager>.Instance().AddItem(12903, 1);
         Singleton<ItemManager>.Instance().AddItem(11005, 1);
         string tips = s.Do("wait 1", "click " + Support, "screen ItemTipsPanel");

@@ -11,19 +11,19 @@ public class PilotTests
     public void MonologueSpeaksOnItsTriggerOnlyWhileSwitchedOn() => Isolated.Run(() =>
     {
         using var s = new Session();
-        TalentTests.StartRun(s, 0, new Pilot(10004, new List<int>(), 0));
+        Play.StartRun(s, new Pilot(10004, new List<int>(), 0));
         Assert.IsType<PM_10004>(Singleton<ShipDatasManager>.Instance().currentPilotData.pilotMono);
         Assert.Contains(Monologue(s), Lines("Init_1", "Init_2"));
         s.Do("wait 7");
         Assert.Null(Monologue(s));
 
-        TalentTests.Event(s, 990, 0);
+        Play.Event(s, 990, 0);
         Assert.Contains("[ShopPanel]", s.Do("screen ShopPanel(Clone)"));
         Assert.Contains(Monologue(s), Lines("EnterShop_1", "EnterShop_2", "EnterShop_3"));
 
         s.Do("click ShopPanel(Clone)/CloseButton", "wait 7", "click ESC", "click GameButton", "click PilotMonoToggle", "click ESCPanel(Clone)/Continue");
         Assert.False(Define.systemValue.pilotMonoOn);
-        TalentTests.Event(s, 990, 0);
+        Play.Event(s, 990, 0);
         Assert.Contains("[ShopPanel]", s.Do("screen ShopPanel(Clone)"));
         Assert.Null(Monologue(s));
     });

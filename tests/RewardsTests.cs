@@ -13,11 +13,11 @@ public class RewardsTests
     public void CoinsAndAChosenUnitAreTaken() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s);
+        Play.StartRun(s, Play.PlainPilot);
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         int coins = process.starCoin;
         int reward = process.currentWanted.rewardStarCoin;
-        WinBattle(s);
+        Play.WinBattle(s);
         string screen = s.Do("screen BountyPanel(Clone)");
         Assert.Contains("[BountyCoinCell]", screen);
         Assert.Contains("Des \"" + process.currentWanted.rewardStarCoin + " star coins\"", screen);
@@ -47,8 +47,8 @@ public class RewardsTests
     public void SkippedChoiceStays() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s);
-        WinBattle(s);
+        Play.StartRun(s, Play.PlainPilot);
+        Play.WinBattle(s);
         Wanted wanted = Singleton<WantedManager>.Instance().wantedProcess.currentWanted;
         int offered = wanted.unitChoiceIDs.Count;
         s.Do("click BountyCell(Clone)", "wait 1", "click CloseButton", "wait 1");
@@ -63,11 +63,11 @@ public class RewardsTests
     public void CancelDropsAllButEventRewards() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s);
+        Play.StartRun(s, Play.PlainPilot);
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         int coins = process.starCoin;
         process.currentWanted.AddExtraEventItem(990);
-        WinBattle(s);
+        Play.WinBattle(s);
         s.Do("click CancelButton", "wait 1", "click Cancel", "wait 1");
         Assert.Equal(3, Singleton<UIManager>.Instance().GetPanel<BountyPanel>(FilePath.bountyPanel).bountyCells.Count);
 
@@ -93,14 +93,11 @@ public class RewardsTests
     public void ChosenTreasureIsTaken() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s);
-        WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
-        process.wantedPhases.AddCurrentPhase();
-        process.wantedPhases.AddCurrentPhase();
-        Singleton<WantedManager>.Instance().SetWanted();
+        Play.StartRun(s, Play.PlainPilot);
+        WantedProcess process = Play.SkipTo(2);
         SwapTreasures(process.currentWanted.treasureChoiceIDs, 607, 803, 1006);
         List<int> offered = process.currentWanted.treasureChoiceIDs.ToList();
-        WinBattle(s);
+        Play.WinBattle(s);
         Assert.Contains("[BountyTreasureChoiceCell]", s.Do("screen BountyPanel(Clone)"));
 
         s.Do("click BountyCell(Clone)", "wait 1", "click ItemTreasureCell(Clone)/Image", "wait 1");
@@ -117,17 +114,12 @@ public class RewardsTests
     public void BossTreasureAndRepairAreTaken() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s);
-        WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
-        for (int i = 0; i < 3; i++)
-        {
-            process.wantedPhases.AddCurrentPhase();
-        }
-        Singleton<WantedManager>.Instance().SetWanted();
+        Play.StartRun(s, Play.PlainPilot);
+        WantedProcess process = Play.SkipTo(3);
         SwapTreasures(process.currentWanted.treasureIDs, 1006);
         PlayerShipData ship = Singleton<ShipDatasManager>.Instance().currentPlayerShipData;
         ship.currentHP = 1;
-        WinBattle(s);
+        Play.WinBattle(s);
         Assert.Equal(new[] { "BountyCoinCell", "BountyRestoreCell", "BountyTreasureCell", "BountyChoiceCell" },
             Singleton<UIManager>.Instance().GetPanel<BountyPanel>(FilePath.bountyPanel).bountyCells.Select(c => c.GetType().Name));
 
@@ -151,38 +143,5 @@ public class RewardsTests
             process.RemoveTreasurePool(DataTreasureManager.Instance().GetDataByID(id));
             drawn.Add(id);
         }
-    }
-
-    // A profile in slot 0 with every tutorial over (as LauncherPanel.PlayerGroundStart marks them), and a run with ship 7
-    // up to the bounty board. Of the three pilots a new profile draws from, the one whose talent leaves coins and days alone.
-    public static void StartRun(Session s)
-    {
-        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1");
-        foreach (Tutorial tutorial in Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData().tutorials)
-        {
-            tutorial.isOver = true;
-        }
-        s.Do("click Continue", "wait 2", "click Confirm", "click ShipButton0", "wait 1");
-        int pilot = Singleton<SaveManager>.Instance().GetCurrentSaveShipData().pilots.FindIndex(p => p.ID == 10002);
-        s.Do("click PilotPanel" + pilot + "/PilotSelect", "wait 1", "click Start", "wait 10");
-    }
-
-    // What a won fight leaves (WantedPanel's EnterTheBattle, then WantedManager.BattleEndCallback): the board hidden, the
-    // target out of the pool and beaten, the run saved, the inventory shown and the rewards offered.
-    public static void WinBattle(Session s)
-    {
-        WantedManager manager = Singleton<WantedManager>.Instance();
-        UIManager ui = Singleton<UIManager>.Instance();
-        Wanted wanted = manager.wantedProcess.currentWanted;
-        ui.GetPanel<WantedPanel>(FilePath.wantedPanel).Hide();
-        manager.wantedProcess.enemyPool.Remove(wanted.enemyData.ID);
-        ui.HidePanelNoDestroy(FilePath.inventoryPanel);
-        ShipRefitController.DestroyShipRefit();
-        wanted.battleOver = WantedProcessStatus.Win;
-        ui.GetPanel<BannerPanel>(FilePath.bannerPanel).SetCurrentPhaseDefeat();
-        Singleton<SaveManager>.Instance().Save();
-        ui.ShowPanel<InventoryPanel>(FilePath.inventoryPanel, UI_Layer.Top);
-        manager.ShowRewardPanel((EnemyType)wanted.enemyData.EnemyType);
-        s.Do("wait 1");
     }
 }

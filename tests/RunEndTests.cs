@@ -12,10 +12,9 @@ public class RunEndTests
     public void GivenUpRunEndsOnResultsAndIsArchived() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s);
+        Play.StartRun(s);
         int pilot = Singleton<ShipDatasManager>.Instance().currentPilotData.dataPilot.ID;
-        s.Do("click EnterBattle", "wait 8");
-        Singleton<BattleManager>.Instance().ShipDownHandler(Singleton<BattleManager>.Instance().enemyShip);
+        Play.EndFight(s, true);
         string screen = s.Do("wait 5", "click ESC", "wait 1", "click GiveUp", "wait 1", "click Confirm", "wait 5", "screen ProcessOverPanel");
 
         SaveData profile = Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData();
@@ -35,30 +34,13 @@ public class RunEndTests
         Assert.Null(Singleton<WantedManager>.Instance().wantedProcess);
     });
 
-    // A battle lost ends the run on the results panel; Confirm archives it as a loss.
-    [Fact]
-    public void LostBattleEndsTheRun() => Isolated.Run(() =>
-    {
-        using var s = new Session();
-        StartRun(s);
-        s.Do("click EnterBattle", "wait 8");
-        Singleton<BattleManager>.Instance().ShipDownHandler(Singleton<BattleManager>.Instance().playerShip);
-        string screen = s.Do("wait 5", "screen ProcessOverPanel");
-
-        Assert.Contains("TitleResult \"Run Over\"", screen);
-        Assert.Equal(WantedProcessStatus.Lose, Singleton<WantedManager>.Instance().wantedProcess.currentWanted.battleOver);
-        screen = s.Do("click Confirm", "wait 4", "screen");
-        Assert.EndsWith("_Lose", Directory.GetDirectories(Path.Combine(s.DataPath, "History/0")).Single());
-        Assert.Contains("[ShipSelectPanel]", screen);
-    });
-
     // A won run on a profile two levels up: its EXP fills a level (the unlocks it brings are shown on Unlock), the
     // ship's next difficulty opens, rolls are added, the boss fight is offered, and Confirm leads back to the title.
     [Fact]
     public void WonRunLevelsUpUnlocksAndReturnsToTheTitle() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s);
+        Play.StartRun(s);
         SaveData profile = Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData();
         profile.AddExp(2 * Define.expLimit + 5);
         int rolls = profile.roll;
@@ -103,15 +85,4 @@ public class RunEndTests
         ship.AddExp(Define.expLimit * (Define.shiplvLimit + 1));
         Assert.Equal((Define.shiplvLimit, Define.expLimit), (ship.lv, ship.exp));
     });
-
-    // A profile in slot 0 with the tutorials over, and a run with ship 7 and its first pilot, up to the bounty board.
-    private static void StartRun(Session s)
-    {
-        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1");
-        foreach (Tutorial tutorial in Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData().tutorials)
-        {
-            tutorial.isOver = true;
-        }
-        s.Do("click Continue", "wait 2", "click Confirm", "click ShipButton0", "wait 1", "click PilotPanel0/PilotSelect", "wait 1", "click Start", "wait 10");
-    }
 }

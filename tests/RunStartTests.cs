@@ -29,9 +29,10 @@ public class RunStartTests
     public void NewRunStarts() => Isolated.Run(() =>
     {
         using var s = new Session();
-        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1", "click Continue", "wait 2", "click Confirm", "click ShipButton0", "wait 1");
+        Play.NewProfile(s);
+        Play.ChooseShip(s);
         int pilot = Singleton<SaveManager>.Instance().GetCurrentSaveShipData().pilots[0].ID;
-        s.Do("click PilotPanel0/PilotSelect", "wait 1", "click Start", "wait 10");
+        Play.Start(s);
 
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         Assert.NotNull(process);
@@ -52,9 +53,9 @@ public class RunStartTests
     public void StartNeedsAPilotAndDifficultyStaysInItsRange() => Isolated.Run(() =>
     {
         using var s = new Session();
-        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1", "click Continue", "wait 2", "click Confirm");
-        Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData().GetSaveDataShip(7).difficulty = 1;
-        s.Do("click ShipButton0", "wait 1", "click Start", "wait 3");
+        Play.NewProfile(s).GetSaveDataShip(7).difficulty = 1;
+        Play.ChooseShip(s);
+        s.Do("click Start", "wait 3");
         Assert.Null(Singleton<WantedManager>.Instance().wantedProcess);
         Assert.Contains("[ShipSelectPanel]", s.Do("screen"));
 
@@ -69,7 +70,7 @@ public class RunStartTests
     public void BountyBoardRerollsAndAttacks() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s);
+        Play.StartRun(s, 0, FilePath.tutorial_Wanted);
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         string screen = s.Do("screen WantedPanel(Clone)");
         Assert.Contains("Ship \"" + Lean.Localization.LeanLocalization.GetTranslationText(process.currentWanted.enemyData.Name) + "\"", screen);
@@ -96,18 +97,12 @@ public class RunStartTests
 
     // Quit and start again: Continue brings back the same target, coins and units; the title's Cancel gives the run up.
     [Fact]
-    public void SavedRunContinues()
-    {
-        string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName(), GameHost.ProductFolder);
-        Isolated.Run(PlayAndQuit, dataPath);
-        Isolated.Run(Continue, dataPath);
-        Isolated.Run(GiveUp, dataPath);
-    }
+    public void SavedRunContinues() => Play.Starts(PlayAndQuit, Continue, GiveUp);
 
     private static void PlayAndQuit(string dataPath)
     {
         using var s = new Session(dataPath);
-        StartRun(s);
+        Play.StartRun(s, 0, FilePath.tutorial_Wanted);
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         Singleton<ItemManager>.Instance().AddItem(11001, 1);
         process.AddCoin(3);
@@ -136,13 +131,5 @@ public class RunStartTests
         using var s = new Session(dataPath);
         s.Do("wait 6", "click Cancel", "wait 1", "click Confirm", "wait 2");
         Assert.Equal(WantedProcessStatus.Lose, Singleton<WantedManager>.Instance().wantedProcess.processStatus);
-    }
-
-    // A profile in slot 0 past the first-run tutorial, and a run with ship 7 and its first pilot, up to the bounty board.
-    private static void StartRun(Session s)
-    {
-        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1");
-        Singleton<TutorialManager>.Instance().GetTutorial(FilePath.tutorial_Wanted).SetOver();
-        s.Do("click Continue", "wait 2", "click Confirm", "click ShipButton0", "wait 1", "click PilotPanel0/PilotSelect", "wait 1", "click Start", "wait 10");
     }
 }

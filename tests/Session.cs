@@ -12,7 +12,7 @@ public sealed class Session : IDisposable
 
     public Session(string dataPath = null)
     {
-        DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"), GameHost.ProductFolder);
+        DataPath = dataPath ?? Play.NewDataPath();
         Directory.CreateDirectory(DataPath);
         Console.SetOut(log);
         Host = GameHost.Boot(DataPath);

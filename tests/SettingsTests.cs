@@ -11,12 +11,7 @@ using Xunit;
 public class SettingsTests
 {
     [Fact]
-    public void ChangedSettingsAndLanguageSurviveARestart()
-    {
-        string dataPath = NewDataPath();
-        Isolated.Run(ChangeSettings, dataPath);
-        Isolated.Run(SeeSettings, dataPath);
-    }
+    public void ChangedSettingsAndLanguageSurviveARestart() => Play.Starts(ChangeSettings, SeeSettings);
 
     private static void ChangeSettings(string dataPath)
     {
@@ -45,12 +40,7 @@ public class SettingsTests
 
     // Cancel rebound from Esc to K in the key tab: after a restart K fires Cancel and Esc no longer does.
     [Fact]
-    public void ReboundKeyIsUsedAfterARestart()
-    {
-        string dataPath = NewDataPath();
-        Isolated.Run(RebindCancelToK, dataPath);
-        Isolated.Run(PressEscThenK, dataPath);
-    }
+    public void ReboundKeyIsUsedAfterARestart() => Play.Starts(RebindCancelToK, PressEscThenK);
 
     private static void RebindCancelToK(string dataPath)
     {
@@ -75,12 +65,7 @@ public class SettingsTests
 
     // ResetKey, once confirmed, drops the saved overrides: Esc is Cancel again, now and at the next start.
     [Fact]
-    public void ResetKeyBringsBackTheDefaultKeys()
-    {
-        string dataPath = NewDataPath();
-        Isolated.Run(SaveCancelOnK, dataPath);
-        Isolated.Run(ResetKeys, dataPath);
-    }
+    public void ResetKeyBringsBackTheDefaultKeys() => Play.Starts(SaveCancelOnK, ResetKeys);
 
     private static void SaveCancelOnK(string dataPath)
     {
@@ -107,9 +92,7 @@ public class SettingsTests
     public void ExitInARunGoesBackToTheTitle() => Isolated.Run(() =>
     {
         using var s = new Session();
-        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1");
-        Singleton<TutorialManager>.Instance().GetTutorial(FilePath.tutorial_Wanted).SetOver();
-        s.Do("click Continue", "wait 2", "click Confirm", "click ShipButton0", "wait 1", "click PilotPanel0/PilotSelect", "wait 1", "click Start", "wait 10");
+        Play.StartRun(s, 0, FilePath.tutorial_Wanted);
         Assert.Contains("ExitText \"Back to Title\"", s.Do("click ESC", "screen ESCPanel(Clone)"));
 
         string screen = s.Do("click ESCPanel(Clone)/Exit", "wait 3", "screen");
@@ -131,7 +114,4 @@ public class SettingsTests
         control.SetPressed(false);
         Engine.Step();
     }
-
-    private static string NewDataPath() =>
-        Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName(), GameHost.ProductFolder);
 }

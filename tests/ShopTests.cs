@@ -10,6 +10,9 @@ public class ShopTests
     public void ShopSellsAUnitAndATreasure() => Isolated.Run(() =>
     {
         using var s = new Session();
+        Play.StartRun(s, Play.PlainPilot);
+        // no treasure whose gain opens a dialog over the shop (an upgrade, a talent choice)
+        Singleton<WantedManager>.Instance().wantedProcess.treasurePool.RemoveAll(d => d.SkillPath.EndsWith("TS_UpgradeTool") || d.SkillPath.EndsWith("TS_GetRandomTalent"));
         ShopPanel shop = OpenShop(s, 2091, 100);
         ShopItemUnit unit = (ShopItemUnit)shop.unitCells[0].item;
         ShopItemTreasure treasure = (ShopItemTreasure)shop.treasureCells[0].item;
@@ -104,14 +107,13 @@ public class ShopTests
     {
         if (Singleton<WantedManager>.Instance().wantedProcess == null)
         {
-            RewardsTests.StartRun(s);
+            Play.StartRun(s, Play.PlainPilot);
         }
         if (coins > 0)
         {
             Singleton<WantedManager>.Instance().wantedProcess.SetCoin(coins);
         }
-        EncounterEvent.Event(eventID);
-        s.Do("wait 1", "click Option0", "wait 1");
+        Play.Event(s, eventID, 0);
         return Singleton<UIManager>.Instance().GetPanel<ShopPanel>(FilePath.shopPanel);
     }
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Tool.Database;
 using Xunit;
@@ -13,7 +12,7 @@ public class TalentTests
     public void FixedAndRandomTalentsActInTheRun() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s, 5, new Pilot(10004, new List<int> { 50101 }, 0));
+        Play.StartRun(s, new Pilot(10004, new List<int> { 50101 }, 0), 5);
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         PlayerShipData ship = Singleton<ShipDatasManager>.Instance().currentPlayerShipData;
         string screen = s.Do("screen BannerPanel(Clone)", "click TalentSlotResult(Clone)", "screen ItemTipsPanel(Clone)");
@@ -21,11 +20,11 @@ public class TalentTests
         Assert.Contains("recover <color=#F4FF58>1</color> HP", screen);
         Assert.Equal(60, Define.defineValue.coinLimit);
 
-        Event(s, 1541, 0);
+        Play.Event(s, 1541, 0);
         Assert.Equal(12 + 12, process.starCoin);
-        Event(s, 2007, 0);
+        Play.Event(s, 2007, 0);
         Assert.Equal(ship.maxHP - 5, ship.currentHP);
-        Event(s, 2011, 1);
+        Play.Event(s, 2011, 1);
         Assert.Equal(24 - 8, process.starCoin);
         Assert.Equal(ship.maxHP - 4, ship.currentHP);
         Assert.DoesNotContain("Error:", s.Log);
@@ -37,12 +36,13 @@ public class TalentTests
     public void RandomTalentSlotsOpenWithTheProfileLevel() => Isolated.Run(() =>
     {
         using var s = new Session();
-        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1", "click Continue", "wait 2", "click Confirm", "click ShipButton0", "wait 1");
-        SaveData data = Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData();
+        SaveData data = Play.NewProfile(s);
+        Play.ChooseShip(s);
         Assert.All(data.GetSaveDataShip(7).pilots, pilot => Assert.Empty(pilot.randomTalentIDs));
 
         data.AddExp(Define.expLimit * 5);
-        s.Do("click CloseButton", "wait 2", "click Continue", "wait 2", "click Unlock", "wait 1", "click Unlock", "wait 1", "click Unlock", "wait 1", "click Confirm", "click ShipButton0", "wait 1");
+        s.Do("click CloseButton", "wait 2");
+        Play.ChooseShip(s);
         List<Pilot> pilots = data.GetSaveDataShip(7).pilots;
         Assert.Equal(3, pilots.Count);
         foreach (DataTalent talent in pilots.Select(pilot => DataTalentManager.Instance().GetDataByID(pilot.randomTalentIDs.Single())))
@@ -57,7 +57,7 @@ public class TalentTests
     public void AChosenTalentJoinsThePilot() => Isolated.Run(() =>
     {
         using var s = new Session();
-        StartRun(s, 0, new Pilot(10004, new List<int>(), 0));
+        Play.StartRun(s, new Pilot(10004, new List<int>(), 0));
         Singleton<WantedManager>.Instance().ShowTalentChioce(new List<DataTalent> { DataTalentManager.Instance().GetDataByID(50106) });
         s.Do("wait 1", "click ItemTalentCell(Clone)/Image", "wait 1");
         PlayerPilotData pilot = Singleton<ShipDatasManager>.Instance().currentPilotData;
@@ -72,51 +72,24 @@ public class TalentTests
 
     // Quit and continue: the saved talents come back and act once each (a coin gained is doubled once, not twice).
     [Fact]
-    public void SavedTalentsComeBackOnContinue()
-    {
-        string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName(), GameHost.ProductFolder);
-        Isolated.Run(PlayAndQuit, dataPath);
-        Isolated.Run(Continue, dataPath);
-    }
+    public void SavedTalentsComeBackOnContinue() => Play.Starts(PlayAndQuit, Continue);
 
     private static void PlayAndQuit(string dataPath)
     {
         using var s = new Session(dataPath);
-        StartRun(s, 5, new Pilot(10004, new List<int> { 50101 }, 0));
+        Play.StartRun(s, new Pilot(10004, new List<int> { 50101 }, 0), 5);
         Singleton<SaveManager>.Instance().Save();
     }
 
     private static void Continue(string dataPath)
     {
         using var s = new Session(dataPath);
-        s.Do("wait 6", "click Continue", "wait 3");
+        Play.ContinueRun(s);
         PlayerPilotData pilot = Singleton<ShipDatasManager>.Instance().currentPilotData;
         Assert.Equal(new[] { "TA_DoubleCoinButLimit", "TA_CostStarRecover" }, pilot.talentSkills.Select(skill => skill.GetType().Name));
         Assert.IsType<PM_10004>(pilot.pilotMono);
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         process.AddCoin(3);
         Assert.Equal(12 + 6, process.starCoin);
-    }
-
-    // Plays encounter event ID to its end through the given option.
-    public static void Event(Session s, int id, int option)
-    {
-        EncounterEvent.Event(id);
-        s.Do("wait 1", "click Option" + option, "wait 1");
-    }
-
-    // A profile at the given level past the first-run tutorials (as LauncherPanel.PlayerGroundStart marks them), ship 7
-    // holding one stored pilot roll, and a run with that pilot up to the bounty board.
-    public static void StartRun(Session s, int level, Pilot pilot)
-    {
-        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1");
-        SaveData data = Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData();
-        data.AddExp(Define.expLimit * level);
-        foreach (Tutorial tutorial in data.tutorials)
-        {
-            tutorial.isOver = true;
-        }
-        data.GetSaveDataShip(7).pilots.Add(pilot);
-        s.Do("click Continue", "wait 2", "click Unlock", "wait 1", "click Unlock", "wait 1", "click Unlock", "wait 1", "click Confirm", "click ShipButton0", "wait 1", "click Start", "wait 10");
     }
 }

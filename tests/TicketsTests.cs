@@ -13,7 +13,7 @@ public class TicketsTests
     public void TicketOpensItsEventAndClosesWhenFinished() => Isolated.Run(() =>
     {
         using var s = new Session();
-        RewardsTests.StartRun(s);
+        Play.StartRun(s, Play.PlainPilot);
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         process.AddBountyEvent(220);
         Assert.Contains("VacationBountyEventButton(Clone) [VacationBountyEventButtonPanel]", s.Do("wait 1", "screen BountyEventPanel"));
@@ -39,7 +39,7 @@ public class TicketsTests
     public void TicketKeptForLaterStaysOpen() => Isolated.Run(() =>
     {
         using var s = new Session();
-        RewardsTests.StartRun(s);
+        Play.StartRun(s, Play.PlainPilot);
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         process.AddBountyEvent(250);
         s.Do("wait 1", "click VacationBountyEventButton/Button", "wait 1", "click Option3", "wait 1");
@@ -54,7 +54,7 @@ public class TicketsTests
     public void TicketsBeyondSixAreOnTheNextPage() => Isolated.Run(() =>
     {
         using var s = new Session();
-        RewardsTests.StartRun(s);
+        Play.StartRun(s, Play.PlainPilot);
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         foreach (int id in new[] { 100, 220, 240, 250, 300, 100, 220 })
         {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -13,7 +12,7 @@ public class TreasureTests
     public void TreasuresDoWhatTheirDescriptionsSay() => Isolated.Run(() =>
     {
         using var s = new Session();
-        TalentTests.StartRun(s, 0, new Pilot(10002, new List<int>(), 0));
+        Play.StartRun(s, new Pilot(10002, new List<int>(), 0));
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         Singleton<ItemManager>.Instance().AddTreasure(1034);
         Singleton<ItemManager>.Instance().AddTreasure(607);
@@ -29,23 +28,18 @@ public class TreasureTests
         s.Do("wait 1");
         Assert.Equal(0, tipJar.treasureCell.blinkImage.color.a);
 
-        Assert.Equal(new[] { 1, 0, 1 }, EnterBattle(s));
+        Assert.Equal(new[] { 1, 0, 1 }, PowerAdded(s));
     });
 
     // Piggy Bank (1022) adds a coin to every gain until coins are spent: then it breaks, its listeners are removed, its
     // cell greys out, and it stays broken in the saved run.
     [Fact]
-    public void ABrokenTreasureStopsActing()
-    {
-        string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName(), GameHost.ProductFolder);
-        Isolated.Run(BreakPiggyBank, dataPath);
-        Isolated.Run(ContinueBroken, dataPath);
-    }
+    public void ABrokenTreasureStopsActing() => Play.Starts(BreakPiggyBank, ContinueBroken);
 
     private static void BreakPiggyBank(string dataPath)
     {
         using var s = new Session(dataPath);
-        TalentTests.StartRun(s, 0, new Pilot(10002, new List<int>(), 0));
+        Play.StartRun(s, new Pilot(10002, new List<int>(), 0));
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         Singleton<ItemManager>.Instance().AddTreasure(1022);
         ItemTreasure piggy = Singleton<ItemManager>.Instance().treasures.Single();
@@ -65,7 +59,7 @@ public class TreasureTests
     private static void ContinueBroken(string dataPath)
     {
         using var s = new Session(dataPath);
-        s.Do("wait 6", "click Continue", "wait 3");
+        Play.ContinueRun(s);
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         ItemTreasure piggy = Singleton<ItemManager>.Instance().treasures.Single();
         process.AddCoin(3);
@@ -80,10 +74,9 @@ public class TreasureTests
     public void BattleListenersLastOneBattle() => Isolated.Run(() =>
     {
         using var s = new Session();
-        TalentTests.StartRun(s, 0, new Pilot(10002, new List<int>(), 0));
+        Play.StartRun(s, new Pilot(10002, new List<int>(), 0));
         Singleton<ItemManager>.Instance().AddTreasure(607);
-        EnterBattle(s);
-        BattleManager battle = Singleton<BattleManager>.Instance();
+        BattleManager battle = Play.EnterBattle(s);
         while (battle.inBattle)
         {
             for (int i = 0; i < 4; i++)
@@ -91,13 +84,10 @@ public class TreasureTests
                 s.Do("key 1", "click ShipUnit/11001/Name/UnitCanvas/UnitButton[" + i % 2 + "]");
             }
             s.Do("click EndTurnButton", "wait 0.5");
-            for (int i = 0; i < 40 && battle.turnStatus != TurnStatus.PlayerTurn && battle.inBattle; i++)
-            {
-                s.Do("wait 0.5");
-            }
+            Play.WaitUntil(s, () => battle.turnStatus == TurnStatus.PlayerTurn || !battle.inBattle);
         }
         s.Do("wait 5", "click CancelButton", "click Confirm", "wait 3", "click Continue", "click Confirm", "wait 12");
-        Assert.Equal(new[] { 1, 0, 1 }, EnterBattle(s));
+        Assert.Equal(new[] { 1, 0, 1 }, PowerAdded(s));
     });
 
     // A talent-bound treasure joins the run's treasure pool only when the pilot has its talent: Nimei's Adviser (50005)
@@ -106,7 +96,7 @@ public class TreasureTests
     public void TalentBoundTreasuresComeOnlyWithTheirTalent() => Isolated.Run(() =>
     {
         using var s = new Session();
-        TalentTests.StartRun(s, 1, new Pilot(10005, new List<int>(), 0));
+        Play.StartRun(s, new Pilot(10005, new List<int>(), 0), 1);
         List<int> pool = Singleton<WantedManager>.Instance().wantedProcess.treasurePool.Select(treasure => treasure.ID).ToList();
         Assert.Contains(5018, pool);
         Assert.DoesNotContain(6004, pool);
@@ -114,14 +104,8 @@ public class TreasureTests
     });
 
     // Attacks the current target and waits for the first player turn; returns the Power Added of each player unit.
-    private static int[] EnterBattle(Session s)
+    private static int[] PowerAdded(Session s)
     {
-        BattleManager battle = Singleton<BattleManager>.Instance();
-        s.Do("click EnterBattle");
-        for (int i = 0; i < 40 && battle.turnStatus != TurnStatus.PlayerTurn; i++)
-        {
-            s.Do("wait 0.5");
-        }
-        return battle.playerShip.shipUnitControllers.Select(unit => unit.GetUnitPowerAddedTotal()).ToArray();
+        return Play.EnterBattle(s).playerShip.shipUnitControllers.Select(unit => unit.GetUnitPowerAddedTotal()).ToArray();
     }
 }

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -9,20 +8,19 @@ public class TutorialTests
     private const string Cannon = "11001/Name/UnitCanvas/UnitButton";
 
     // A fresh profile's first run: Tutorial_Wanted before the board, Tutorial_Battle_01 through the first fight (fixed
-    // energy, the end-turn button held back until all is loaded), Tutorial_Unit with the first unit won, Tutorial_Vacation
-    // on the map. Each one clicked away or done is over and saved: it shows neither later in the run nor after a restart.
+    // energy, the end-turn button held back until all is loaded), Tutorial_Battle_02 in its third round, Tutorial_Unit with
+    // the first unit won, Tutorial_Vacation on the map. Each one clicked away or done is over and saved: it shows neither
+    // later in the run nor after a restart.
     [Fact]
-    public void FirstRunShowsItsTutorialsOnce()
-    {
-        string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName(), GameHost.ProductFolder);
-        Isolated.Run(FirstRun, dataPath);
-        Isolated.Run(Restart, dataPath);
-    }
+    public void FirstRunShowsItsTutorialsOnce() => Play.Starts(FirstRun, Restart);
 
     private static void FirstRun(string dataPath)
     {
         using var s = new Session(dataPath);
-        string screen = s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1", "click Continue", "wait 2", "click Confirm", "click ShipButton0", "wait 1", "click PilotPanel0/PilotSelect", "wait 1", "click Start", "wait 10", "screen");
+        Play.NewProfile(s);
+        Play.ChooseShip(s);
+        Play.Start(s);
+        string screen = s.Do("screen");
         Assert.Contains("TutorialStart (button)", screen);
         Assert.DoesNotContain("[WantedPanel]", screen);
         Assert.Contains("[WantedPanel]", s.Do("click TutorialStart", "wait 2", "screen"));
@@ -32,7 +30,10 @@ public class TutorialTests
         Assert.Contains("Des \"This is the battle grid.", s.Do("screen Tutorial_Battle_01(Clone)"));
         Assert.Contains("Des \"New energy arrives", s.Do("click TutorialOK", "click EndTurnButton", "wait 8", "screen Tutorial_Battle_01(Clone)"));
         s.Do("click TutorialOK", "click Card", "drag 2Purple " + Cannon + "[0]", "drag 3White " + Cannon + "[0]", "drag 3White " + Cannon + "[1]", "wait 1", "click EndTurnButton", "wait 10");
-        Assert.True(Over(FilePath.tutorial_Wanted) && Over(FilePath.tutorial_Battle_01));
+        Assert.Contains("Des \"This is your move count.", s.Do("screen Tutorial_Battle_02(Clone)"));
+        s.Do("click TutorialOK", "click TutorialOK", "click TutorialOK", "drag 3White " + Cannon + "[0]", "drag 2Blue " + Cannon + "[0]", "drag 2Blue " + Cannon + "[1]", "wait 1", "click EndTurnButton", "wait 10");
+        s.Do("drag 5White " + Cannon + "[0]", "drag 4White " + Cannon + "[1]", "drag 3Purple " + Cannon + "[1]", "wait 1", "click EndTurnButton", "wait 10");
+        Assert.True(Over(FilePath.tutorial_Wanted) && Over(FilePath.tutorial_Battle_01) && Over(FilePath.tutorial_Battle_02));
         Assert.Null(Singleton<UIManager>.Instance().GetPanel<Tutorial_Battle_01>(FilePath.tutorial_Battle_01));
 
         Assert.Contains("Des \"You got a new unit.", s.Do("click BountyCell(Clone)[1]", "wait 1", "click UnitCell(Clone)/Image", "wait 1", "screen Tutorial_Unit(Clone)"));
@@ -52,7 +53,8 @@ public class TutorialTests
     private static void Restart(string dataPath)
     {
         using var s = new Session(dataPath);
-        string screen = s.Do("wait 6", "click Continue", "wait 3", "screen");
+        Play.ContinueRun(s);
+        string screen = s.Do("screen");
         Assert.Contains("[WantedPanel]", screen);
         foreach (string tutorial in new[] { "Tutorial_Wanted", "Tutorial_Battle_01", "Tutorial_Unit", "Tutorial_Vacation" })
         {
@@ -67,9 +69,8 @@ public class TutorialTests
     public void OverTutorialIsNotSignedIn() => Isolated.Run(() =>
     {
         using var s = new Session();
-        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1");
-        Singleton<TutorialManager>.Instance().GetTutorial(FilePath.tutorial_Wanted).SetOver();
-        string screen = s.Do("click Continue", "wait 2", "click Confirm", "click ShipButton0", "wait 1", "click PilotPanel0/PilotSelect", "wait 1", "click Start", "wait 10", "screen");
+        Play.StartRun(s, 0, FilePath.tutorial_Wanted);
+        string screen = s.Do("screen");
         Assert.Contains("[WantedPanel]", screen);
         Assert.DoesNotContain("[Tutorial_Wanted]", screen);
         Assert.Contains("[Tutorial_Treasure]", screen);
@@ -81,12 +82,7 @@ public class TutorialTests
     public void TutorialSignedAtRunStartShowsInALaterFight() => Isolated.Run(() =>
     {
         using var s = new Session();
-        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1");
-        foreach (string over in new[] { FilePath.tutorial_Wanted, FilePath.tutorial_Battle_01, FilePath.tutorial_Battle_02, FilePath.tutorial_Battle_02_1 })
-        {
-            Singleton<TutorialManager>.Instance().GetTutorial(over).SetOver();
-        }
-        s.Do("click Continue", "wait 2", "click Confirm", "click ShipButton0", "wait 1", "click PilotPanel0/PilotSelect", "wait 1", "click Start", "wait 10");
+        Play.StartRun(s, 0, FilePath.tutorial_Wanted, FilePath.tutorial_Battle_01, FilePath.tutorial_Battle_02, FilePath.tutorial_Battle_02_1);
         Singleton<WantedManager>.Instance().wantedProcess.wantedPhases.currentSmallPhase = 2;
         Assert.Contains("Des \"Your shield is shown here", s.Do("click EnterBattle", "wait 12", "screen Tutorial_Battle_03(Clone)"));
     });
@@ -97,9 +93,7 @@ public class TutorialTests
     public void KeywordTipsLeadToTheirGuide() => Isolated.Run(() =>
     {
         using var s = new Session();
-        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1");
-        Singleton<TutorialManager>.Instance().GetTutorial(FilePath.tutorial_Wanted).SetOver();
-        s.Do("click Continue", "wait 2", "click Confirm", "click ShipButton0", "wait 1", "click PilotPanel0/PilotSelect", "wait 1", "click Start", "wait 10");
+        Play.StartRun(s, 0, FilePath.tutorial_Wanted);
         Singleton<ItemManager>.Instance().AddItem(12103, 1);
         s.Do("wait 1", "click SupportLayout/UnitCell/Image", "wait 1");
         Assert.True(Over(FilePath.tutorial_PowerAdded));
@@ -110,19 +104,14 @@ public class TutorialTests
     // From the second level on, the ship selection explains the random pilots; clicked through, the tutorial is over,
     // saved in the profile, and does not show after a restart.
     [Fact]
-    public void ClickedAwayTutorialIsSavedAndStaysAway()
-    {
-        string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName(), GameHost.ProductFolder);
-        Isolated.Run(ClickThroughRandomPilot, dataPath);
-        Isolated.Run(RandomPilotStaysAway, dataPath);
-    }
+    public void ClickedAwayTutorialIsSavedAndStaysAway() => Play.Starts(ClickThroughRandomPilot, RandomPilotStaysAway);
 
     private static void ClickThroughRandomPilot(string dataPath)
     {
         using var s = new Session(dataPath);
-        s.Do("wait 6", "click \"New Game\"", "click Slot0", "wait 1");
-        Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData().totalLV = 1;
-        Assert.Contains("Des \"Every ship gets three random pilots to choose from.\"", s.Do("click Continue", "wait 2", "click Confirm", "click ShipButton0", "wait 1", "screen Tutorial_RandomPilot(Clone)"));
+        Play.NewProfile(s).totalLV = 1;
+        Play.ChooseShip(s);
+        Assert.Contains("Des \"Every ship gets three random pilots to choose from.\"", s.Do("screen Tutorial_RandomPilot(Clone)"));
         Assert.Contains("Des \"Not happy with them? Reroll the pilots here.\"", s.Do("click TutorialOK", "wait 1", "screen Tutorial_RandomPilot(Clone)"));
         s.Do("click TutorialOK", "wait 1");
         Assert.Null(Singleton<UIManager>.Instance().GetPanel<Tutorial_RandomPilot>(FilePath.tutorial_RandomPilot));

@@ -74,11 +74,11 @@ public class VacationTests
     public void RefreshDrawsNewEventsOnce() => Isolated.Run(() =>
     {
         using var s = new Session();
-        RewardsTests.StartRun(s);
+        Play.StartRun(s, Play.PlainPilot);
         Singleton<ShipDatasManager>.Instance().currentPilotData.AddTalent(50111);
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         EventGroup first = process.currentWanted.eventGroup;
-        RewardsTests.WinBattle(s);
+        Play.WinBattle(s);
         s.Do("click CancelButton", "wait 1", "click Confirm", "wait 2");
         Assert.Contains("RefreshButton (button)", s.Do("screen VacationEventPanel(Clone)"));
 
@@ -94,14 +94,9 @@ public class VacationTests
     public void ContinueAfterTheBossChangesSector() => Isolated.Run(() =>
     {
         using var s = new Session();
-        RewardsTests.StartRun(s);
-        WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
-        for (int i = 0; i < 3; i++)
-        {
-            process.wantedPhases.AddCurrentPhase();
-        }
-        Singleton<WantedManager>.Instance().SetWanted();
-        RewardsTests.WinBattle(s);
+        Play.StartRun(s, Play.PlainPilot);
+        WantedProcess process = Play.SkipTo(3);
+        Play.WinBattle(s);
         s.Do("click CancelButton", "wait 1", "click Confirm", "wait 2", "click Continue", "wait 1", "click Confirm", "wait 2");
         string screen = s.Do("screen WantedProcessChangePanel(Clone)");
         Assert.Contains("[WantedProcessChangePanel]", screen);
@@ -120,14 +115,14 @@ public class VacationTests
     // Event0 and Event1 cost a day, Event2 two (the events are drawn at random; the test fixes them).
     private static WantedProcess OpenMap(Session s, int days)
     {
-        RewardsTests.StartRun(s);
+        Play.StartRun(s, Play.PlainPilot);
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         EventGroup group = new EventGroup { days = days };
         group.events.Add(new EventGroupItem(1120, 1, false, 0));
         group.events.Add(new EventGroupItem(1380, 1, false, 0));
         group.events.Add(new EventGroupItem(1160, 2, false, 0));
         process.currentWanted.eventGroup = group;
-        RewardsTests.WinBattle(s);
+        Play.WinBattle(s);
         s.Do("click CancelButton", "wait 1", "click Confirm", "wait 2");
         return process;
     }
