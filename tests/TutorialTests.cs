@@ -47,6 +47,14 @@ public class TutorialTests
         screen = s.Do("click Continue", "wait 2", "click Confirm", "wait 3", "screen");
         Assert.Contains("[WantedPanel]", screen);
         Assert.DoesNotContain("TutorialOK", screen);
+
+        // The next fight's panel shows its core again, which Tutorial_Battle_01 hid: new powers come from there.
+        BattleManager battle = Singleton<BattleManager>.Instance();
+        s.Do("click EnterBattle", "wait 1", "click Confirm");
+        Play.WaitUntil(s, () => battle.inBattle && battle.turnStatus == TurnStatus.PlayerTurn);
+        Assert.True(Singleton<UIManager>.Instance().GetPanel<BattlePanel>(FilePath.battlePanel).core.activeSelf);
+        s.Do("click EndTurnButton", "wait 10");
+        Play.WaitUntil(s, () => battle.round == 2 && battle.turnStatus == TurnStatus.PlayerTurn);
         Assert.DoesNotContain("Error:", s.Log);
     }
 

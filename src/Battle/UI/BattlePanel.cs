@@ -27,6 +27,8 @@ public class BattlePanel : BasePanel
     public override void Show()
     {
         base.Show();
+        //每场战斗开始时核心显示（新手教程会在第一场战斗中隐藏它）
+        core.SetActive(true);
         eventPanel.gameObject.SetActive(false);
     }
 
@@ -39,7 +41,7 @@ public class BattlePanel : BasePanel
     {
         if (btnName == "EndTurnButton")
         {
-            //a listener (Tutorial_UseUnit) may hold the turn back
+            //监听者（如Tutorial_UseUnit）可以拦下结束回合
             DynamicValue<bool> check = new DynamicValue<bool>(true);
             Singleton<EventCenter>.Instance().EventTrigger(EventName.endTurnClick, check);
             if (check.Value)
