@@ -2,6 +2,7 @@
 // then plays the engine's part only: the clock, the pointer, the keys and a text dump of the screen.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Text;
 using System.Threading;
@@ -23,6 +24,9 @@ public class GameHost
 
     // The object the pointer is over, kept between commands.
     private GameObject hovered;
+
+    // Timers that run when the game awaits none (Task.Delay makes one a wait): the lowest count seen.
+    private long idleTimers = Timer.ActiveCount;
 
     // Unity's persistentDataPath ends in the product's folder; the game relies on it (JsonManager.Init moves an old
     // "Lone Star" folder to "LONESTAR" and deletes the old one, which would be the save folder itself otherwise).
@@ -88,7 +92,7 @@ public class GameHost
         switch (words[0])
         {
             case "wait":
-                Engine.Run(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
+                Wait(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
                 return "";
             case "click":
                 return Click(rest);
@@ -107,6 +111,22 @@ public class GameHost
                 return "";
         }
         return "unknown command: " + words[0];
+    }
+
+    // Frames of that many seconds. The game also awaits real time (Task.Delay): while it does, a frame does not run
+    // ahead of the real clock, so what it awaits during these seconds completes within them, as in a player.
+    private void Wait(float seconds)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        int frames = (int)Math.Ceiling(seconds / Time.unscaledDeltaTime - 1e-3);
+        for (int n = 0; n < frames; n++)
+        {
+            while ((idleTimers = Math.Min(idleTimers, Timer.ActiveCount)) < Timer.ActiveCount && clock.Elapsed.TotalSeconds < n * Time.unscaledDeltaTime)
+            {
+                Thread.Sleep(1);
+            }
+            Engine.Step();
+        }
     }
 
     private string Click(string path)
