@@ -42,12 +42,18 @@ public static class Play
     // the ship of ShipButton<ship>.
     public static void ChooseShip(Session s, int ship = 0)
     {
+        OpenShipSelection(s);
+        s.Do("click ShipButton" + ship, "wait 1");
+    }
+
+    public static void OpenShipSelection(Session s)
+    {
         s.Do("click Continue", "wait 2");
         for (int i = 0; i < 10 && s.Do("click Unlock").Trim().Length == 0; i++)
         {
             s.Do("wait 1");
         }
-        s.Do("click Confirm", "click ShipButton" + ship, "wait 1");
+        s.Do("click Confirm");
     }
 
     // On the ship selection: the pilot with the given ID (0: the first one shown; a lone stored pilot is chosen with the

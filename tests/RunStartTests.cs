@@ -48,20 +48,21 @@ public class RunStartTests
         Assert.DoesNotContain("Error:", s.Log);
     });
 
-    // Start does nothing while no pilot is chosen; Up stops at the ship's unlocked difficulty, Down at 0.
+    // Start does nothing while no ship or pilot is chosen; Up stops at the ship's unlocked difficulty, Down at 0.
     [Fact]
     public void StartNeedsAPilotAndDifficultyStaysInItsRange() => Isolated.Run(() =>
     {
         using var s = new Session();
         Play.NewProfile(s).GetSaveDataShip(7).difficulty = 1;
-        Play.ChooseShip(s);
-        s.Do("click Start", "wait 3");
+        Play.OpenShipSelection(s);
+        s.Do("click Start", "wait 1", "click ShipButton0", "wait 1", "click Start", "wait 3");
         Assert.Null(Singleton<WantedManager>.Instance().wantedProcess);
         Assert.Contains("[ShipSelectPanel]", s.Do("screen"));
 
         s.Do("click PilotPanel0/PilotSelect", "wait 1");
         Assert.Contains("DifficultyNumText \"1\"", s.Do("click Up", "click Up", "screen DifficultyNumText"));
         Assert.Contains("DifficultyNumText \"0\"", s.Do("click Down", "click Down", "screen DifficultyNumText"));
+        Assert.DoesNotContain("Error:", s.Log);
     });
 
     // The board shows the target and its rewards; a reroll draws a new target while rerolls are left, none after;
