@@ -31,8 +31,8 @@ public class EventsTests
         Assert.DoesNotContain("Error:", s.Log);
     });
 
-    // 2023 "Cloning Bay", Clone: the event hangs up behind the unit selection. Closing the dialog (confirmed) takes the
-    // option's cancel jump back to 2023; choosing again, a unit put in the slot and Over clone it and end the event.
+    // 2023 "Cloning Bay", Clone: the event hangs up behind the unit selection. Closing the dialog asks first (Cancel
+    // keeps it open); confirmed, it takes the option's cancel jump back to 2023; choosing again, a unit put in the slot and Over clone it and end the event.
     [Fact]
     public void UnitSelectionHangsTheEventUpUntilItCloses() => Isolated.Run(() =>
     {
@@ -45,6 +45,9 @@ public class EventsTests
         Assert.DoesNotContain("[EncounterEventPanel]", screen);
         Assert.Equal(0, Singleton<WantedManager>.Instance().eventProcess.currentOption);
 
+        s.Do("click SelectUnitPanel(Clone)/CloseButton", "wait 1");
+        Assert.Equal("", s.Do("click Cancel", "wait 1").Trim());
+        Assert.Contains("[SelectUnitPanel]", s.Do("screen"));
         screen = s.Do("click SelectUnitPanel(Clone)/CloseButton", "wait 1", "click Confirm", "wait 1", "screen");
         Assert.Contains("HeadText \"Cloning Bay\"", screen);
         Assert.DoesNotContain("[SelectUnitPanel]", screen);

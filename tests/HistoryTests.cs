@@ -5,8 +5,8 @@ using Xunit;
 // The archive of ended runs: listed from the title, opened one at a time, boss fights replayed, and cleared.
 public class HistoryTests
 {
-    // A lost run and a won one: History lists both, opens the won one (with its Boss Fight), and deleting the losses,
-    // once confirmed, keeps the win.
+    // A lost run and a won one: History lists both, opens the won one (its figures and Boss Fight), and deleting the
+    // losses can be declined; once confirmed, it keeps the win.
     [Fact]
     public void HistoryListsOpensAndDeletesLosses() => Isolated.Run(() =>
     {
@@ -24,9 +24,11 @@ public class HistoryTests
         Slots().Single(slot => slot.resultText.text.Contains("Victory")).button.onClick.Invoke();
         screen = s.Do("wait 3", "screen HistoryProcessStatistics");
         Assert.Contains("BossFight (button)", screen);
+        Assert.Contains("ReText \"0\"", screen);
         Assert.Equal(WantedProcessStatus.Win, Singleton<WantedManager>.Instance().wantedProcess.processStatus);
 
-        s.Do("click Back", "wait 2", "click CancelLoseButton", "wait 1", "click Cancel", "wait 1");
+        s.Do("click Back", "wait 2", "click CancelLoseButton", "wait 1");
+        Assert.Equal("", s.Do("click Cancel", "wait 1").Trim());
         Assert.Equal(2, Directory.GetDirectories(Path.Combine(s.DataPath, "History/0")).Length);
         screen = s.Do("click CancelLoseButton", "wait 1", "click Confirm", "wait 1", "screen HistoryPanel");
         Assert.EndsWith("_Win", Directory.GetDirectories(Path.Combine(s.DataPath, "History/0")).Single());

@@ -1,3 +1,5 @@
+using System.Linq;
+using Lean.Localization;
 using TMPro;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -21,16 +23,22 @@ public class CheckConfirmPanel : BasePanel
     }
 
     /// <summary>
-    /// text为已翻译的文字
-    /// 带取消的询问是二次确认，玩家关闭二次确认（systemValue.doubleCheck）后直接确认，doubleCheck为false时总是询问
+    /// 通知：丢失或放弃存档进度的提示（Launcher的文字），或没有可拒绝的操作，只有确认
     /// </summary>
-    public void Init(string text, UnityAction confirmAction = null, bool showCancel = false, UnityAction cancelAction = null, bool doubleCheck = true)
+    private static readonly string[] noticeKeys = { "Launcher/SaveError", "Launcher/SaveErrorSaveBackUp", "Launcher/DeleteProcessTile" };
+
+    /// <summary>
+    /// text为已翻译的文字
+    /// 询问（有确认操作、不是通知）带取消；isDoubleCheck的询问是二次确认，玩家关闭二次确认（systemValue.doubleCheck）后直接确认，doubleCheck为false时总是询问
+    /// </summary>
+    public void Init(string text, UnityAction confirmAction = null, bool isDoubleCheck = false, UnityAction cancelAction = null, bool doubleCheck = true)
     {
         des.text = text;
         this.confirmAction = confirmAction;
         this.cancelAction = cancelAction;
-        cancelButton.gameObject.SetActive(showCancel);
-        autoConfirm = showCancel && doubleCheck && !Define.systemValue.doubleCheck;
+        bool notice = confirmAction == null || noticeKeys.Any(key => LeanLocalization.GetTranslationText(key) == text);
+        cancelButton.gameObject.SetActive(!notice);
+        autoConfirm = isDoubleCheck && doubleCheck && !Define.systemValue.doubleCheck;
     }
 
     public override void Show()
