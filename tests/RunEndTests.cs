@@ -5,8 +5,8 @@ using Xunit;
 // Ending a run (given up, lost or won): the results panel, EXP and rolls onto the profile, then the run archived.
 public class RunEndTests
 {
-    // One bounty won, then the run given up from the Menu: the results show the loss, the kill's EXP goes onto the
-    // profile and the ship, the credits open and close; Confirm archives the run, empties the save and leads to ship
+    // One bounty won, then the run given up from the Menu: the results show the loss and their figures, the kill's EXP
+    // goes onto the profile and the ship, the credits open and close; Confirm archives the run, empties the save and leads to ship
     // selection.
     [Fact]
     public void GivenUpRunEndsOnResultsAndIsArchived() => Isolated.Run(() =>
@@ -15,15 +15,19 @@ public class RunEndTests
         Play.StartRun(s);
         int pilot = Singleton<ShipDatasManager>.Instance().currentPilotData.dataPilot.ID;
         Play.EndFight(s, true);
-        string screen = s.Do("wait 5", "click ESC", "wait 1", "click GiveUp", "wait 1", "click Confirm", "wait 5", "screen ProcessOverPanel");
+        string screen = s.Do("wait 5", "click ESC", "wait 1", "click GiveUp", "wait 1", "click Confirm", "wait 3", "screen ProcessOverPanel");
 
         SaveData profile = Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData();
         Assert.Contains("TitleResult \"Run Over\"", screen);
         Assert.Contains("ExpText \"2/10\"", screen);
+        Assert.Contains("EnemyText \"1\"", screen);
+        Assert.Contains("ReText \"0\"", screen);
         Assert.Equal(Define.exp_normal, profile.exp);
         Assert.Equal(Define.exp_normal, profile.GetSaveDataShip(7).exp);
 
-        Assert.Contains("DesignAndDevTitle", s.Do("click NameList", "wait 1", "screen NameListPanel"));
+        screen = s.Do("click NameList", "wait 1", "screen NameListPanel");
+        Assert.Contains("DesignAndDevTitle", screen);
+        Assert.DoesNotContain("NameListPanel/", screen);
         screen = s.Do("click NameListPanel/CloseButton", "wait 1", "click Confirm", "wait 4", "screen");
         string archive = Directory.GetDirectories(Path.Combine(s.DataPath, "History/0")).Single();
         Assert.EndsWith("_7_" + pilot + "_0_Lose", archive);

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 // Settings (LauncherPanel "Setting" -> ESCPanel): options go to Save/Data/system.json on Continue, rebound keys to
-// PlayerPrefs["rebinds"]; the next start reads both back.
+// PlayerPrefs["rebinds"], the window's resolution and mode are kept by the player; the next start reads them back.
 public class SettingsTests
 {
     [Fact]
@@ -19,7 +19,7 @@ public class SettingsTests
         s.Do("wait 6", "click Setting");
         Control<TMP_Dropdown>("System/TextDropdown").value = 0;
         Control<Slider>("System/MusicSlider").value = 20;
-        s.Do("click GameButton", "click YellToggle");
+        s.Do("type AspectDropdown 1280x720", "wait 1", "click WindowToggle", "click GameButton", "click YellToggle");
 
         Assert.Contains("NewGameText \"新游戏\"", s.Do("screen LauncherPanel(Clone)"));
         s.Do("click ESCPanel(Clone)/Continue");
@@ -31,6 +31,9 @@ public class SettingsTests
         using var s = new Session(dataPath);
         string screen = s.Do("wait 6", "click Setting", "screen ESCPanel(Clone)", "click GameButton", "screen YellToggle");
 
+        Assert.Contains("AspectDropdown (dropdown 8)", screen);
+        Assert.Contains("FullScreenWindowToggle (toggle off)", screen);
+        Assert.Contains("WindowToggle (toggle on)", screen);
         Assert.Contains("TextDropdown (dropdown 0)", screen);
         Assert.Contains("ContinueText \"继续\"", screen);
         Assert.Contains("MusicSlider (slider 20)", screen);
@@ -80,7 +83,10 @@ public class SettingsTests
         s.Do("wait 6", "click Setting", "click KeyRebindButton");
         Assert.Contains("BindText \"K\"", s.Do("screen Keyboard/Cancel/Bind"));
 
-        s.Do("click ResetKey", "click Confirm");
+        string box = s.Do("click ResetKey", "screen CheckConfirmPanel(Clone)");
+        Assert.Contains("ConfirmText \"Confirm\"", box);
+        Assert.Contains("CancelText \"Cancel\"", box);
+        s.Do("click Confirm");
         Assert.Contains("BindText \"Esc\"", s.Do("screen Keyboard/Cancel/Bind"));
         Assert.DoesNotContain("<Keyboard>/k", PlayerPrefs.GetString("rebinds"));
         Press("escape");

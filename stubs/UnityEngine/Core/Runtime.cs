@@ -87,15 +87,26 @@ namespace UnityEngine
         public override string ToString() => $"{width} x {height} @ {refreshRate}Hz";
     }
 
-    // A fixed 1920x1080 screen.
+    // The game's window on a fixed 1920x1080 display.
     public static class Screen
     {
-        public static int width => 1920;
-        public static int height => 1080;
+        // The window keeps the size and mode it is given, and Unity's player keeps them for the next start (in PlayerPrefs).
+        const string widthKey = "Screenmanager Resolution Width", heightKey = "Screenmanager Resolution Height", modeKey = "Screenmanager Fullscreen mode";
+        public static int width => PlayerPrefs.GetInt(widthKey, 1920);
+        public static int height => PlayerPrefs.GetInt(heightKey, 1080);
         public static Resolution currentResolution => new Resolution { width = 1920, height = 1080, refreshRate = 60 };
-        public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
-        public static void SetResolution(int width, int height, FullScreenMode fullscreenMode) => fullScreenMode = fullscreenMode;
-        public static void SetResolution(int width, int height, bool fullscreen) => fullScreenMode = fullscreen ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed;
+        public static FullScreenMode fullScreenMode
+        {
+            get => (FullScreenMode)PlayerPrefs.GetInt(modeKey, (int)FullScreenMode.FullScreenWindow);
+            set => PlayerPrefs.SetInt(modeKey, (int)value);
+        }
+        public static void SetResolution(int width, int height, FullScreenMode fullscreenMode)
+        {
+            PlayerPrefs.SetInt(widthKey, width);
+            PlayerPrefs.SetInt(heightKey, height);
+            fullScreenMode = fullscreenMode;
+        }
+        public static void SetResolution(int width, int height, bool fullscreen) => SetResolution(width, height, fullscreen ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed);
     }
 
     public static class SystemInfo

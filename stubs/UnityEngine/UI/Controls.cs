@@ -46,22 +46,27 @@ namespace UnityEngine.UI
         public class ToggleEvent : UnityEvent<bool> { }
 
         [SerializeField] private bool m_IsOn;
+        [SerializeField] private ToggleGroup m_Group;
         public ToggleEvent onValueChanged = new ToggleEvent();
 
         public bool isOn { get => m_IsOn; set => Set(value, true); }
 
+        public ToggleGroup group { get => m_Group; set => m_Group = value; }
+
         public void SetIsOnWithoutNotify(bool value) => Set(value, false);
 
-        private void Set(bool value, bool sendCallback)
+        internal void Set(bool value, bool sendCallback)
         {
             if (m_IsOn == value) return;
             m_IsOn = value;
+            if (value && m_Group != null) m_Group.TurnOthersOff(this, sendCallback);
             if (sendCallback) onValueChanged.Invoke(m_IsOn);
         }
 
+        // A toggle that is on in a group stays on when clicked, unless the group lets all be off.
         private void InternalToggle()
         {
-            if (IsActive() && IsInteractable()) isOn = !isOn;
+            if (IsActive() && IsInteractable() && !(m_IsOn && m_Group != null && !m_Group.allowSwitchOff)) isOn = !isOn;
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
@@ -70,6 +75,18 @@ namespace UnityEngine.UI
         }
 
         public virtual void OnSubmit(BaseEventData eventData) => InternalToggle();
+    }
+
+    // The toggles under it that name it as their group: one on turns the others off.
+    public class ToggleGroup : UIBehaviour
+    {
+        public bool allowSwitchOff;
+
+        internal void TurnOthersOff(Toggle on, bool sendCallback)
+        {
+            foreach (Toggle toggle in GetComponentsInChildren<Toggle>(true))
+                if (toggle != on && toggle.group == this) toggle.Set(false, sendCallback);
+        }
     }
 
     public class Slider : Selectable
