@@ -120,11 +120,18 @@ public static class Play
         s.Do("wait 1", "click Option" + option, "wait 1");
     }
 
+    // Attack from the bounty board, confirmed where the game asks first (a pilot may bring a unit that waits in the
+    // hold while cells are empty), as a player who means to attack does.
+    public static void Attack(Session s)
+    {
+        s.Do("click EnterBattle", "wait 1", "click CheckConfirmPanel/Confirm");
+    }
+
     // Attack from the bounty board and wait for the player's first turn.
     public static BattleManager EnterBattle(Session s)
     {
         BattleManager battle = Singleton<BattleManager>.Instance();
-        s.Do("click EnterBattle");
+        Attack(s);
         WaitUntil(s, () => battle.inBattle && battle.turnStatus == TurnStatus.PlayerTurn);
         return battle;
     }
@@ -133,7 +140,8 @@ public static class Play
     // (won) or the player's.
     public static void EndFight(Session s, bool won)
     {
-        s.Do("click EnterBattle", "wait 8");
+        Attack(s);
+        s.Do("wait 7");
         BattleManager battle = Singleton<BattleManager>.Instance();
         battle.ShipDownHandler(won ? battle.enemyShip : battle.playerShip);
     }

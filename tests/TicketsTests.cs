@@ -8,7 +8,7 @@ public class TicketsTests
 {
     // 220 "Treasure Broker" (the ticket TA_Process_TreasureChoice gives): a click opens the event; Choose offers the
     // relics and finishes the bounty (OC_SetBountyFinished); once a relic is taken the event ends, the ticket greys out,
-    // a second click opens nothing, and the saved run keeps it finished.
+    // a second click opens nothing, and the saved run keeps it finished. (The relic drawn may bring a ticket of its own.)
     [Fact]
     public void TicketOpensItsEventAndClosesWhenFinished() => Isolated.Run(() =>
     {
@@ -16,20 +16,21 @@ public class TicketsTests
         Play.StartRun(s, Play.PlainPilot);
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
         process.AddBountyEvent(220);
+        BountyEventProcess ticket = process.bountyEvents.Single();
         Assert.Contains("VacationBountyEventButton(Clone) [VacationBountyEventButtonPanel]", s.Do("wait 1", "screen BountyEventPanel"));
 
-        Assert.Contains("HeadText \"Treasure Broker\"", s.Do("click VacationBountyEventButton/Button", "wait 1", "screen EncounterEventPanel"));
+        Assert.Contains("HeadText \"Treasure Broker\"", s.Do("click VacationBountyEventButton/Button[0]", "wait 1", "screen EncounterEventPanel"));
         Assert.Equal(220, process.currentBountyEvents);
-        Assert.False(process.bountyEvents.Single().finished);
+        Assert.False(ticket.finished);
 
         s.Do("click Option0", "wait 1", "click ItemTreasureCell/Image", "wait 1");
         Assert.Single(Singleton<ItemManager>.Instance().treasures);
-        Assert.True(process.bountyEvents.Single().finished);
+        Assert.True(ticket.finished);
         Assert.Equal(0, Singleton<WantedManager>.Instance().eventProcess.currentEvent);
-        Assert.Equal(RareColor.grayWithAlpha, Object.FindObjectOfType<VacationBountyEventButtonPanel>().image.color);
-        Assert.True(Singleton<JsonManager>.Instance().LoadData<WantedProcess>(0, "wantedProcess").bountyEvents.Single().finished);
+        Assert.Equal(RareColor.grayWithAlpha, Object.FindObjectsOfType<VacationBountyEventButtonPanel>().Single(t => t.eventProcess == ticket).image.color);
+        Assert.True(Singleton<JsonManager>.Instance().LoadData<WantedProcess>(0, "wantedProcess").bountyEvents[0].finished);
 
-        Assert.DoesNotContain("[EncounterEventPanel]", s.Do("click VacationBountyEventButton/Button", "wait 1", "screen"));
+        Assert.DoesNotContain("[EncounterEventPanel]", s.Do("click VacationBountyEventButton/Button[0]", "wait 1", "screen"));
         Assert.Equal(0, Singleton<WantedManager>.Instance().eventProcess.currentEvent);
         Assert.DoesNotContain("Error:", s.Log);
     });
