@@ -30,14 +30,35 @@ public class DictionaryTests
         Assert.Equal((1, Count("ItemTreasureCell\\(Clone\\)", units)), Unlocked("TreasureText", units));
         Assert.Equal((Count("PilotHead\\(Clone\\)", pilots) - Count("UnlockText", pilots), Count("PilotHead\\(Clone\\)", pilots)), Unlocked("Unlock", pilots));
         Assert.Equal(Count("TalentSlotAndDes\\(Clone\\)", talents), Unlocked("Unlock", talents).total);
-        Assert.True(Count("TutorialSlot\\(Clone\\)", tutorials) == 6, tutorials);
+        Assert.True(Count("TutorialSlot\\(Clone\\)", tutorials) == data.tutorials.Count, tutorials);
         Assert.Contains("Title \"Power Added\"\n  Des \"Extra energy added to a unit when it fires.\"", tutorials);
-        Assert.Contains("Title \"Triangle\"\n  Des \"Three units placed in a triangle.\"", lastTutorial);
+        Assert.Contains("Title \"Favourite Pilot\"\n  Des \"You can favour one pilot so that the next roll always includes them.\"", lastTutorial);
         Assert.True(Count("AchievementSlot\\(Clone\\)", achievements) == 6, achievements);
         Assert.Equal(new[] { "achievement_10001_lock", "achievement_11001_lock", "achievement_12001", "achievement_13001_lock", "achievement_14001_lock", "achievement_15001_lock" },
             UnityEngine.Object.FindObjectsOfType<AchievementSlot>(true).Select(slot => slot.image.sprite.name).OrderBy(name => name));
         Assert.Contains("GeneralText \"Overall\"\n  Text \"Play time: 00:00:00\"\n  Text \"Wins: 3\"", statistics);
         Assert.Contains("Ship1Text \"Hunter\"\n  Text \"Play time: 00:00:00\"\n  Text \"Wins: 3\"", statistics);
+        Assert.DoesNotContain("Error:", s.Log);
+    });
+
+    // Past the first boss with none of the six keyword tutorials seen yet (TutorialManager marks those over on a
+    // keyword's first tips): the Tutorials page lists every tutorial the profile holds, the seen ones by name and the
+    // six as "???", opens on the first, and the dictionary still closes.
+    [Fact]
+    public void TutorialsPageListsSeenAndLockedEntries() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        s.Do("wait 6");
+        SaveData data = CreateProfile();
+        string[] keywords = { FilePath.tutorial_PowerAdded, FilePath.tutorial_LoadFull, FilePath.tutorial_Charge, FilePath.tutorial_Use, FilePath.tutorial_Overclock, FilePath.tutorial_Triangle };
+        data.tutorials.FindAll(tutorial => keywords.Contains(tutorial.panelName)).ForEach(tutorial => tutorial.isOver = false);
+        Singleton<UIManager>.Instance().GetPanel<LauncherPanel>(FilePath.launcherPanel).RefreshButtonActive();
+
+        string tutorials = s.Do("click Dic", "wait 1", "click DicBasePanel(Clone)/Tutorial", "wait 1", "screen TutorialDicPanel(Clone)");
+        Assert.Equal(data.tutorials.Count, Count("TutorialSlot\\(Clone\\)", tutorials));
+        Assert.Equal(keywords.Length, Count("\"\\?\\?\\?\"", tutorials));
+        Assert.Contains("Title \"Bounty Board\"", tutorials);
+        Assert.Contains("[DicBasePanel]", s.Do("click TutorialDicPanel(Clone)/CloseButton", "wait 1", "screen"));
         Assert.DoesNotContain("Error:", s.Log);
     });
 
