@@ -38,7 +38,8 @@ public class LoadoutTests
     });
 
     // With the ship at 6 of 6 a cannon (2) is refused on an empty cell and in place of a support (1), with the load
-    // warning; in place of 11001 (2) it fits, and a cannon lightened by a SubEquiptLimit refit fits in place of the support.
+    // warning, which goes after a moment; in place of 11001 (2) it fits, and a cannon lightened by a SubEquiptLimit
+    // refit fits in place of the support.
     [Fact]
     public void EquippingBeyondTheLoadLimitIsRefused() => Isolated.Run(() =>
     {
@@ -54,6 +55,8 @@ public class LoadoutTests
         Assert.Equal(11005, Singleton<ItemManager>.Instance().itemUnits.Single().unitData.id);
         Assert.True(Singleton<UIManager>.Instance().GetPanel<InventoryPanel>(FilePath.inventoryPanel).loadLimitError.activeSelf);
         Assert.Contains("Too heavy", s.Do("screen TipsPanelBasePanel"));
+        s.Do("wait 3");
+        Assert.False(Singleton<UIManager>.Instance().GetPanel<InventoryPanel>(FilePath.inventoryPanel).loadLimitError.activeSelf);
 
         UnitData light = new UnitData(11005);
         light.CloneSlotRefitsAndAdd(new List<int> { (int)SlotRefitType.SubEquiptLimit });

@@ -34,8 +34,9 @@ public class RunEndTests
         Assert.Null(Singleton<WantedManager>.Instance().wantedProcess);
     });
 
-    // A won run on a profile two levels up: its EXP fills a level (the unlocks it brings are shown on Unlock), the
-    // ship's next difficulty opens, rolls are added, the boss fight is offered, and Confirm leads back to the title.
+    // A won run on a profile two levels up: its EXP fills a level (the unlocks it brings are shown on Unlock, each page
+    // with no error), the ship's next difficulty opens, rolls are added, the boss fight is offered, and Confirm leads
+    // back to the title.
     [Fact]
     public void WonRunLevelsUpUnlocksAndReturnsToTheTitle() => Isolated.Run(() =>
     {
@@ -67,6 +68,7 @@ public class RunEndTests
         Assert.Contains("BossFight (button)", screen);
         Assert.Contains("[LauncherPanel]", s.Do("click Confirm", "wait 4", "screen"));
         Assert.EndsWith("_Win", Directory.GetDirectories(Path.Combine(s.DataPath, "History/0")).Single());
+        Assert.DoesNotContain("Error:", s.Log);
     });
 
     // EXP as SaveData.AddExp counts it: every expLimit points is a level, up to lvLimit (profile) or shiplvLimit (ship),

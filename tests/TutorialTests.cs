@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -8,8 +9,9 @@ public class TutorialTests
     private const string Cannon = "11001/Name/UnitCanvas/UnitButton";
 
     // A fresh profile's first run: Tutorial_Wanted before the board, Tutorial_Battle_01 through the first fight (fixed
-    // energy, the end-turn button held back until all is loaded), Tutorial_Battle_02 in its third round, Tutorial_Unit with
-    // the first unit won, Tutorial_Vacation on the map. Each one clicked away or done is over and saved: it shows neither
+    // energy, the end-turn button held back until all is loaded, round 2's purple loaded into the support unit 11801,
+    // which loads the cannon next to it), Tutorial_Battle_02 in its third round, Tutorial_Unit with the first unit won,
+    // Tutorial_Vacation on the map. Each one clicked away or done is over and saved: it shows neither
     // later in the run nor after a restart.
     [Fact]
     public void FirstRunShowsItsTutorialsOnce() => Play.Starts(FirstRun, Restart);
@@ -29,7 +31,11 @@ public class TutorialTests
         s.Do("drag 4White " + Cannon + "[0]", "drag 3White " + Cannon + "[1]", "drag 2White " + Cannon + "[0]", "drag 2White " + Cannon + "[1]", "wait 1");
         Assert.Contains("Des \"This is the battle grid.", s.Do("screen Tutorial_Battle_01(Clone)"));
         Assert.Contains("Des \"New energy arrives", s.Do("click TutorialOK", "click EndTurnButton", "wait 8", "screen Tutorial_Battle_01(Clone)"));
-        s.Do("click TutorialOK", "click Card", "drag 2Purple " + Cannon + "[0]", "drag 3White " + Cannon + "[0]", "drag 3White " + Cannon + "[1]", "wait 1", "click EndTurnButton", "wait 10");
+        s.Do("click TutorialOK", "click Card", "drag 2Purple 11801/Name/UnitCanvas/UnitButton");
+        ShipUnitController[] units = Singleton<BattleManager>.Instance().playerShip.shipUnitControllers.ToArray();
+        Assert.Equal((2, PowerColor.Purple), Loads(units.Single(unit => unit.unitData.id == 11801)).Single());
+        Assert.Contains((1, PowerColor.Purple), units.Where(unit => unit.unitData.id == 11001).SelectMany(Loads));
+        s.Do("drag 3White " + Cannon + "[0]", "drag 3White " + Cannon + "[1]", "wait 1", "click EndTurnButton", "wait 10");
         Assert.Contains("Des \"This is your move count.", s.Do("screen Tutorial_Battle_02(Clone)"));
         s.Do("click TutorialOK", "click TutorialOK", "click TutorialOK", "drag 3White " + Cannon + "[0]", "drag 2Blue " + Cannon + "[0]", "drag 2Blue " + Cannon + "[1]", "wait 1", "click EndTurnButton", "wait 10");
         s.Do("drag 5White " + Cannon + "[0]", "drag 4White " + Cannon + "[1]", "drag 3Purple " + Cannon + "[1]", "wait 1", "click EndTurnButton", "wait 10");
@@ -134,6 +140,10 @@ public class TutorialTests
         Assert.Contains("[ShipSelectPanel]", s.Do("screen"));
         Assert.DoesNotContain("Tutorial_RandomPilot", s.Do("screen"));
     }
+
+    // The powers loaded in a unit's slots.
+    private static IEnumerable<(int, PowerColor)> Loads(ShipUnitController unit) =>
+        unit.unitSlots.Where(slot => slot.powerData != null).Select(slot => (slot.powerData.power, slot.powerData.powerColor));
 
     private static bool Over(string panelName) => Singleton<TutorialManager>.Instance().IsTutorialOver(panelName);
 }
