@@ -218,6 +218,33 @@ public class BattleTests
         Assert.DoesNotContain("Error:", s.Log);
     });
 
+    // Reward units that mark a range: 11107 in place of a cannon marks itself (off the centre) and the centre cell,
+    // 12939 on an empty cell the cannons (the 11001 left in the hold makes Attack ask first). A power dragged onto each
+    // shows its tips with the marks, which go back to the pool; the turn then runs with no error.
+    [Fact]
+    public void PowersDraggedOntoRewardUnitsShowTheirRange() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        Play.StartRun(s, Play.PlainPilot);
+        Singleton<ItemManager>.Instance().AddItem(11107, 1);
+        Singleton<ItemManager>.Instance().AddItem(12939, 1);
+        s.Do("wait 1", "drag CannonLayout/UnitCell/Image " + Cannon + "[0]", "drag SupportLayout/UnitCell/Image Cell/Button[0]");
+        s.Do("click EnterBattle", "wait 1", "click Confirm");
+        BattleManager battle = Singleton<BattleManager>.Instance();
+        Play.WaitUntil(s, () => battle.inBattle && battle.turnStatus == TurnStatus.PlayerTurn);
+
+        foreach (string unit in new[] { "11107", "12939", "11001" })
+        {
+            s.Do("drag " + Singleton<PowerManager>.Instance().GetHandPowers()[0].powerController.name + " ShipUnit/" + unit + "/Name/UnitCanvas/UnitButton");
+        }
+        Assert.Equal(new[] { 1, 1, 1 }, new[] { 11107, 12939, 11001 }.Select(id => battle.playerShip.shipUnitControllers.Single(u => u.unitData.id == id).GetLoadedSlotNum()));
+        Dictionary<string, PoolData> pool = Singleton<PoolManager>.Instance().poolDic;
+        Assert.All(new[] { FilePath.rangeEffect, FilePath.rangeEffectError, FilePath.rangeEffectSelf }, path => Assert.True(pool.ContainsKey(path), path));
+        s.Do("click EndTurnButton");
+        Play.WaitUntil(s, () => !battle.inBattle || battle.turnStatus == TurnStatus.PlayerTurn);
+        Assert.DoesNotContain("Error:", s.Log);
+    });
+
     private static int Result(BattleResultInfo line, int player, int enemy)
     {
         line.SetPlayerInfo(line.playerShipController, line.playerLine, player, line.playerContainer);
