@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
+using Lean.Localization;
 using Tool.Database;
 using Xunit;
 
@@ -32,4 +35,23 @@ public class DataTests
             Assert.True(unit.Select(d => d.Lv).SequenceEqual(Enumerable.Range(1, unit.Count())), "unit " + unit.Key);
         }
     });
+
+    // The settings' two languages: every English phrase has its Chinese line, in the same order, with the tokens the
+    // code fills in and the tags the views show, and Chinese has no phrase that English lacks.
+    [Fact]
+    public void EveryPhraseHasItsChineseLine() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        List<KeyValuePair<string, string>> english = Phrases("English"), chinese = Phrases("Chinese");
+        Assert.Equal(english.Select(p => p.Key), chinese.Select(p => p.Key));
+        Regex tokens = new Regex(@"\{\d+\}|<[^>]*>");
+        Func<string, string> marks = text => string.Join(" ", tokens.Matches(text).Select(m => m.Value).OrderBy(m => m, StringComparer.Ordinal));
+        Assert.All(english.Zip(chinese), p => Assert.True(marks(p.First.Value) == marks(p.Second.Value), p.First.Key));
+    });
+
+    private static List<KeyValuePair<string, string>> Phrases(string language)
+    {
+        LeanLocalization.SetCurrentLanguageAll(language);
+        return LeanLocalization.CurrentTranslations.Select(p => new KeyValuePair<string, string>(p.Key, (string)p.Value.Data)).ToList();
+    }
 }
