@@ -229,9 +229,7 @@ public class BattleTests
         Singleton<ItemManager>.Instance().AddItem(11107, 1);
         Singleton<ItemManager>.Instance().AddItem(12939, 1);
         s.Do("wait 1", "drag CannonLayout/UnitCell/Image " + Cannon + "[0]", "drag SupportLayout/UnitCell/Image Cell/Button[0]");
-        s.Do("click EnterBattle", "wait 1", "click Confirm");
-        BattleManager battle = Singleton<BattleManager>.Instance();
-        Play.WaitUntil(s, () => battle.inBattle && battle.turnStatus == TurnStatus.PlayerTurn);
+        BattleManager battle = Play.EnterBattle(s);
 
         foreach (string unit in new[] { "11107", "12939", "11001" })
         {
