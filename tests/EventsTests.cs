@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -61,7 +62,7 @@ public class EventsTests
     });
 
     // 2001 "Floating Market": paying 15 coins cannot be chosen with 14 (the click does nothing); with 15 the same option
-    // runs both its groups, the payment and a treasure.
+    // runs both its groups, the payment and a treasure (whose own gain may bring coins or treasures).
     [Fact]
     public void OptionWhoseCheckFailsCannotBeChosen() => Isolated.Run(() =>
     {
@@ -75,10 +76,12 @@ public class EventsTests
         Assert.Contains("[EncounterEventPanel]", s.Do("screen"));
 
         process.AddCoin(1);
-        int coins = process.starCoin, treasures = Singleton<ItemManager>.Instance().treasures.Count;
+        int treasures = Singleton<ItemManager>.Instance().treasures.Count;
+        List<int> costs = new List<int>();
+        Singleton<EventCenter>.Instance().AddEventListener<int>(EventName.costCoin, costs.Add);
         Play.Event(s, 2001, 0);
-        Assert.Equal(coins - 15, process.starCoin);
-        Assert.Equal(treasures + 1, Singleton<ItemManager>.Instance().treasures.Count);
+        Assert.Equal(new[] { 15 }, costs);
+        Assert.True(Singleton<ItemManager>.Instance().treasures.Count > treasures);
         Assert.Equal(0, Singleton<WantedManager>.Instance().eventProcess.currentEvent);
     });
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -19,9 +20,11 @@ public class ShopTests
         int unitPrice = unit.price.GetPrice(), treasurePrice = treasure.price.GetPrice();
         Assert.Contains("Price \"" + unitPrice + " star coins\"", s.Do("screen UnitCell0"));
 
+        // paid as the shop charges; the treasure's own gain may bring coins
+        List<int> costs = new List<int>();
+        Singleton<EventCenter>.Instance().AddEventListener<int>(EventName.costCoin, costs.Add);
         string screen = s.Do("click UnitCell0/ItemContent/Image", "click TreasureCell0/ItemContent/Image", "wait 1", "screen ShopPanel(Clone)");
-        WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
-        Assert.Equal(100 - unitPrice - treasurePrice, process.starCoin);
+        Assert.Equal(new[] { unitPrice, treasurePrice }, costs);
         Assert.Contains(Singleton<ItemManager>.Instance().itemUnits, u => u.unitData.id == unit.unitData.id);
         Assert.Contains(Singleton<ItemManager>.Instance().treasures, t => t.dataTreasure.ID == treasure.dataTreasure.ID);
         Assert.Equal(2, screen.Split('\n').Count(l => l.Contains("Price \"Sold\"")));

@@ -24,7 +24,7 @@ public class TicketsTests
         Assert.False(ticket.finished);
 
         s.Do("click Option0", "wait 1", "click ItemTreasureCell/Image", "wait 1");
-        Assert.Single(Singleton<ItemManager>.Instance().treasures);
+        Assert.NotEmpty(Singleton<ItemManager>.Instance().treasures);
         Assert.True(ticket.finished);
         Assert.Equal(0, Singleton<WantedManager>.Instance().eventProcess.currentEvent);
         Assert.Equal(RareColor.grayWithAlpha, Object.FindObjectsOfType<VacationBountyEventButtonPanel>().Single(t => t.eventProcess == ticket).image.color);
