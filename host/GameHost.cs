@@ -4,8 +4,10 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Lean.Localization;
 using TMPro;
 using UnityEngine;
@@ -24,9 +26,6 @@ public class GameHost
 
     // The object the pointer is over, kept between commands.
     private GameObject hovered;
-
-    // Timers that run when the game awaits none (Task.Delay makes one a wait): the lowest count seen.
-    private long idleTimers = Timer.ActiveCount;
 
     // Unity's persistentDataPath ends in the product's folder; the game relies on it (JsonManager.Init moves an old
     // "Lone Star" folder to "LONESTAR" and deletes the old one, which would be the save folder itself otherwise).
@@ -121,12 +120,58 @@ public class GameHost
         int frames = (int)Math.Ceiling(seconds / Time.unscaledDeltaTime - 1e-3);
         for (int n = 0; n < frames; n++)
         {
-            while ((idleTimers = Math.Min(idleTimers, Timer.ActiveCount)) < Timer.ActiveCount && clock.Elapsed.TotalSeconds < n * Time.unscaledDeltaTime)
+            while (clock.Elapsed.TotalSeconds < n * Time.unscaledDeltaTime && AwaitsRealTime())
             {
                 Thread.Sleep(1);
             }
             Engine.Step();
         }
+    }
+
+    // The runtime's timer queues, where each Task.Delay keeps its timer.
+    private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+    private static readonly Type TimerQueue = typeof(Timer).Assembly.GetType("System.Threading.TimerQueue");
+    private static readonly Type QueueTimer = typeof(Timer).Assembly.GetType("System.Threading.TimerQueueTimer");
+    private static readonly Array TimerQueues = (Array)TimerQueue.GetProperty("Instances", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
+    private static readonly PropertyInfo QueueLock = TimerQueue.GetProperty("SharedLock", Private);
+    private static readonly FieldInfo[] QueueLists = { TimerQueue.GetField("_shortTimers", Private), TimerQueue.GetField("_longTimers", Private) };
+    private static readonly FieldInfo NextTimer = QueueTimer.GetField("_next", Private), TimerState = QueueTimer.GetField("_state", Private);
+    private static readonly FieldInfo Continuation = typeof(Task).GetField("m_continuationObject", Private);
+
+    // Whether a Task.Delay that the game awaits on the main thread is running: a timer whose delay task continues on the
+    // main thread's context (other timers of the process do not count).
+    private static bool AwaitsRealTime()
+    {
+        foreach (object queue in TimerQueues)
+        {
+            using (((Lock)QueueLock.GetValue(queue)).EnterScope())
+            {
+                foreach (FieldInfo list in QueueLists)
+                {
+                    for (object timer = list.GetValue(queue); timer != null; timer = NextTimer.GetValue(timer))
+                    {
+                        if (TimerState.GetValue(timer) is Task delay && ContinuesOnMainThread(Continuation.GetValue(delay)))
+                        {
+                            return true;
+                        }
+                    }
+                }
+            }
+        }
+        return false;
+    }
+
+    private static bool ContinuesOnMainThread(object continuation)
+    {
+        foreach (object item in continuation is System.Collections.IList list ? list : new[] { continuation })
+        {
+            FieldInfo context = item?.GetType().GetField("m_syncContext", Private);
+            if (context != null && context.GetValue(item) == Engine.MainThreadContext)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     private string Click(string path)

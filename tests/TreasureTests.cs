@@ -77,15 +77,14 @@ public class TreasureTests
         Play.StartRun(s, new Pilot(10002, new List<int>(), 0));
         Singleton<ItemManager>.Instance().AddTreasure(607);
         BattleManager battle = Play.EnterBattle(s);
-        while (battle.inBattle)
+        s.Do("key 1", "click ShipUnit/11001/Name/UnitCanvas/UnitButton[0]", "click EndTurnButton", "wait 0.5");
+        // won whatever the draws: the enemy downed as a last hit downs it
+        Play.WaitUntil(s, () => battle.turnStatus == TurnStatus.PlayerTurn || !battle.inBattle);
+        if (battle.inBattle)
         {
-            for (int i = 0; i < 4; i++)
-            {
-                s.Do("key 1", "click ShipUnit/11001/Name/UnitCanvas/UnitButton[" + i % 2 + "]");
-            }
-            s.Do("click EndTurnButton", "wait 0.5");
-            Play.WaitUntil(s, () => battle.turnStatus == TurnStatus.PlayerTurn || !battle.inBattle);
+            battle.ShipDownHandler(battle.enemyShip);
         }
+        Play.WaitUntil(s, () => !battle.inBattle);
         s.Do("wait 5", "click CancelButton", "click Confirm", "wait 3", "click Continue", "click Confirm", "wait 12");
         Assert.Equal(new[] { 1, 0, 1 }, PowerAdded(s));
     });
