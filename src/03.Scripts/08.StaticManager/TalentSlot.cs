@@ -81,6 +81,7 @@ public class TalentSlot : MonoBehaviour
 
     void OnPointEnter()
     {
+        if (dataTalent == null) return;
         translatedName = LeanLocalization.GetTranslationText(dataTalent.Name);
         translatedDes = FormatDescription(LeanLocalization.GetTranslationText(dataTalent.Des), dataTalent);
 
