@@ -369,6 +369,8 @@ public class OptionContent
     {
         if (!Define.defineValue.eventListValues.ContainsKey(key.ToString()))
             Define.defineValue.eventListValues.Add(key.ToString(), new List<int>());
+        while (Define.defineValue.eventListValues[key.ToString()].Count <= index)
+            Define.defineValue.eventListValues[key.ToString()].Add(0);
         Define.defineValue.eventListValues[key.ToString()][index] = value;
     }
 
@@ -418,6 +420,8 @@ public class OptionContent
     {
         if (!Define.defineValue.eventListValuesGlobal.ContainsKey(key.ToString()))
             Define.defineValue.eventListValuesGlobal.Add(key.ToString(), new List<int>());
+        while (Define.defineValue.eventListValuesGlobal[key.ToString()].Count <= index)
+            Define.defineValue.eventListValuesGlobal[key.ToString()].Add(0);
         Define.defineValue.eventListValuesGlobal[key.ToString()][index] = value;
     }
 
