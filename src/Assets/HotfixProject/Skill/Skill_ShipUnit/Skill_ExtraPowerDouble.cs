@@ -92,7 +92,7 @@ public class Skill_ExtraPowerDouble : ShipUnitSkill, IPowerToContainer
 
         if (num > 0)
         {
-            var newPowerData = new PowerData(PowerDataType.PowerExtra, powerData.powerExtra);
+            var newPowerData = new PowerData(PowerDataType.PowerExtra, num);
             self.Add(newPowerData);
             shipUnitController.LoadPowerPreview(newPowerData);
         }
