@@ -47,14 +47,11 @@ public class ShipUnitSkill : BattleSkill, System.ICloneable
     public virtual void OnInitProperty(bool upgrade = false)
     {
         int power = GetProperty("PA");
-        if (!upgrade)
+        foreach (var slotRefitType in shipUnitController.unitData.slotRefitTypes)
         {
-            foreach (var slotRefitType in shipUnitController.unitData.slotRefitTypes)
+            if (slotRefitType == SlotRefitType.AddPowerAdded)
             {
-                if (slotRefitType == SlotRefitType.AddPowerAdded)
-                {
-                    power++;
-                }
+                power++;
             }
         }
         if (power != 0)
@@ -229,6 +226,13 @@ public class ShipUnitSkill : BattleSkill, System.ICloneable
         extraArgs.Clear();
 
         int power = GetProperty("PA");
+        foreach (var slotRefitType in shipUnitController.unitData.slotRefitTypes)
+        {
+            if (slotRefitType == SlotRefitType.AddPowerAdded)
+            {
+                power++;
+            }
+        }
         if (power != 0)
         {
             PowerData powerData = null;
@@ -1275,7 +1279,7 @@ public class ShipUnitSkill : BattleSkill, System.ICloneable
         var fields = cloneDes.GetType().GetFields();
         foreach (var field in fields)
         {
-            if (field.FieldType is IDynamicValue)
+            if (typeof(IDynamicValue).IsAssignableFrom(field.FieldType))
             {
                 var value = field.GetValue(this) as System.ICloneable;
                 if (value != null)
@@ -1292,7 +1296,7 @@ public class ShipUnitSkill : BattleSkill, System.ICloneable
         var fields = src.GetType().GetFields();
         foreach (var field in fields)
         {
-            if (field.FieldType is IDynamicValue)
+            if (typeof(IDynamicValue).IsAssignableFrom(field.FieldType))
             {
                 (field.GetValue(this) as IDynamicValue).SetValueNoCallBack((field.GetValue(src) as IDynamicValue).GetValue());
             }
