@@ -27,7 +27,7 @@ public class HistoryBossFight: BasePanel
             if (data.EnemyType == 2) {
                 //有boss战
                 if (DataBossFightManager.Instance().GetDataListByID(data.ID).Count != 0 && DataBossFightManager.Instance().GetDataByID(data.ID).InGame) {
-                    if (data.OnlyPro.Length == 0) {
+                    if (data.OnlyPro.Length == 0 && !banEnemyList.Contains(data.ID)) {
                         list.Add(data.ID);
                     } else if (data.OnlyPro.Length != 0 && data.OnlyPro.Contains(proID) && !banEnemyList.Contains(data.ID)) {
                         list.Add(data.ID);
@@ -59,7 +59,7 @@ public class HistoryBossFight: BasePanel
             if (data.EnemyType == 2) {
                 //有boss战
                 if (DataBossFightManager.Instance().GetDataListByID(data.ID).Count != 0 && DataBossFightManager.Instance().GetDataByID(data.ID).InGame) {
-                    if (data.OnlyPro.Length == 0) {
+                    if (data.OnlyPro.Length == 0 && !banEnemyList.Contains(data.ID)) {
                         list.Add(data.ID);
                     } else if (data.OnlyPro.Length != 0 && data.OnlyPro.Contains(proID) && !banEnemyList.Contains(data.ID)) {
                         list.Add(data.ID);
