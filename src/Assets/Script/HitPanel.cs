@@ -24,7 +24,7 @@ public class HitPanel : BasePanel {
         }
         image.color = new Color(color.r, color.g, color.b, 0f);
         tween = image.DOColor(new Color(color.r, color.g, color.b, alpha), lerpTime).OnComplete(() => {
-            image.DOColor(new Color(color.r, color.g, color.b, 0f), lerpTime).SetDelay(hitTime).OnComplete(() => {
+            tween = image.DOColor(new Color(color.r, color.g, color.b, 0f), lerpTime).SetDelay(hitTime).OnComplete(() => {
                 tween = null;
                 Hide();
             });
