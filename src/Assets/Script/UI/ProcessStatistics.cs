@@ -210,9 +210,9 @@ public class ProcessStatistics
 
     private void ShowTreasure(int id)
     {
-        if (!treasures.Contains(id))
+        if (!treasuresShowed.Contains(id))
         {
-            treasures.Add(id);
+            treasuresShowed.Add(id);
         }
     }
 
