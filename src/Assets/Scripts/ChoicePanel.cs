@@ -222,7 +222,7 @@ public class ChoicePanel : BasePanel
     private void OnClickAction(Item item)
     {
         clickAction?.Invoke(item);
-        if (times == 0 || rewardCells.Count == 0)
+        if (times == 0 || rewardCells.Count <= 1)
             OnEndAction();
     }
 
