@@ -161,7 +161,7 @@ public class ToggleExtension : Toggle
         {
             pointEnterCallback();
         }
-        if (initScale != transform.localScale)
+        if (initScale == transform.localScale)
         {
             transform.DOScale(initScale * hoverScale, sacleTime);
         }
@@ -194,10 +194,6 @@ public class ToggleExtension : Toggle
         if (hoverMaterial != null)
         {
             image.material = initMaterial;
-        }
-        if (pointExitCallback != null)
-        {
-            pointExitCallback();
         }
         Singleton<UIControllerManager>.Instance().DeselectCurrent();
     }
