@@ -326,11 +326,11 @@ public class PowerController : BasePanel
 
             rayCastTarget.raycastTarget = false;
 
-            if (Mouse.current.leftButton.wasReleasedThisFrame)
+            if (Mouse.current != null && Mouse.current.leftButton.wasReleasedThisFrame)
             {
                 OnEndDrag();
             }
-            else if (Mouse.current.rightButton.wasReleasedThisFrame
+            else if ((Mouse.current != null && Mouse.current.rightButton.wasReleasedThisFrame)
                 || Singleton<UIControllerManager>.Instance().lastAction.name == "Cancel") //右键/B-取消拖拽
             {
                 Singleton<DragManager>.Instance().isDragging = false;
