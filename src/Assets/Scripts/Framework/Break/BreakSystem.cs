@@ -137,6 +137,11 @@ public class BreakSystem
         if (num > this.breakCount.Value)
         {
             this.breakCount.Value = num;
+            this.breakTurn = false;
+            if (this.breakDuringSound != null)
+            {
+                this.breakDuringSound.Stop();
+            }
 
             EventCenter.Instance().EventTrigger(EventName.breakRecover);
         }
