@@ -203,6 +203,11 @@ public class ItemManager : Singleton<ItemManager>
     {
         if (treasures.Contains(treasure))
         {
+            if (treasure.skill != null)
+            {
+                treasure.skill.RemoveInitListener();
+                treasure.skill.RemoveListener();
+            }
             treasures.Remove(treasure);
             Singleton<EventCenter>.Instance().EventTrigger(EventName.removeTreasure, treasure.dataTreasure);
         }
@@ -221,6 +226,11 @@ public class ItemManager : Singleton<ItemManager>
         }
         if (treasure != null)
         {
+            if (treasure.skill != null)
+            {
+                treasure.skill.RemoveInitListener();
+                treasure.skill.RemoveListener();
+            }
             treasures.Remove(treasure);
             Singleton<EventCenter>.Instance().EventTrigger(EventName.removeTreasure, treasure.dataTreasure);
         }
