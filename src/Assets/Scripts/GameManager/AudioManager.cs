@@ -107,6 +107,10 @@ public class AudioManager : Singleton<AudioManager>
                     return;
                 }
             }
+            if (backgroundChangeTween != null)
+            {
+                backgroundChangeTween.Kill();
+            }
             ResetBackgroundMusicVolume();
             float tfade = fadeScale;
             if (fade != -1)
@@ -195,7 +199,11 @@ public class AudioManager : Singleton<AudioManager>
             return;
         }
         AudioSource tempCurrent = currentSource;
-        tempCurrent.DOFade(0, fadeScale).OnComplete(() =>
+        if (backgroundSwitchTween != null)
+        {
+            backgroundSwitchTween.Kill(true);
+        }
+        backgroundSwitchTween = tempCurrent.DOFade(0, fadeScale).OnComplete(() =>
         {
             tempCurrent.Stop();
         });
@@ -355,7 +363,7 @@ public class AudioManager : Singleton<AudioManager>
 
     public void ChangeBackgroundMusicValueTemp(float v, float time, float delay = 0)
     {
-        if (backgroundMusic == null)
+        if (backgroundMusic == null || currentSource == null)
         {
             return;
         }
@@ -367,7 +375,7 @@ public class AudioManager : Singleton<AudioManager>
         }
         backgroundMusic.volume = original_value;
         backgroundMusic_1.volume = original_value;
-        DOTween.To(() => original_value, (end) =>
+        backgroundChangeTween = DOTween.To(() => original_value, (end) =>
         {
             original_value = end;
         }, v, time).SetDelay(delay).OnUpdate(() =>
@@ -440,6 +448,11 @@ public class AudioManager : Singleton<AudioManager>
 
     public AudioSource LoadSound(string path, bool isLoop)
     {
+        if (soundObject == null)
+        {
+            soundObject = new GameObject();
+            soundObject.name = "Sound";
+        }
         AudioSource source = soundObject.AddComponent<AudioSource>();
         AudioClip clip = ResourcesManager.Instance().Load<AudioClip>(path);
         source.clip = clip;
