@@ -80,6 +80,7 @@ public class ProcessOverPanel : BasePanel
         {
             Debug.LogError("data error");
             dataError = true;
+            this.callback = callback;
             return;
         }
         processStatistics=wantedProcess.processStatistics;
@@ -435,6 +436,7 @@ public class ProcessOverPanel : BasePanel
             dataError = false;
             Hide();
             callback?.Invoke();
+            return;
         }
         UIManager.Instance().HideAllPanel(this, this);
     }
@@ -537,6 +539,14 @@ public class ProcessOverPanel : BasePanel
 
         dataPilots = Pilot.UnlockByLv();
 
+        foreach(var saveDataShip in SaveManager.Instance().saveDataPack.GetCurrentData().saveDataShips)
+        {
+            if (!saveDataShip.unlock && DataShipManager.Instance().GetDataByID(saveDataShip.shipID).UnlockLV <= saveData.totalLV)
+            {
+                unlockShipIDs.Add(saveDataShip.shipID);
+            }
+        }
+
         if (unlockShipIDs.Count > 0 || dataPilots.Count > 0 || dataTalents.Count > 0)
         {
             unlock.gameObject.SetActive(true);
@@ -545,14 +555,6 @@ public class ProcessOverPanel : BasePanel
         {
             close.gameObject.SetActive(true);
             ShowBossFight();
-        }
-
-        foreach(var saveDataShip in SaveManager.Instance().saveDataPack.GetCurrentData().saveDataShips)
-        {
-            if (!saveDataShip.unlock && DataShipManager.Instance().GetDataByID(saveDataShip.shipID).UnlockLV <= saveData.totalLV)
-            {
-                unlockShipIDs.Add(saveDataShip.shipID);
-            }
         }
     }
 
