@@ -152,7 +152,7 @@ public class ExchangeCell : BasePanel
 
     public bool CheckExchangeablePreview()
     {
-        if (shipController.previewCurrentMove > 0)
+        if (shipController.previewCurrentExchange > 0)
         {
             return true;
         }
