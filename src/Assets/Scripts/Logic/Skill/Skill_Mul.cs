@@ -64,7 +64,7 @@ public class Skill_Mul : ShipUnitSkill, ILoadPower
             {
                 foreach (var item in slot.emptyDatas)
                 {
-                    if (item != null && item._power > max)
+                    if (item != null && item._power < max)
                     {
                         item._power = max;
                     }
