@@ -133,6 +133,7 @@ public class ShipData :IData
         }
         else
         {
+            offset = current;
             current = 0;
         }
         return offset;
