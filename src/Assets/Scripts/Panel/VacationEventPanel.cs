@@ -326,6 +326,7 @@ public class VacationEventPanel : BasePanel
                     });
                     return;
                 }
+                action(false);
             }
             else
             {
