@@ -345,6 +345,12 @@ public class VacationMapPanel : BasePanel
 
             //去除部分tag
             RemoveEventTypeByShipType(allowTags);
+            if (allowTags.Count == 0)
+            {
+                vacationButton.RefreshTag(EncounterEvent.GetSpriteByTag(EncounterEventTag.Unknown));
+                infos[0 ].gameObject.SetActive(true);
+                return;
+            }
             
             var tagIndex = Utils.UtilsClass.RandomRange(0, allowTags.Count);
             vacationButton.eventGroupItem.showID = allowTags[tagIndex];
