@@ -60,7 +60,7 @@ public class VacationShipPath : MonoBehaviour
         }
 
         currentDots.Clear();
-        current = 0;
+        current = count > 0 ? 0 : -1;
         
         for (int i = 0; i < pathDots.Count; i++)
         {
