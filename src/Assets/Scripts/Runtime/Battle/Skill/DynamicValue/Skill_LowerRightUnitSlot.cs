@@ -40,7 +40,7 @@ public class Skill_LowerRightUnitSlot : ShipUnitSkill, IPlayerTurn, IRangeEffect
 			int index = 0;
 			for (int i = 0; i < unit.unitSlots.Count; i++)
 			{
-				if (unit.unitSlots[i].rare == unit.unitSlots[index].rare)
+				if (unit.unitSlots[i].rare >= unit.unitSlots[index].rare)
 				{
 					index = i;
 				}
