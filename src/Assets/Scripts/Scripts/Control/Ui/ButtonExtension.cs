@@ -159,6 +159,16 @@ public class ButtonExtension : Button
     protected override void OnDisable()
     {
         base.OnDisable();
+        if (scaleTween != null)
+        {
+            scaleTween.Kill();
+            scaleTween = null;
+        }
+        transform.localScale = initScale;
+        if (hoverMaterial != null)
+        {
+            image.material = initMaterial;
+        }
         enter = false;
     }
 
