@@ -14,6 +14,10 @@ public class Skill_SetSlotSame : ShipUnitSkill, IPlayerTurnPreAfter, IRangeEffec
 				{
 					unit.powerDataContainer.RemovePowerData(current.powerData);
 				}
+				foreach (PowerData current6 in new System.Collections.Generic.List<PowerData>(current.emptyDatas))
+				{
+					unit.powerDataContainer.RemovePowerData(current6);
+				}
 			}
 			unit.unitSlots.Clear();
 			foreach (ShipUnitSlot current2 in this.shipUnitController.unitSlots)
