@@ -5,12 +5,15 @@ using UnityEngine;
 /// </summary>
 public class Skill_BreakRecoverTo3 : ShipUnitSkill,IPowerLoaded
 {
+    private bool hasLoaded;
+
     public void OnPowerLoaded(PowerData powerData)
     {
-        if (powerData.shipUnitController!=shipUnitController)
+        if (powerData.shipUnitController!=shipUnitController || hasLoaded)
         {
             return;
         }
+        hasLoaded = true;
 
         if (((EnemyShipController) shipController).breakSystem.breakCount.Value != 3)
         {
