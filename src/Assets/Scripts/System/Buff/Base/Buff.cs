@@ -78,10 +78,8 @@ public class Buff :BattleSkill,IPreviewStart,IPreviewEndOver,ICloneable
 
         if(this is IWin || this is ILose || this is IEqual)
         {
-            if(this.resultCheck == null)
-            {
-                EventCenter.Instance().AddEventListener<BattleResultInfo, ResultStatus>(EventName.battleResult, this.CheckBattleResult);
-            }
+            EventCenter.Instance().RemoveEventListener<BattleResultInfo, ResultStatus>(EventName.battleResult, this.CheckBattleResult);
+            EventCenter.Instance().AddEventListener<BattleResultInfo, ResultStatus>(EventName.battleResult, this.CheckBattleResult);
         }
         if(this is IWin)
         {
@@ -371,9 +369,9 @@ public class Buff :BattleSkill,IPreviewStart,IPreviewEndOver,ICloneable
 
         foreach (var field in buffCopy.GetType().GetFields())
         {
-            if (field.FieldType is IDynamicValue)
+            if (typeof(IDynamicValue).IsAssignableFrom(field.FieldType))
             {
-                var fieldCopy = (field.GetValue(this) as ICloneable).Clone() as ICloneable;
+                var fieldCopy = (field.GetValue(this) as ICloneable)?.Clone() as ICloneable;
                 if (fieldCopy != null)
                 {
                     field.SetValue(buffCopy, fieldCopy);
