@@ -129,7 +129,7 @@ public class SliderExtension : Slider
         if (enter) return;
         enter = true;
         pointEnterCallback?.Invoke();
-        if (initScale != transform.localScale)
+        if (transform.localScale != initScale * hoverScale)
         {
             transform.DOScale(initScale * hoverScale, sacleTime);//放大
         }
@@ -156,7 +156,6 @@ public class SliderExtension : Slider
         {
             image.material = initMaterial;
         }
-        pointExitCallback?.Invoke();
     }
     public override void OnSelect(BaseEventData eventData)
     {
