@@ -284,11 +284,7 @@ public class OC_SlotRefit_Duplicate : OptionContent
         }
 
         List<int> refitTypes = new List<int>();
-        foreach(SlotRefitType sr in unitData.slotRefitTypes)
-        {
-            refitTypes.Add((int)sr);
-
-        }
+        refitTypes.Add((int)unitData.slotRefitTypes[unitData.slotRefitTypes.Count - 1]);
 
         if (UnitData.CheckSlotRefitable(unitData, refitTypes))
         {
