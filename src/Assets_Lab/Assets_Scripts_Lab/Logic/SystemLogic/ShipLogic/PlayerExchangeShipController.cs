@@ -119,6 +119,7 @@ public class PlayerExchangeShipController : PlayerShipController
         }
         if (Singleton<BattleManager>.Instance().turnStatus != global::TurnStatus.PlayerTurn)
         {
+            TeleportPreviewOver();
             TeleportClear();
             return false;
         }
