@@ -98,7 +98,7 @@ public class TreasureSkill : BattleSkill
     protected void CorePosImageEffect()
     {
         var battlePanel = Singleton<UIManager>.Instance().GetPanel<BattlePanel>(FilePath.battlePanel);
-        if (battlePanel != null && battlePanel.gameObject.activeSelf)
+        if (battlePanel != null && battlePanel.gameObject.activeSelf && itemTreasure.treasureCell != null)
         {
             battlePanel.ImageEffect(itemTreasure.treasureCell.itemImage.sprite);
         }
