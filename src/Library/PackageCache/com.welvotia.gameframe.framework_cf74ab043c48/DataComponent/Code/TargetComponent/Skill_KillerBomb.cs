@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Object = System.Object;
 
-public class Skill_KillerBomb : ShipUnitSkill, IPlayerTurnEnd, IPowerLoadedAfter, IPreviewEndOver
+public class Skill_KillerBomb : ShipUnitSkill, IPlayerTurnPre, IPlayerTurnEnd, IPowerLoadedAfter, IPreviewEndOver
 {
     private DynamicValue<int> damagePreview = new DynamicValue<int>(0);
 
