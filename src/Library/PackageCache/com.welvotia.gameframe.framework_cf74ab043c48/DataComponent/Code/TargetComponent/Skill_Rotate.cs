@@ -52,7 +52,7 @@ public class Skill_Rotate : ShipUnitSkill, IPowerLoadedAfter,IPreviewEnd,IRangeE
         {
             ((EnemyShipController)shipController).StartTeleportForce(coors[i],coors[i-1]);
         }
-        sprite.transform.localRotation=Quaternion.Euler(sprite.transform.eulerAngles-new Vector3(0,0,45f*times));
+        sprite.transform.localRotation=Quaternion.Euler(sprite.transform.eulerAngles-new Vector3(0,0,45f));
     }
 
     public void OnPreviewEnd()
