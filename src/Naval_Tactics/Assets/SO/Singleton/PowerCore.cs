@@ -81,7 +81,8 @@ public class PowerCore
         }
         if (removeWeight != null)
         {
-            powerWeights.Remove(removeWeight);
+            if (!powerWeights.Remove(removeWeight))
+                powerWeightsCD.Remove(removeWeight);
             Singleton<UIManager>.Instance().CreateBattleCoreInfo(string.Format(Lean.Localization.LeanLocalization.GetTranslationText("Core/Info/Point/BattleRemove"),power));
         }
     }
