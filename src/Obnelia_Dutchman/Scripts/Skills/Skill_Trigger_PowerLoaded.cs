@@ -523,7 +523,7 @@ public class Skill_CenterLinkPower : ShipUnitSkill, IPowerToContainer, IBattleSt
         }
         if (load>0)
         {
-            PowerData newPD= new PowerData(PowerDataType.PowerExtra, powerData.powerExtra);
+            PowerData newPD= new PowerData(PowerDataType.PowerExtra, load);
             self.Add(newPD);
             shipUnitController.LoadPowerPreview(newPD);
         }
