@@ -149,22 +149,22 @@ public class OrderAIC_boss5 : AIController, IPlayerTurnInit, IBattleStart
 
 
         //1
-        listTurn6.Add(new Vector2Int(1, 0));
-        listTurn6.Add(new Vector2Int(3, 0));
+        listTurn4.Add(new Vector2Int(1, 0));
+        listTurn4.Add(new Vector2Int(3, 0));
 
-        listTurn6.Add(new Vector2Int(1, 1));
-        listTurn6.Add(new Vector2Int(2, 1));
-        listTurn6.Add(new Vector2Int(3, 1));
+        listTurn4.Add(new Vector2Int(1, 1));
+        listTurn4.Add(new Vector2Int(2, 1));
+        listTurn4.Add(new Vector2Int(3, 1));
 
-        listTurn6.Add(new Vector2Int(0, 2));
-        listTurn6.Add(new Vector2Int(2, 2));
-        listTurn6.Add(new Vector2Int(4, 2));
+        listTurn4.Add(new Vector2Int(0, 2));
+        listTurn4.Add(new Vector2Int(2, 2));
+        listTurn4.Add(new Vector2Int(4, 2));
 
-        listTurn6.Add(new Vector2Int(1, 3));
-        listTurn6.Add(new Vector2Int(2, 3));
-        listTurn6.Add(new Vector2Int(3, 3));
+        listTurn4.Add(new Vector2Int(1, 3));
+        listTurn4.Add(new Vector2Int(2, 3));
+        listTurn4.Add(new Vector2Int(3, 3));
 
-        listTurn6.Add(new Vector2Int(1, 4));
-        listTurn6.Add(new Vector2Int(3, 4));
+        listTurn4.Add(new Vector2Int(1, 4));
+        listTurn4.Add(new Vector2Int(3, 4));
     }
 }
