@@ -304,9 +304,12 @@ public class LauncherPanel : BasePanel
                     {
                         DataCheck();
 
-                        Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData().roll += 10;
                         panel.Init(LeanLocalization.GetTranslationText("Launcher/DeleteProcessTile"),
-                              GiveUp);
+                              () =>
+                              {
+                                  Singleton<SaveManager>.Instance().saveDataPack.GetCurrentData().roll += 10;
+                                  GiveUp();
+                              });
                     });
                 }
                 else
@@ -609,7 +612,7 @@ public class LauncherPanel : BasePanel
         phases.InitPhaseName(new string[] { "ProcessOverPanel/PhaseLV_1" });
         phases.InitBannerPhaseIcon("CommonTips/BannerPanel/Phase", new string[] { "hunter_lv1" });
         phases.InitPromotePhaseIcon(new string[] { "UI_panel_promotion_lv1" });
-        PlayerShipData playerShipData = new PlayerShipData(shipID);
+        PlayerShipData playerShipData = new PlayerShipData(data.ID);
         playerShipData.grid.TraversalGridContent((shipCell) =>
         {
             shipCell.shipCellStatus = ShipCellStatus.Empty;
