@@ -20,7 +20,7 @@ public class DynamicValue<T> : IDynamicValue, ICloneable
             {
                 return getCallback();
             }
-            return (T)val;
+            return val == null ? default(T) : (T)val;
         }
         set
         {
