@@ -342,6 +342,9 @@ public class EventCenter : Singleton<EventCenter>
     public void Clear()
     {
         eventArgDic.Clear();
+        eventArgsDic.Clear();
+        eventArgsTriDic.Clear();
+        eventArgsFourDic.Clear();
         eventDic.Clear();
         eventCoArgDic.Clear();
         eventCoDic.Clear();
