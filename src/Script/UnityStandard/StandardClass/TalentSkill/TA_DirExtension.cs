@@ -10,6 +10,7 @@ public class TA_DirExtension : TalentSkill, ISelectDirUnits, ISelectDirCells
             if (!IsSameFlag(target)) return;
         }
 
+        if (target == null) return;
         foreach (var item in dirs)
         {
             var newVec = (item + item)+ target.coor;
@@ -34,6 +35,7 @@ public class TA_DirExtension : TalentSkill, ISelectDirUnits, ISelectDirCells
             if (!IsSameFlag(target)) return;
         }
 
+        if (target == null) return;
         foreach (var item in dirs)
         {
             var newVec = (item + item) + target.coor;
