@@ -323,7 +323,7 @@ public class SaveManager : Singleton<SaveManager>
             int seed = unchecked((int)DateTime.Now.Ticks);
             UnityEngine.Random.InitState(seed);
             Utils.UtilsClass.state = UnityEngine.Random.state;
-            var pilot = GetCurrentSaveShipData().currentPilot;
+            var pilot = GetCurrentSaveShipData()?.currentPilot;
             if (pilot != null)
             {
                 pilot.seed = seed;
