@@ -216,6 +216,7 @@ public class ShipTipsPanel : BasePanel, IHideIgnore
 
         CreateTipsSlots();
 
+        int desStart = baseTran.childCount;
         var des = UnitData.GetRefitStrings(shipUnitController.unitData);
         foreach (var item in des)
         {
@@ -223,6 +224,10 @@ public class ShipTipsPanel : BasePanel, IHideIgnore
         }
 
         skillDes = ItemTips.AddBaseDes(LeanLocalization.GetTranslationText(dataShipUnit.Description), baseTran);
+        for (int i = desStart; i < baseTran.childCount; i++)
+        {
+            desList.Add(baseTran.GetChild(i).gameObject);
+        }
         if (shipUnitController.shipController is ShipRefitController || shipUnitController.shipController is ShipShowController)
         {
             skillDes.text = UnitData.FormatDescription(skillDes, dataShipUnit);
@@ -286,6 +291,7 @@ public class ShipTipsPanel : BasePanel, IHideIgnore
         {
             Transform tran = ResourcesManager.Instance().Load<GameObject>(FilePath.tipsSlot).transform;
             tran.SetParent(slotContent, false);
+            desList.Add(tran.gameObject);
             tran.localScale = Vector3.one;
             tran.GetComponent<Image>().color = RareColor.GetUnloadSlotColorByRare(shipUnitController.unitSlots[i].rare);
         }
