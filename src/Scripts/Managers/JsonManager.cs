@@ -16,7 +16,7 @@ public class JsonManager : Singleton<JsonManager>
             Directory.CreateDirectory(currentPath);
         }
 
-        if (Directory.Exists(originPath))
+        if (originPath != currentPath && Directory.Exists(originPath))
         {
             MoveFilesAndFolders(originPath, currentPath);
         }
