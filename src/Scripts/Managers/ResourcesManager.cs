@@ -138,6 +138,7 @@ public class ResourcesManager : Singleton<ResourcesManager>
 
         yield return rq;
 
-        callback((T)rq.asset);
+        T res = (T)rq.asset;
+        callback(res is GameObject ? UnityEngine.Object.Instantiate(res, father, false) : res);
     }
 }
