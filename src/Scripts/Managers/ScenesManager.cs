@@ -9,8 +9,17 @@ public class ScenesManager : Singleton<ScenesManager>
     //同步加载
     public void LoadScene(string path, UnityAction func = null)
     {
+        if (func != null)
+        {
+            UnityAction<Scene, LoadSceneMode> onLoaded = null;
+            onLoaded = (scene, mode) =>
+            {
+                SceneManager.sceneLoaded -= onLoaded;
+                func();
+            };
+            SceneManager.sceneLoaded += onLoaded;
+        }
         SceneManager.LoadScene(path);
-        func?.Invoke();
     }
     //异步加载 
     public void LoadSceneAsyn(string path, UnityAction func = null)

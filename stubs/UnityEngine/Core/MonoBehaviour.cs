@@ -238,6 +238,7 @@ namespace UnityEngine
                 SceneManagement.SceneManager.activeName = pendingScene;
                 pendingScene = null;
                 foreach (var g in roots.ToArray()) if (!g.dontDestroy) DestroyNow(g);
+                SceneManagement.SceneManager.Loaded();
             }
             SynchronizationContext.SetSynchronizationContext(outside);
         }

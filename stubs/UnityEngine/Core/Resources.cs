@@ -359,5 +359,9 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => new Scene { name = activeName };
         public static void LoadScene(string sceneName) => Engine.pendingScene = sceneName;
         public static AsyncOperation LoadSceneAsync(string sceneName) { LoadScene(sceneName); return new AsyncOperation(); }
+        public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
+        internal static void Loaded() => sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single);
     }
+
+    public enum LoadSceneMode { Single, Additive }
 }
