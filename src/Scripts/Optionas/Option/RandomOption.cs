@@ -479,7 +479,7 @@ public class OC_RemoveLowestPower : OptionContent
 {
     public override bool Check()
     {
-        if (Singleton<ShipDatasManager>.Instance().currentPlayerShipData.powerWeights.Count == 1)
+        if (Singleton<ShipDatasManager>.Instance().currentPlayerShipData.powerWeights.Count <= 1)
         {
             return false;
         }
@@ -502,7 +502,7 @@ public class OC_RemoveLowestPowerColor : OptionContent
 {
     public override bool Check()
     {
-        if (Singleton<ShipDatasManager>.Instance().currentPlayerShipData.powerColorWeights.Count == 1)
+        if (Singleton<ShipDatasManager>.Instance().currentPlayerShipData.powerColorWeights.Count <= 1)
         {
             return false;
         }
@@ -860,7 +860,7 @@ public class OC_RemoveUnitInvest : OptionContent
 
     private void Remove(List<UnitData> unitDatas)
     {
-        DataShipUnit dataShipUnit = unitDatas[0].GetData();
+        DataShipUnit dataShipUnit = unitDatas[0] == null ? null : unitDatas[0].GetData();
         if (dataShipUnit == null)
         {
             EncounterEvent.Event(1532);
