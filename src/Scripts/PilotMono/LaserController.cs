@@ -83,7 +83,7 @@ public class LaserController : MonoBehaviour
             laserBreakEffect.transform.rotation = for180;
             laserHeadEffect.transform.rotation = for180;
 
-            offset = -offset;
+            offset = -Mathf.Abs(offset);
         }
         co.size = new Vector2(0.1f, 1f);
         co.offset = new Vector2(0.2f * (isPlayer ? -1 : 1) - offset, 0f);
