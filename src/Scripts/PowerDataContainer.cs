@@ -363,6 +363,6 @@ public class PowerDataContainer
             Singleton<EventCenter>.Instance().EventTrigger(EventName.powerAddedChange, item);
         }
         clearAdds.Clear();
-        clearDatas.Clear();
+        clearDatas.RemoveAll(item => !powerDatas.Contains(item));
     }
 }
