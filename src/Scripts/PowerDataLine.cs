@@ -137,7 +137,7 @@ public class PowerDataLineContainer
 
     public int GetDamageTotal(int total)
     {
-        int mixValue = 0;
+        int mixValue = total;
         for (int i = 0; i < damageReplaces.Count; i++)
         {
             if (i == 0)
