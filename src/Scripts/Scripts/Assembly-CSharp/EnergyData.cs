@@ -35,7 +35,7 @@ public class EnergyData
                     _power = value;
                     Singleton<EventCenter>.Instance().EventTrigger<PowerController>(EventName.powerPointUp, powerController);
                 }
-                else
+                else if (value < _power)
                 {
                     _power = value;
                     Singleton<EventCenter>.Instance().EventTrigger<PowerController>(EventName.powerPointDown, powerController);
