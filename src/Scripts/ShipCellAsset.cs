@@ -20,6 +20,7 @@ public class EnemyShipCellAsset: ShipCellAsset
     public EnemyShipCellAsset(int unitID, int unitLv, ShadowDir shadowDir, List<AIPower> AIPowers, int AIOrder) : base(unitID, unitLv, shadowDir)
     {
         this.AIOrder = AIOrder;
+        this.AIPowers = AIPowers;
         AIPowersCount = AIPowers.Count;
     }
 }
