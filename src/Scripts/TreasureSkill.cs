@@ -251,7 +251,7 @@ public class TS_OverclockMoreSlot : TreasureSkill, IBattleStart, IRangeEffectUni
                                     controllers.Add(unit);
                                     maxLimit = limit;
                                 }
-                                else if (limit == maxLimit)
+                                else if (limit == maxLimit && !controllers.Contains(unit))
                                 {
                                     controllers.Add(unit);
                                 }
