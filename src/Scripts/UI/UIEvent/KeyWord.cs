@@ -108,7 +108,7 @@ public class KeyWord : MonoBehaviour
             foreach (DataKeyWord data in DataKeyWordManager.Instance().GetDataList())
             {
                 string name = LeanLocalization.GetTranslationText(data.KeyWord);
-                if (name.Contains(";"))
+                if (name != null && name.Contains(";"))
                 {
                     foreach (string wordSingle in name.Split(";"))
                     {
@@ -308,7 +308,7 @@ public class KeyWord : MonoBehaviour
             }
         });
 
-        if (!Define.systemValue.showKeyWord)
+        if (!Define.systemValue.showKeyWord || father == null)
         {
             return;
         }
