@@ -243,6 +243,8 @@ public class KeyWordBase :  MonoBehaviour
             target = buttonExtension;
         }
 
+        target = buttonExtension;
+
         hoverInfoObj.transform.SetAsLastSibling();
 
         hoverInfoObj.SetActive(true);
