@@ -263,6 +263,7 @@ public class BaseHandleUnitPanel : BasePanel
         if (useTimes == 0)
         {
             Hide();
+            return;
         }
         ClearMarks();
         Singleton<EventCenter>.Instance().AddEventListener<UnitData>(EventName.pointEnter, ShowInfo);
