@@ -67,6 +67,7 @@ public class UnitData : ICloneable
     public static UnitData CloneUp(UnitData unitData)
     {
         UnitData c = (UnitData)unitData.MemberwiseClone();
+        c.args = new List<int>(unitData.args);
         if (c.LvUp())
         {
             return c;
@@ -595,7 +596,7 @@ public class UnitData : ICloneable
                     }
                     break;
                 case SlotRefitType.RemoveHighest:
-                    if (rares.Count > 0 || count == 0)
+                    if (rares.Count > 0)
                     {
                         rares = rares.OrderByDescending(item => item).ToList();
 
@@ -1064,6 +1065,7 @@ public class UnitData : ICloneable
         }
 
         UnitData newData = UnitData.Clone(unitData);
+        newData.slotRefitTypes = total;
 
         UnitData.RefreshPlayerUnit(unitData, newData);
     }
