@@ -31,14 +31,14 @@ public class Skill_ExchangeSlot : ShipUnitSkill, IPowerLoadedAfter, IRangeEffect
         if (rights.Count == 0 || lefts.Count == 0) return;
         if (rights.Count < lefts.Count)
         {
-            for (int i = 0; i < lefts.Count - rights.Count; i++)
+            for (int i = 0, n = lefts.Count - rights.Count; i < n; i++)
             {
                 rights.Add(rights[i]);
             }
         }
         else if (rights.Count > lefts.Count)
         {
-            for (int i = 0; i < rights.Count - lefts.Count; i++)
+            for (int i = 0, n = rights.Count - lefts.Count; i < n; i++)
             {
                 lefts.Add(lefts[i]);
             }
@@ -120,14 +120,14 @@ public class Skill_ExchangeSlot : ShipUnitSkill, IPowerLoadedAfter, IRangeEffect
         if (rights.Count == 0 || lefts.Count == 0) return;
         if (rights.Count < lefts.Count)
         {
-            for (int i = 0; i < lefts.Count - rights.Count; i++)
+            for (int i = 0, n = lefts.Count - rights.Count; i < n; i++)
             {
                 rights.Add(rights[i]);
             }
         }
         else if (rights.Count > lefts.Count)
         {
-            for (int i = 0; i < rights.Count - lefts.Count; i++)
+            for (int i = 0, n = rights.Count - lefts.Count; i < n; i++)
             {
                 lefts.Add(lefts[i]);
             }
