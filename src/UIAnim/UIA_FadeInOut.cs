@@ -42,6 +42,7 @@ public class UIA_FadeInOut : BaseUIAnim
         float cur = canvasGroup.alpha;
         if (cur == 0)
         {
+            HideEnd();
             return true;
         }
         hideTween = DOTween.To(() => t, end => t = end, cur, time * cur)
