@@ -26,11 +26,11 @@ public class BE_SlotSpace : BattleEventSkill, IHPDamagePre, IUpdater
         base.RemoveBattleSkill();
         if (target != null)
         {
-            target.staticDamagePreviews.Remove(damagePreview);
+            target.staticDamagePreviewsExtra.Remove(damagePreview);
         }
         if (targetEnemy != null)
         {
-            targetEnemy.staticDamagePreviews.Remove(damagePreviewEnemy);
+            targetEnemy.staticDamagePreviewsExtra.Remove(damagePreviewEnemy);
         }
     }
 
