@@ -39,7 +39,7 @@ public class EnergyDataPreview
                     _power = value;
                     Singleton<EventCenter>.Instance().EventTrigger<EnergyDataPreview>(EventName.powerPointUpPreview, this);
                 }
-                else
+                else if (value < _power)
                 {
                     _power = value;
                     Singleton<EventCenter>.Instance().EventTrigger<EnergyDataPreview>(EventName.powerPointDownPreview, this);
