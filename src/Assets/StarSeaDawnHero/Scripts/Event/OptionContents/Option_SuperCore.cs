@@ -6,12 +6,12 @@ public class OC_SuperCore : OptionContent
 {
     public override bool Check()
     {
-        if (Singleton<ShipDatasManager>.Instance().currentPlayerShipData.powerWeights.Count == 1)
+        if (Singleton<ShipDatasManager>.Instance().currentPlayerShipData.powerWeights.Count <= 1)
         {
             return false;
         }
 
-        if (Singleton<ShipDatasManager>.Instance().currentPlayerShipData.powerColorWeights.Count == 1)
+        if (Singleton<ShipDatasManager>.Instance().currentPlayerShipData.powerColorWeights.Count <= 1)
         {
             return false;
         }
