@@ -182,7 +182,8 @@ public class ItemTreasure : Item
             skill.RemoveListener();
             skill.RemoveInitListener();
             activeStatus = false;
-            treasureCell.OnDisableTreasure(this);
+            if (treasureCell != null)
+                treasureCell.OnDisableTreasure(this);
             skill = null;
         }
     }
