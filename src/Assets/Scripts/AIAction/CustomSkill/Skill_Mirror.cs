@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-public class Skill_Mirror : ShipUnitSkill, IUpdater, IEnemyTurnEnd, IPlayerTurnEnd
+public class Skill_Mirror : ShipUnitSkill, IUpdater, IEnemyTurnEnd, IPlayerTurnEnd, IBattleStart
 {
     private DynamicValue<int> damagePreview = new DynamicValue<int>(0);
 
