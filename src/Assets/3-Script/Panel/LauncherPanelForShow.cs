@@ -509,7 +509,7 @@ public class LauncherPanelForShow : BasePanel
             "hunter_lv1",//１阶
         });
         wantedPhases.InitPromotePhaseIcon(new string[] { "UI_panel_promotion_lv1" });
-        PlayerShipData playerShipData = new PlayerShipData(shipID);
+        PlayerShipData playerShipData = new PlayerShipData(dataShip.ID);
 
 
         playerShipData.grid.TraversalGridContent(delegate (ShipCell shipCell)
