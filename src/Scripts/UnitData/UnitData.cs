@@ -56,12 +56,14 @@ public class UnitData : ICloneable
 
     public object Clone()
     {
-        return MemberwiseClone();
+        return Clone(this);
     }
 
     public static UnitData Clone(UnitData unitData)
     {
-        return (UnitData)unitData.MemberwiseClone();
+        UnitData c = (UnitData)unitData.MemberwiseClone();
+        c.args = new List<int>(unitData.args);
+        return c;
     }
 
     public static UnitData CloneUp(UnitData unitData)
