@@ -39,7 +39,7 @@ public class KeyWord : MonoBehaviour
 
     public static string GetDataName(DataKeyWord data)
     {
-        string keyWord = LeanLocalization.GetTranslationText(data.KeyWord);
+        string keyWord = LeanLocalization.GetTranslationText(data.KeyWord) ?? "";
 
         if (keyWord.Contains(";"))
         {
