@@ -179,6 +179,16 @@ public class SelectableExtension : Selectable
     protected override void OnDisable()
     {
         base.OnDisable();
+        if (scaleTween != null)
+        {
+            scaleTween.Kill();
+            scaleTween = null;
+        }
+        transform.localScale = initScale;
+        if (hoverMaterial != null)
+        {
+            image.material = initMaterial;
+        }
         enter = false;
     }
     
