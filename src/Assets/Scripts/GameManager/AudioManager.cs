@@ -255,6 +255,10 @@ public class AudioManager : Singleton<AudioManager>
                     return;
                 }
             }
+            if (backgroundVolumeTween != null)
+            {
+                backgroundVolumeTween.Kill();
+            }
 
             if (currentSource == backgroundMusic)
             {
@@ -269,7 +273,7 @@ public class AudioManager : Singleton<AudioManager>
                 }
                 float original_value = 0.0f;
                 backgroundMusic_1.volume = original_value;
-                DOTween.To(() => original_value, (end) =>
+                backgroundVolumeTween = DOTween.To(() => original_value, (end) =>
                 {
                     original_value = end;
                 }, backgroundMusicValue, fadeScale).OnUpdate(() =>
@@ -300,7 +304,7 @@ public class AudioManager : Singleton<AudioManager>
                 }
                 float original_value = 0.0f;
                 backgroundMusic.volume = original_value;
-                DOTween.To(() => original_value, (end) =>
+                backgroundVolumeTween = DOTween.To(() => original_value, (end) =>
                 {
                     original_value = end;
                 }, backgroundMusicValue, fadeScale).OnUpdate(() =>
