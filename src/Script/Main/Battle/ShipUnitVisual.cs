@@ -384,7 +384,7 @@ public class ShipUnitVisual : MonoBehaviour
         if (draggingShipCell == shipUnitController.shipCell)
         {
             OnDrag(eventData);
-            if (Mouse.current.leftButton.wasReleasedThisFrame || Mouse.current.rightButton.wasReleasedThisFrame || Singleton<UIControllerManager>.Instance().lastAction.name == "Cancel")
+            if ((Mouse.current != null && (Mouse.current.leftButton.wasReleasedThisFrame || Mouse.current.rightButton.wasReleasedThisFrame)) || Singleton<UIControllerManager>.Instance().lastAction.name == "Cancel")
             {
                 OnEndDrag(eventData);
             }
@@ -616,7 +616,7 @@ public class ShipUnitVisual : MonoBehaviour
         {
             return;
         }
-        if (Mouse.current.rightButton.wasReleasedThisFrame && targetShipCell is not null)
+        if (Mouse.current != null && Mouse.current.rightButton.wasReleasedThisFrame && targetShipCell is not null)
         {
             Singleton<DragManager>.Instance().CancelSelectAndRemoved();
             return;

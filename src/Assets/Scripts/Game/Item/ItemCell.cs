@@ -360,7 +360,7 @@ public class ItemCell : BasePanel
         {
             OnDragging(eventData);
 
-            if (UnityEngine.InputSystem.Mouse.current.leftButton.wasReleasedThisFrame)
+            if (UnityEngine.InputSystem.Mouse.current != null && UnityEngine.InputSystem.Mouse.current.leftButton.wasReleasedThisFrame)
             {
                 OnDragEnd(eventData);
             }
