@@ -243,6 +243,51 @@ public class BattleTests
         Assert.DoesNotContain("Error:", s.Log);
     });
 
+    // A cannon's AddPowerAdded refit (+1) leaves with it when it is replaced in battle, and stays once when it is upgraded.
+    [Fact]
+    public void RefitBonusLeavesWithAReplacedUnitAndStaysOnAnUpgrade() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        Play.StartRun(s);
+        Singleton<ShipDatasManager>.Instance().currentPlayerShipData.grid.TraversalGridContent(c =>
+        {
+            if (c.unitData != null && c.unitData.id == 11001) c.unitData.slotRefitTypes.Add(SlotRefitType.AddPowerAdded);
+        });
+        BattleManager battle = Play.EnterBattle(s);
+        List<ShipUnitController> cannons = Cannons(battle);
+        Assert.Equal(1, cannons[0].powerDataContainer.GetUnitPowerAddedTotal());
+
+        ShipUnitController replaced = battle.playerShip.ReplaceUnit(11001, 1, cannons[0].coor);
+        Assert.Equal(0, replaced.powerDataContainer.GetUnitPowerAddedTotal());
+
+        battle.playerShip.UpgradeUnit(cannons[1].unitData, cannons[1].coor);
+        Assert.Equal(2, cannons[1].unitData.lv);
+        Assert.Equal(1, cannons[1].powerDataContainer.GetUnitPowerAddedTotal());
+    });
+
+    // Slot Tuner (12904) on the left of a cannon with slots 1, 2, 3 lowers its highest slot by one at the start of each
+    // player turn, down to all 1.
+    [Fact]
+    public void SlotTunerLowersTheHighestSlotOfItsRightUnitEachTurn() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        Play.StartRun(s, Play.PlainPilot);
+        Singleton<ItemManager>.Instance().AddItem(11013, 1);
+        s.Do("wait 1", "drag CannonLayout/UnitCell/Image " + Cannon + "[1]");
+        Singleton<ItemManager>.Instance().AddItem(12904, 1);
+        s.Do("wait 1", "drag SupportLayout/UnitCell/Image ShipUnit/11801/Name/UnitCanvas/UnitButton");
+        BattleManager battle = Play.EnterBattle(s);
+        ShipUnitController cannon = battle.playerShip.shipUnitControllers.Single(u => u.unitData.id == 11013);
+        List<int> levelsAboveOne = new List<int> { cannon.unitSlots.Sum(slot => slot.rare - 1) };
+        for (int turn = 0; turn < 2 && battle.inBattle; turn++)
+        {
+            s.Do("click EndTurnButton");
+            Play.WaitUntil(s, () => !battle.inBattle || battle.turnStatus == TurnStatus.PlayerTurn);
+            levelsAboveOne.Add(cannon.unitSlots.Sum(slot => slot.rare - 1));
+        }
+        Assert.Equal(new[] { 2, 1, 0 }, levelsAboveOne);
+    });
+
     private static int Result(BattleResultInfo line, int player, int enemy)
     {
         line.SetPlayerInfo(line.playerShipController, line.playerLine, player, line.playerContainer);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -110,6 +111,24 @@ public class HistoryTests
         Assert.False(Directory.Exists(Path.Combine(history, "2026-01-03 03^04^05_7_10001_0_During")));
         Assert.Single(Slots());
     }
+
+    // Re-rolling the boss to replay never draws the current boss nor one already queued.
+    [Fact]
+    public void BossRerollDrawsANewBoss() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        Play.StartRun(s);
+        Singleton<WantedManager>.Instance().ProcessOver(WantedProcessStatus.Win);
+        s.Do("wait 5", "click BossFight", "wait 3");
+        HistoryBossFight panel = Singleton<UIManager>.Instance().GetPanel<HistoryBossFight>(FilePath.historyBossFight);
+        for (int i = 0; i < 20; i++)
+        {
+            List<int> before = HistoryBossFightProcess.enemyIDs.ToList();
+            panel.ReRandomCurrentEnemyShip();
+            Assert.DoesNotContain(HistoryBossFightProcess.enemyIDs[0], before);
+            Assert.Equal(before.Count, HistoryBossFightProcess.enemyIDs.Distinct().Count());
+        }
+    });
 
     private static HistorySlot[] Slots() => UnityEngine.Object.FindObjectsOfType<HistorySlot>();
 }

@@ -133,6 +133,19 @@ public class RewardsTests
 
     // The treasures drawn are random and some act on pickup (panels, more rewards): the test swaps in ones that only act
     // in battle, taking them out of the pool as the draw does and putting the drawn ones back.
+    // A choice of two from one unit offered ends once its only cell is taken: the caller hears of it.
+    [Fact]
+    public void ChoiceEndsWhenItsLastCellIsTaken() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        Play.StartRun(s);
+        bool? ended = null;
+        Singleton<WantedManager>.Instance().ShowChioces(new List<UnitData> { new UnitData(11001, 1) }, 2, null, chosen => ended = chosen);
+        s.Do("wait 1", "click UnitCell(Clone)/Image", "wait 1");
+        Assert.Single(Singleton<ItemManager>.Instance().itemUnits);
+        Assert.True(ended);
+    });
+
     private static void SwapTreasures(List<int> drawn, params int[] ids)
     {
         WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;

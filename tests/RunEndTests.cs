@@ -91,4 +91,19 @@ public class RunEndTests
         ship.AddExp(Define.expLimit * (Define.shiplvLimit + 1));
         Assert.Equal((Define.shiplvLimit, Define.expLimit), (ship.lv, ship.exp));
     });
+
+    // A treasure only offered (shown and skipped) counts as shown in the run's statistics, not as owned.
+    [Fact]
+    public void OfferedTreasureIsShownNotOwned() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        Play.StartRun(s);
+        ProcessStatistics stats = Singleton<WantedManager>.Instance().wantedProcess.processStatistics;
+        Tool.Database.DataTreasure data = Tool.Database.DataTreasureManager.Instance().GetDataByID(607);
+        Singleton<WantedManager>.Instance().ShowTreasureChioce(new System.Collections.Generic.List<Tool.Database.DataTreasure> { data }, null, null);
+        s.Do("wait 1", "click CloseButton", "wait 1");
+        Assert.DoesNotContain(607, Singleton<ItemManager>.Instance().treasures.Select(t => t.treasureID));
+        Assert.DoesNotContain(607, stats.treasures);
+        Assert.Contains(607, stats.treasuresShowed);
+    });
 }

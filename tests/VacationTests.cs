@@ -113,6 +113,19 @@ public class VacationTests
 
     // A run won against its first target, its rewards left behind, and the map open on three one-option events:
     // Event0 and Event1 cost a day, Event2 two (the events are drawn at random; the test fixes them).
+    // With DayDreamer but too few coins for the missing days, an event dearer than the days left says so and does not start.
+    [Fact]
+    public void DearEventWithTooFewCoinsSaysNotEnoughDays() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        WantedProcess process = OpenMap(s, 1);
+        Singleton<ShipDatasManager>.Instance().currentPilotData.AddTalent(50102);
+        process.CostCoin(process.starCoin);
+        Assert.Contains("TitleText \"Not enough days\"", s.Do("click Event2", "wait 1", "screen"));
+        Assert.Equal(1, process.currentDays);
+        Assert.Equal(0, Singleton<WantedManager>.Instance().eventProcess.currentEvent);
+    });
+
     private static WantedProcess OpenMap(Session s, int days)
     {
         Play.StartRun(s, Play.PlainPilot);
