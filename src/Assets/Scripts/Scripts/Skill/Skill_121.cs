@@ -42,10 +42,10 @@ public class Skill_TurnCoreToWhite : ShipUnitSkill, IPowerLoaded, IPlayerTurnPre
 			this.powerColorWeights.Add(current, current.powerColor);
 			Singleton<PowerManager>.Instance().powerColorCore.ResetWeight(current, PowerColor.White);
 		}
-		foreach (PowerColorWeight current2 in Singleton<PowerManager>.Instance().powerColorCore.powerColorWeightsCD)
+		foreach (PowerColorWeight current in Singleton<PowerManager>.Instance().powerColorCore.powerColorWeightsCD)
 		{
-			this.powerColorWeights.Add(current2, current2.powerColor);
-			Singleton<PowerManager>.Instance().powerColorCore.ResetWeight(current2, PowerColor.White);
+			this.powerColorWeights.Add(current, current.powerColor);
+			Singleton<PowerManager>.Instance().powerColorCore.ResetWeight(current, PowerColor.White);
 		}
 		SkillTextFlow();
 		if (this.light != null)

@@ -51,10 +51,10 @@ public class Skill_TurnCoreToOne : ShipUnitSkill, IPowerLoaded, IPlayerTurnPre
 			this.powerWeights.Add(current, current.power);
 			Singleton<PowerManager>.Instance().powerCore.ResetWeight(current, 1);
 		}
-		foreach (PowerWeight current2 in Singleton<PowerManager>.Instance().powerCore.powerWeightsCD)
+		foreach (PowerWeight current in Singleton<PowerManager>.Instance().powerCore.powerWeightsCD)
 		{
-			this.powerWeights.Add(current2, current2.power);
-			Singleton<PowerManager>.Instance().powerCore.ResetWeight(current2, 1);
+			this.powerWeights.Add(current, current.power);
+			Singleton<PowerManager>.Instance().powerCore.ResetWeight(current, 1);
 		}
 		SkillTextFlow();
 		if (this.light != null)

@@ -8,41 +8,41 @@ public class Skill_SetSlotSame : ShipUnitSkill, IPlayerTurnPreAfter, IRangeEffec
 			{
 				return;
 			}
-			foreach (ShipUnitSlot current in unit.unitSlots)
+			foreach (ShipUnitSlot slot in unit.unitSlots)
 			{
-				if (current.powerData != null)
+				if (slot.powerData != null)
 				{
-					unit.powerDataContainer.RemovePowerData(current.powerData);
+					unit.powerDataContainer.RemovePowerData(slot.powerData);
 				}
-				foreach (PowerData current6 in new System.Collections.Generic.List<PowerData>(current.emptyDatas))
+				foreach (PowerData emptyData in new System.Collections.Generic.List<PowerData>(slot.emptyDatas))
 				{
-					unit.powerDataContainer.RemovePowerData(current6);
+					unit.powerDataContainer.RemovePowerData(emptyData);
 				}
 			}
 			unit.unitSlots.Clear();
-			foreach (ShipUnitSlot current2 in this.shipUnitController.unitSlots)
+			foreach (ShipUnitSlot sourceSlot in this.shipUnitController.unitSlots)
 			{
-				ShipUnitSlot shipUnitSlot = new ShipUnitSlot(current2.rare, unit);
-				if (current2.powerData != null)
+				ShipUnitSlot shipUnitSlot = new ShipUnitSlot(sourceSlot.rare, unit);
+				if (sourceSlot.powerData != null)
 				{
-					PowerData powerData = (PowerData)current2.powerData.Clone();
+					PowerData powerData = (PowerData)sourceSlot.powerData.Clone();
 					shipUnitSlot.powerData = powerData;
 					powerData.slot = shipUnitSlot;
 					unit.powerDataContainer.powerDatas.Add(powerData);
-					foreach (PowerData current3 in unit.powerDataContainer.powerDatas)
+					foreach (PowerData data in unit.powerDataContainer.powerDatas)
 					{
-						current3.shipUnitController = unit;
+						data.shipUnitController = unit;
 					}
 				}
-				foreach (PowerData current4 in current2.emptyDatas)
+				foreach (PowerData sourceEmptyData in sourceSlot.emptyDatas)
 				{
-					PowerData powerData2 = (PowerData)current4.Clone();
-					shipUnitSlot.emptyDatas.Add(powerData2);
-					powerData2.slot = shipUnitSlot;
-					unit.powerDataContainer.powerDatas.Add(powerData2);
-					foreach (PowerData current5 in unit.powerDataContainer.powerDatas)
+					PowerData emptyDataCopy = (PowerData)sourceEmptyData.Clone();
+					shipUnitSlot.emptyDatas.Add(emptyDataCopy);
+					emptyDataCopy.slot = shipUnitSlot;
+					unit.powerDataContainer.powerDatas.Add(emptyDataCopy);
+					foreach (PowerData data in unit.powerDataContainer.powerDatas)
 					{
-						current5.shipUnitController = unit;
+						data.shipUnitController = unit;
 					}
 				}
 				unit.unitSlots.Add(shipUnitSlot);

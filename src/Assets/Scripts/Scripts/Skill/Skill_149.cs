@@ -5,11 +5,11 @@ public class Skill_StopFight : ShipUnitSkill, ITriangle, IPlayerTurnInit
 		base.OnInitProperty(upgrade);
 		foreach (System.Collections.Generic.KeyValuePair<int, PowerDataLineContainer> current in Singleton<BattleManager>.Instance().playerShip.powerDataLineContainers)
 		{
-			current.Value.AddDamagedReplaces(new System.Func<PowerDataLineContainer, int, int>(this.ToZero));
+			current.Value.AddDamagedReplaces(this.ToZero);
 		}
-		foreach (System.Collections.Generic.KeyValuePair<int, PowerDataLineContainer> current2 in Singleton<BattleManager>.Instance().enemyShip.powerDataLineContainers)
+		foreach (System.Collections.Generic.KeyValuePair<int, PowerDataLineContainer> current in Singleton<BattleManager>.Instance().enemyShip.powerDataLineContainers)
 		{
-			current2.Value.AddDamagedReplaces(new System.Func<PowerDataLineContainer, int, int>(this.ToZero));
+			current.Value.AddDamagedReplaces(this.ToZero);
 		}
 	}
 
@@ -19,11 +19,11 @@ public class Skill_StopFight : ShipUnitSkill, ITriangle, IPlayerTurnInit
 		{
 			foreach (System.Collections.Generic.KeyValuePair<int, PowerDataLineContainer> current in Singleton<BattleManager>.Instance().playerShip.powerDataLineContainers)
 			{
-				current.Value.RemoveDamagedReplaces(new System.Func<PowerDataLineContainer, int, int>(this.ToZero));
+				current.Value.RemoveDamagedReplaces(this.ToZero);
 			}
-			foreach (System.Collections.Generic.KeyValuePair<int, PowerDataLineContainer> current2 in Singleton<BattleManager>.Instance().enemyShip.powerDataLineContainers)
+			foreach (System.Collections.Generic.KeyValuePair<int, PowerDataLineContainer> current in Singleton<BattleManager>.Instance().enemyShip.powerDataLineContainers)
 			{
-				current2.Value.RemoveDamagedReplaces(new System.Func<PowerDataLineContainer, int, int>(this.ToZero));
+				current.Value.RemoveDamagedReplaces(this.ToZero);
 			}
 			this.shipController.RemoveUnit(this.shipUnitController);
 		}
