@@ -20,13 +20,13 @@ public class Skill_LinkDefence_Player : ShipUnitSkill, IBattleEnd, IRangeEffectU
     public override void InitBattleSkill()
     {
         base.InitBattleSkill();
-        Singleton<EventCenter>.Instance().AddEventListener(EventName.battleResultRefreshOver, (UnityAction)Refresh);
+        Singleton<EventCenter>.Instance().AddEventListener(EventName.battleResultRefreshOver, Refresh);
     }
 
     protected override void RemoveBattleSkill()
     {
         base.RemoveBattleSkill();
-        Singleton<EventCenter>.Instance().RemoveEventListener(EventName.battleResultRefreshOver, (UnityAction)Refresh);
+        Singleton<EventCenter>.Instance().RemoveEventListener(EventName.battleResultRefreshOver, Refresh);
     }
 
     private void Refresh()

@@ -210,7 +210,7 @@ public class ShipUnitVisual : MonoBehaviour
             {
                 return;
             }
-            slotsTransform.localScale = new Vector3(-1, 1, 1);
+            slotsTransform.localScale = UtilsClass.oneXnega;
             shipName.transform.localPosition = new Vector3(-shipName.transform.localPosition.x, shipName.transform.localPosition.y, shipName.transform.localPosition.z);
             powerText.transform.localPosition = new Vector3(-powerText.transform.localPosition.x, powerText.transform.localPosition.y, powerText.transform.localPosition.z);
         }

@@ -111,7 +111,7 @@ public class ShipBaseVisual
             shipMod.transform.localPosition.z) * 1f + shipData.GetOrigionOffset() +shipData.grid.cellSizeCenterOffset;
 
         if (isFlip)
-            shipMod.transform.localScale = new Vector3(-1, 1, 1);
+            shipMod.transform.localScale = Utils.UtilsClass.oneXnega;
     }
 
     public static void SetShipCellLocalTransform(GameObject cell, ShipData shipData, float x, float y)

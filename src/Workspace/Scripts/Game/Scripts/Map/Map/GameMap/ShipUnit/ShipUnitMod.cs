@@ -260,7 +260,7 @@ public class ShipUnitMod : MonoBehaviour
 
         if (shipUnitController.shipUnitVisual.isPlayer)
         {
-            transform.localScale = new Vector3(-1, 1, 1);
+            transform.localScale = Utils.UtilsClass.oneXnega;
         }
     }
 }
