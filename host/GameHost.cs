@@ -28,7 +28,7 @@ public class GameHost
     private GameObject hovered;
 
     // Unity's persistentDataPath ends in the product's folder; the game relies on it (JsonManager.Init moves an old
-    // "Lone Star" folder to "LONESTAR" and deletes the old one, which would be the save folder itself otherwise).
+    // "Lone Star" folder to "LONESTAR" and deletes the old one).
     public const string ProductFolder = "LONESTAR";
 
     public static GameHost Boot(string persistentDataPath = null) => OnMainThread(() => BuildScene(persistentDataPath));
