@@ -44,7 +44,8 @@ public class ShipUnitSkill : BattleSkill, System.ICloneable
         }
     }
 
-    public virtual void OnInitProperty(bool upgrade = false)
+    // The power added that the unit loads at init: its "PA" property and one for each AddPowerAdded refit.
+    private int GetPowerAdded()
     {
         int power = GetProperty("PA");
         foreach (var slotRefitType in shipUnitController.unitData.slotRefitTypes)
@@ -54,6 +55,12 @@ public class ShipUnitSkill : BattleSkill, System.ICloneable
                 power++;
             }
         }
+        return power;
+    }
+
+    public virtual void OnInitProperty(bool upgrade = false)
+    {
+        int power = GetPowerAdded();
         if (power != 0)
         {
             shipUnitController.LoadPower(new PowerData(PowerDataType.PowerAdded, power), false);
@@ -225,14 +232,7 @@ public class ShipUnitSkill : BattleSkill, System.ICloneable
         removed = true;
         extraArgs.Clear();
 
-        int power = GetProperty("PA");
-        foreach (var slotRefitType in shipUnitController.unitData.slotRefitTypes)
-        {
-            if (slotRefitType == SlotRefitType.AddPowerAdded)
-            {
-                power++;
-            }
-        }
+        int power = GetPowerAdded();
         if (power != 0)
         {
             PowerData powerData = null;
