@@ -68,8 +68,7 @@ public class UnitData : ICloneable
 
     public static UnitData CloneUp(UnitData unitData)
     {
-        UnitData c = (UnitData)unitData.MemberwiseClone();
-        c.args = new List<int>(unitData.args);
+        UnitData c = Clone(unitData);
         if (c.LvUp())
         {
             return c;
