@@ -239,8 +239,6 @@ public class KeyWordBase :  MonoBehaviour
             inputActionReference = ks.inputActionReference;
 
             inputActionReference.action.performed += OnPerformed;
-
-            target = buttonExtension;
         }
 
         target = buttonExtension;
