@@ -14,7 +14,7 @@ public class Skill_SetSlotSame : ShipUnitSkill, IPlayerTurnPreAfter, IRangeEffec
 				{
 					unit.powerDataContainer.RemovePowerData(slot.powerData);
 				}
-				foreach (PowerData emptyData in new System.Collections.Generic.List<PowerData>(slot.emptyDatas))
+				foreach (PowerData emptyData in slot.emptyDatas)
 				{
 					unit.powerDataContainer.RemovePowerData(emptyData);
 				}
