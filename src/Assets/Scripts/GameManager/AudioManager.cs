@@ -395,13 +395,18 @@ public class AudioManager : Singleton<AudioManager>
         backgroundMusic_1.volume = backgroundMusicValue;
     }
 
-    public void PlaySound(string path, bool isLoop = false, UnityEngine.Events.UnityAction<AudioSource> callBack = null, bool mul = true)
+    private void CreateSoundObject()
     {
         if (soundObject == null)
         {
             soundObject = new GameObject();
             soundObject.name = "Sound";
         }
+    }
+
+    public void PlaySound(string path, bool isLoop = false, UnityEngine.Events.UnityAction<AudioSource> callBack = null, bool mul = true)
+    {
+        CreateSoundObject();
         ResourcesManager.Instance().LoadAsync<AudioClip>(path, (clip =>
         {
             if (clip == null)
@@ -452,11 +457,7 @@ public class AudioManager : Singleton<AudioManager>
 
     public AudioSource LoadSound(string path, bool isLoop)
     {
-        if (soundObject == null)
-        {
-            soundObject = new GameObject();
-            soundObject.name = "Sound";
-        }
+        CreateSoundObject();
         AudioSource source = soundObject.AddComponent<AudioSource>();
         AudioClip clip = ResourcesManager.Instance().Load<AudioClip>(path);
         source.clip = clip;
