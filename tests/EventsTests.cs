@@ -134,4 +134,27 @@ public class EventsTests
         Assert.Equal(0, Singleton<WantedManager>.Instance().eventProcess.currentEvent);
         Assert.DoesNotContain("Error:", s.Log);
     }
+
+    // 2072 "Appraiser", Appraise: only a unit with exactly 3 slots is paid for (6 coins, then the bonus of 2073); any
+    // other unit is noted down (2074) and paid nothing.
+    [Fact]
+    public void AppraiserPaysOnlyForAUnitWithExactlyThreeSlots() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        Play.StartRun(s, Play.PlainPilot);
+        WantedProcess process = Singleton<WantedManager>.Instance().wantedProcess;
+        Singleton<ItemManager>.Instance().AddItem(11001, 2);
+        int coins = process.starCoin;
+        Play.Event(s, 2072, 0);
+        s.Do("click UnitCell(Clone)/Image", "click UnitSelectSlot0", "click OverButton", "wait 1");
+        Assert.Equal(2074, Singleton<WantedManager>.Instance().eventProcess.currentEvent);
+        Assert.Equal(coins, process.starCoin);
+
+        s.Do("click Option0", "wait 1");
+        Play.Event(s, 2072, 0);
+        s.Do("click ShipUnit/11001/Name/UnitCanvas/UnitButton[0]", "click UnitSelectSlot0", "click OverButton", "wait 1");
+        Assert.Equal(2073, Singleton<WantedManager>.Instance().eventProcess.currentEvent);
+        Assert.Equal(coins + 6, process.starCoin);
+    });
+
 }

@@ -32,9 +32,9 @@ public class OC_SelectUnitAddCoinByEqualSlotNum : OptionContent
     private void End(List<UnitData> unitDatas)
     {
         var slotsRare = UnitData.GetSlotsRares(unitDatas[0]).Count;
-        WantedManager.Instance().wantedProcess.AddCoin(args[1]);
         if (slotsRare == args[0])
         {
+            WantedManager.Instance().wantedProcess.AddCoin(args[1]);
             AddNextDesTranslatedRalace(LeanLocalization.GetTranslationText(unitDatas[0].GetData().Name), RareColor.GetColorByRare(unitDatas[0].GetData().Rare));
         }
         else
