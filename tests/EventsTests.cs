@@ -157,4 +157,17 @@ public class EventsTests
         Assert.Equal(coins + 6, process.starCoin);
     });
 
+    // 2019 "Overclock Lab", Turbo Cell: for 12 coins every turn draws one power more; the first hand stays as it was.
+    [Fact]
+    public void TurboCellDrawsOneMorePowerEachTurn() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        Play.StartRun(s, Play.PlainPilot);
+        int draw = Define.defineValue.powerNumEveryTurn;
+        int firstHand = Define.defineValue.powerInitNum;
+        Play.Event(s, 2019, 2);
+        BattleManager battle = Play.EnterBattle(s);
+        Assert.Equal(firstHand, Singleton<PowerManager>.Instance().GetHandPowersNum());
+        Assert.Equal(draw + 1, Singleton<PowerManager>.Instance().powerNumEveryTurn);
+    });
 }

@@ -4,7 +4,7 @@ public class OC_PowerInitTurnNum : OptionContent
 {
     public override bool Check()
     {
-        if (Define.defineValue.powerInitNum + args[0] < 0)
+        if (Define.defineValue.powerNumEveryTurn + args[0] < 0)
         {
             return false;
         }
@@ -12,7 +12,7 @@ public class OC_PowerInitTurnNum : OptionContent
     }
     public override void Do()
     {
-        Define.defineValue.powerInitNum += args[0];
+        Define.defineValue.powerNumEveryTurn += args[0];
     }
 
 }
