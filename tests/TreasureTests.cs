@@ -89,6 +89,26 @@ public class TreasureTests
         Assert.Equal(new[] { 1, 0, 1 }, PowerAdded(s));
     });
 
+    // Flank Speed (1027) gives the cannons 1 Power Added on the first move of each turn, not only of the battle.
+    [Fact]
+    public void FirstMoveOfEachTurnAddsPower() => Isolated.Run(() =>
+    {
+        using var s = new Session();
+        Play.StartRun(s, new Pilot(10002, new List<int>(), 0));
+        Singleton<ItemManager>.Instance().AddTreasure(1027);
+        BattleManager battle = Play.EnterBattle(s);
+        ShipUnitController cannon = battle.playerShip.shipUnitControllers.First(unit => unit.unitData.id == 11001);
+        int added = cannon.GetUnitPowerAddedTotal();
+        s.Do("click MoveUp", "wait 1");
+        Assert.Equal(added + 1, cannon.GetUnitPowerAddedTotal());
+
+        s.Do("click EndTurnButton");
+        Play.WaitUntil(s, () => battle.round == 2 && battle.turnStatus == TurnStatus.PlayerTurn);
+        added = cannon.GetUnitPowerAddedTotal();
+        s.Do("click MoveDown", "wait 1");
+        Assert.Equal(added + 1, cannon.GetUnitPowerAddedTotal());
+    });
+
     // A talent-bound treasure joins the run's treasure pool only when the pilot has its talent: Nimei's Adviser (50005)
     // brings 5018, not 6004 of Stone Heart.
     [Fact]

@@ -5,9 +5,9 @@ using static UnityEngine.GraphicsBuffer;
 /// <summary>
 /// 本回合首次移动时，获得一次1增幅
 /// </summary>
-public class TS_FirstMovePowerAdded : TreasureSkill, IMove, IBattleStart, IRangeEffectUnit
+public class TS_FirstMovePowerAdded : TreasureSkill, IMove, IPlayerTurnInit, IRangeEffectUnit
 {
-    public void OnBattleStart()
+    public void OnPlayerTurnInit()
     {
         num.Value = 0;
     }
