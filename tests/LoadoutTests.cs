@@ -94,7 +94,7 @@ public class LoadoutTests
     });
 
     // CorePanel's ResetPoint (shown by TA_Resetpoint) redraws the cores for 2 coins, keeping their count and sum;
-    // without 2 coins it changes nothing.
+    // cores that no other draw can give (all at 9) cost nothing and stay; without 2 coins it changes nothing.
     [Fact]
     public void CoreResetCostsTwoCoins() => Isolated.Run(() =>
     {
@@ -108,6 +108,13 @@ public class LoadoutTests
         Assert.Equal(10, process.starCoin);
         Assert.NotEqual(before, Powers());
         Assert.Equal((before.Count, before.Sum()), (Powers().Count, Powers().Sum()));
+
+        Ship().ClearCore();
+        before.ForEach(power => Ship().AddPowerWeight(9));
+        List<int> topped = Powers();
+        s.Do("click ResetPoint", "wait 1");
+        Assert.Equal(10, process.starCoin);
+        Assert.Equal(topped, Powers());
 
         process.CostCoin(9);
         List<int> kept = Powers();

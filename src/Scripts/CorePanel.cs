@@ -233,12 +233,6 @@ public class CorePanel:BasePanel
     {
         if (btnName == "ResetPoint")
         {
-            if (!Singleton<WantedManager>.Instance().wantedProcess.CostCoin(2))
-            {
-                Singleton<UIManager>.Instance().ShowTips("Talent/CoinNoEnough");
-                return;
-            }
-
             var originNum = 0;
             var originCount = 0;
             foreach (var power in Singleton<ShipDatasManager>.Instance().currentPlayerShipData.powerWeights)
@@ -295,6 +289,12 @@ public class CorePanel:BasePanel
                 return;
             }
             
+            if (!Singleton<WantedManager>.Instance().wantedProcess.CostCoin(2))
+            {
+                Singleton<UIManager>.Instance().ShowTips("Talent/CoinNoEnough");
+                return;
+            }
+
             //直接重新分配
             Singleton<ShipDatasManager>.Instance().currentPlayerShipData.ClearCore();
             foreach (var num in newNum)
