@@ -129,7 +129,11 @@ public class BattleResultInfo
         {
             foreach (var item in enemyShipController.unitSetDataLine)
             {
-                enemyContainer = powerDataLineContainer;
+                int ty = BattleManager.Instance().GetBattleGridYByEnemyShipY(item.Key.coor.y);
+                if (ty == y)
+                {
+                    enemyContainer = item.Value;
+                }
             }
         }
     }
