@@ -1347,7 +1347,7 @@ public class BattleSkill
                 if (iter.Value.Contains(action)) {
                     value++;
                 }
-                if (iter.Key == ResultStatus.lose && Define.defineValue.loseTwice && isPlayer) {
+                if (iter.Value.Contains(action) && iter.Key == ResultStatus.lose && Define.defineValue.loseTwice && isPlayer) {
                     value++;
                 }
             }
