@@ -79,9 +79,9 @@ public static class HistoryBossFightProcess
             if (hps != null)
             {
                 hps.RefreshBossFightMark();
+                Singleton<JsonManager>.Instance().SaveDataToHistory(Singleton<WantedManager>.Instance().wantedProcess, Singleton<SaveManager>.Instance().saveDataPack.currentSaveData, "wantedProcess", hps.info.Name);
+                Singleton<JsonManager>.Instance().MoveHistorySaveDataFirstWinToWin(Singleton<SaveManager>.Instance().saveDataPack.currentSaveData, hps.info.Name);
             }
-            Singleton<JsonManager>.Instance().SaveDataToHistory(Singleton<WantedManager>.Instance().wantedProcess, Singleton<SaveManager>.Instance().saveDataPack.currentSaveData, "wantedProcess", hps.info.Name);
-            Singleton<JsonManager>.Instance().MoveHistorySaveDataFirstWinToWin(Singleton<SaveManager>.Instance().saveDataPack.currentSaveData, hps.info.Name);
             HistoryPanel historyPanel = Singleton<UIManager>.Instance().GetPanel<HistoryPanel>(FilePath.historyPanel);
             if (historyPanel != null)
             {
