@@ -79,7 +79,9 @@ public class OrderAIC_boss1 : AIController, IPlayerTurnInit, IBattleStart
         listTurn1.Add(new Vector2Int(3, 2));
         listTurn1.Add(new Vector2Int(3, 4));
 
-
+        listTurn2.Add(new Vector2Int(2, 1));
+        listTurn2.Add(new Vector2Int(2, 2));
+        listTurn2.Add(new Vector2Int(2, 3));
 
         for (int x = 0; x < 5; x++)
         {
