@@ -5,8 +5,8 @@ public class BountyUnitCell : BountyBaseCell
     ItemCell itemCell;
     public override void Init(Item item, RewardTag rewardTag, UnityEngine.Events.UnityAction callback)
     {
-        base.Init(item, rewardTag, callback);
         itemCell = GetComponentInChildren<ItemCell>();
+        base.Init(item, rewardTag, callback);
         itemCell.Init((ItemUnit)item, false, ShowDir.left);
     }
 
