@@ -1346,9 +1346,9 @@ public class BattleSkill
             if (shipUnitController.resultCheck.Value == battleResultInfo.resultStatus) {
                 if (iter.Value.Contains(action)) {
                     value++;
-                }
-                if (iter.Value.Contains(action) && iter.Key == ResultStatus.lose && Define.defineValue.loseTwice && isPlayer) {
-                    value++;
+                    if (iter.Key == ResultStatus.lose && Define.defineValue.loseTwice && isPlayer) {
+                        value++;
+                    }
                 }
             }
         }
