@@ -166,7 +166,7 @@ public class EventsTests
         int draw = Define.defineValue.powerNumEveryTurn;
         int firstHand = Define.defineValue.powerInitNum;
         Play.Event(s, 2019, 2);
-        BattleManager battle = Play.EnterBattle(s);
+        Play.EnterBattle(s);
         Assert.Equal(firstHand, Singleton<PowerManager>.Instance().GetHandPowersNum());
         Assert.Equal(draw + 1, Singleton<PowerManager>.Instance().powerNumEveryTurn);
     });
